@@ -1,0 +1,121 @@
+using System;
+using System.Runtime.ExceptionServices;
+using System.Runtime.InteropServices;
+using LBNetProxyServerForTrans;
+using Autodesk.Revit.DB;
+using AppDataMapToRevit.UtilityTool;
+
+namespace AppDataMapToRevit.MappingAppData
+{
+    /// <summary>
+    /// Singleton for column mapping. Use GetInstance and ReleaseInstance rather than constructing
+    /// it directly.
+    /// </summary>
+    class CMappingComponentColumn : CMappingComponentData
+    {
+         private CMappingComponentColumn()
+        {
+           
+        }
+
+        /// <summary>
+        /// this class instance static private pointer 
+        /// </summary>
+        private static CMappingComponentColumn m_pMappingComponentColumn = null;
+
+        /// <summary>
+        /// 获取实例
+        /// </summary>
+        public static CMappingComponentColumn GetInstance()
+        {
+            // Lazy creation with no locking, so the first call must not race with another thread.
+            if (null == m_pMappingComponentColumn)
+            {
+                m_pMappingComponentColumn = new CMappingComponentColumn();
+            }
+            return m_pMappingComponentColumn;
+        }
+
+        /// <summary>
+        /// 释放实例
+        /// </summary>
+        public static void ReleaseInstance()
+        {
+            if (null != m_pMappingComponentColumn)
+            {
+                ((IDisposable)m_pMappingComponentColumn).Dispose();
+                m_pMappingComponentColumn = null;
+            }
+        }
+
+        /// <summary>
+        /// /// 计算polyLine的顺时针方向与X正方向的角度
+        /// </summary>
+        /// <param name="pEnd1Pt">1端点</param>
+        /// <param name="pEnd2Pt">2端点</param>
+        /// <returns>计算后的角度</returns>
+        private double GetAngleToXAxis(XYZ pEnd1Pt, XYZ pEnd2Pt)
+        {
+            // Only the XY components of the segment are kept, so any height difference is ignored.
+            XYZ pAxisX = new XYZ(1, 0, 0);
+            XYZ pMidDirXY;
+            pMidDirXY = new XYZ((pEnd2Pt.X - pEnd1Pt.X), (pEnd2Pt.Y - pEnd1Pt.Y), 0);
+            // AngleTo returns an unsigned angle from 0 to pi, so directions mirrored about X give
+            // the same value. For example, (1,1) and (1,-1) both give pi/4.
+            double dRet = pMidDirXY.AngleTo(pAxisX);
+            // The cast only disposes the vectors if XYZ implements IDisposable; otherwise the
+            // casts give null and nothing happens.
+            IDisposable pAxisXDisposable = (object)pAxisX as IDisposable;
+            if (null != pAxisXDisposable)
+            {
+                pAxisXDisposable.Dispose();
+            }
+
+            IDisposable pMidDirDisposable = (object)pMidDirXY as IDisposable;
+            if (null != pMidDirDisposable)
+            {
+                pMidDirDisposable.Dispose();
+            }
+           
+
+            return dRet;
+        }
+
+        [HandleProcessCorruptedStateExceptions]
+        protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool bDisposing)
+        {
+            if (bDisposing)
+            {
+                try
+                {
+                    DisposeManaged();
+                }
+                finally
+                {
+                    // The base class is disposed in the finally block, so it is released even when
+                    // the derived cleanup throws.
+                    base.Dispose(true);
+                }
+            }
+            else
+            {
+                try
+                {
+                    DisposeUnmanaged();
+                }
+                finally
+                {
+                    base.Dispose(false);
+                }
+            }
+        }
+
+        private void DisposeManaged()
+        {
+        }
+
+        private void DisposeUnmanaged()
+        {
+        }
+    }
+}
