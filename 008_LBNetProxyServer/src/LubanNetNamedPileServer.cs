@@ -13,6 +13,7 @@ namespace LBNetProxyServer
     public enum LB_USER_TYPE : int
     {
         UNKNOW_USER = 0,
+        LB_USER_TYPE_FREE = UNKNOW_USER,
         PERSON_USER = 1,
         CORP_USER = 2,
     }
@@ -383,15 +384,11 @@ namespace LBNetProxyServer
             string strModulePath = Assembly.GetExecutingAssembly().Location.ToString();
             // Strips the file name from the assembly path, e.g. "C:\\a\\b.dll" becomes "C:\\a", so
             // the client exe is looked for beside this assembly.
-            int nIndex = strModulePath.LastIndexOf("\\");
-            if (nIndex != -1)
-            {
-                strModulePath = strModulePath.Remove(nIndex, strModulePath.Length - nIndex);
-            }
+            strModulePath = Path.GetDirectoryName(strModulePath);
             try
             {
                 ProcessStartInfo NewProcess = new ProcessStartInfo();
-                NewProcess.FileName = strModulePath + "\\LBNetProxyClientForTrans.exe";
+                NewProcess.FileName = Path.Combine(strModulePath, "LBNetProxyClientForTrans.exe");
                 // "runas" asks Windows to start the helper elevated; if the user refuses,
                 // Process.Start throws, the exception is swallowed and m_ClientProcess stays null.
                 NewProcess.Verb = "runas";

@@ -66,19 +66,9 @@ namespace ExternalAppUI
             string assemblyFullName = m_strExecutingAssemblyPath;
 
             //格式类似于：E:\LBIM7.3\MapApp\LBIMExchgApp\bin\Debug\LBIMExchgApp.dll
-            int finalPos = assemblyFullName.LastIndexOf("\\");
-            if (finalPos != -1)
-            {
-                // Keeps only the folder, so "...\Debug\LBIMExchgApp.dll" becomes "...\Debug"; the
-                // icons are read from the sibling "res" folder one level up.
-                m_strLbimAppPath = assemblyFullName.Remove(finalPos, assemblyFullName.Length - finalPos);
-            }
-            else
-            {
-                // A path without a backslash stops the build before any panel is made, though the
-                // tab has already been created.
-                return false;
-            }
+            // Keeps only the folder, so "...\Debug\LBIMExchgApp.dll" becomes "...\Debug"; the
+            // icons are read from the sibling "res" folder one level up.
+            m_strLbimAppPath = System.IO.Path.GetDirectoryName(assemblyFullName);
             #endregion
 
             #region 导入菜单

@@ -1,0 +1,21 @@
+using LBNetProxyServer;
+using Xunit;
+
+namespace LBIMExchgApp.Tests
+{
+    /// <summary>The add-in's own pipe client against the helper stand-in that it starts beside the assembly.</summary>
+    public class LicenceHelperTests
+    {
+        [Fact]
+        public void HelperRefusesTheLicenceChecksAndReportsAGuest()
+        {
+            LubanNetNamedPileServer server = LubanNetNamedPileServer.GetInstance();
+
+            Assert.False(server.CheckCertFile("7.1.0"));
+            Assert.Equal(eCheckState.eUnCheck, server.CheckAppLicense());
+            Lb_UserInfo user = server.GetLBUserInfo();
+            Assert.Equal(LB_USER_TYPE.LB_USER_TYPE_FREE, user.nUserType);
+            Assert.Equal("", user.strNickName);
+        }
+    }
+}
