@@ -71,6 +71,12 @@ namespace Autodesk.Revit.UI
         }
 
         public Document Document { get; private set; }
+
+        public View ActiveView
+        {
+            get { return Document.ActiveView; }
+            set { Document.ActiveView = value; }
+        }
     }
 
     public class ExternalCommandData
@@ -203,17 +209,6 @@ namespace Autodesk.Revit.DB
         }
 
         public Guid GUID { get; private set; }
-    }
-
-    /// <summary>A model held in memory.</summary>
-    public partial class Document
-    {
-        public Document(string title)
-        {
-            Title = title;
-        }
-
-        public string Title { get; private set; }
     }
 
     public partial class ElementSet : System.Collections.IEnumerable
