@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Windows.Forms;
 using System;
+using System.IO;
 
 namespace DorneRa
 {
@@ -104,14 +105,14 @@ namespace DorneRa
         public void LoadBWGZFile(string strPath)
         {
             int m = strPath.LastIndexOf(".");
-            int n = strPath.LastIndexOf("\\");
+            int n = strPath.LastIndexOf(Path.DirectorySeparatorChar);
             if (m == -1 || n == -1)
             {
                 return;
             }
             // The rule name is the file name without its extension, e.g. "C:\rules\Wall.bwgz"
             // becomes "Wall".
-            string strFilter = strPath.Substring(n + 1, m - n-1);
+            string strFilter = Path.GetFileNameWithoutExtension(strPath);
 
             List<LBPartNode> pLibs = new List<LBPartNode>();
             m_PartRuleLibOp.LoadPartRuleLibInfo(strPath,pLibs);

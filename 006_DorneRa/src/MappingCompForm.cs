@@ -314,10 +314,10 @@ namespace DorneRa
 
                 // 修改选中的部位名称
                 RVTCategoryMappedData data = (m_curItem as ListViewItem).Tag as RVTCategoryMappedData;
-                data.SelectedPartNode = partName.SelectedTreeNodeValue;
                 // The new pair is appended so the combo box offers it next time. There is no
                 // duplicate check, so picking the same name twice lists it twice.
                 data.SparePartNodes.Add(part);
+                data.SelectedPartNode = partName.SelectedTreeNodeValue;
             }
             SetControlVisable(false);
         }
