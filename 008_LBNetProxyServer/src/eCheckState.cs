@@ -9,6 +9,8 @@ namespace LBNetProxyServer
     {
         eUnCheck,
         eUnLoadDll,
-        eCheck
+        eCheck,
+        eCS_Unknow = eUnLoadDll,
+        eCS_Ok = eCheck
     }
 }

@@ -5,7 +5,7 @@ using Autodesk.Revit.DB;
 
 namespace AppDataMapToRevit.UtilityTool
 {
-    class CCommonTools:IDisposable
+    partial class CCommonTools:IDisposable
     {
         //单实例
         private static CCommonTools m_pCommonTool = null;

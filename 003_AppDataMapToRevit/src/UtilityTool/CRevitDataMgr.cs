@@ -125,9 +125,9 @@ namespace AppDataMapToRevit.UtilityTool
 
             string strPath = Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().Location);
             m_strSystemPath = strPath;
-            // The trailing backslash is required because LoadFamily and NewFamilyDoc append
+            // The trailing separator is required because LoadFamily and NewFamilyDoc append
             // relative paths directly. For example, the folder D:\Tools becomes D:\Tools\.
-            m_strSystemPath = strPath + "\\";
+            m_strSystemPath = strPath + Path.DirectorySeparatorChar;
             InitMaterialMap();
             AddMaterials();
             return true;

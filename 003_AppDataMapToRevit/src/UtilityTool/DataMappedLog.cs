@@ -14,7 +14,7 @@ using System.Reflection;
 
 namespace AppDataMapToRevit.UtilityTool
 {
-    public class DataMappedLog : IDisposable
+    public partial class DataMappedLog : IDisposable
     {
         public void Dispose()
         {
@@ -66,7 +66,7 @@ namespace AppDataMapToRevit.UtilityTool
             string strPath = Path.GetDirectoryName(strFileName);
             m_strFileName = strPath;
             // The log file sits next to the add-in assembly and is named ExchangeApp.log.
-            m_strFileName = strPath + "\\ExchangeApp.log";
+            m_strFileName = Path.Combine(strPath, "ExchangeApp.log");
         }
 
         private void AddText(FileStream fs, string value)
