@@ -129,18 +129,12 @@ namespace AppDataMapToRevit.MappingAppData
         }
 
         /// <summary>
-        /// The name of the current type: "family_type" of its template, kept per template.
+        /// The name of the current type: "family_type" of its template.
         /// </summary>
         protected unsafe string GetFamilySymbolKey()
         {
             LBIMKernel.LbimTemplate pTemplate = m_pcurTemplateComponent->Data;
-            string strKey;
-            if (!m_dicMapFamilySymbolKeys.TryGetValue(pTemplate.Id, out strKey))
-            {
-                strKey = pTemplate.Family + "_" + pTemplate.Type;
-                m_dicMapFamilySymbolKeys[pTemplate.Id] = strKey;
-            }
-            return strKey;
+            return pTemplate.Family + "_" + pTemplate.Type;
         }
     }
 }
