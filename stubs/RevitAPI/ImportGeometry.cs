@@ -81,6 +81,8 @@ namespace Autodesk.Revit.DB
         public double Radius { get; private set; }
         public XYZ Normal { get; private set; }
 
+        internal XYZ PointOnArc { get { return m_onArc; } }
+
         /// <summary>Angle swept from the start to the end through the point on the arc.</summary>
         private double Sweep
         {
@@ -306,19 +308,25 @@ namespace Autodesk.Revit.DB
             return box;
         }
 
-        // Area of the loop seen along dir, positive when it turns anticlockwise about dir.
+        // Area of the loop seen along dir, positive when it turns anticlockwise about dir: the polygon of the
+        // curves' ends plus, for each arc, its circular segment (R²/2·(θ − sin θ)) on the side it bulges.
         private static double SignedArea(List<Curve> loop, XYZ dir)
         {
-            List<XYZ> points = new List<XYZ>();
+            double area = 0;
             foreach (Curve curve in loop)
             {
-                IList<XYZ> part = curve.Tessellate();
-                points.AddRange(part.Take(part.Count - 1));
+                XYZ p = curve.GetEndPoint(0), q = curve.GetEndPoint(1);
+                area += p.CrossProduct(q).DotProduct(dir) / 2;
+                Arc arc = curve as Arc;
+                if (arc != null)
+                {
+                    double theta = arc.Length / arc.Radius;
+                    double segment = arc.Radius * arc.Radius / 2 * (theta - Math.Sin(theta));
+                    XYZ on = arc.PointOnArc;
+                    area += (on - p).CrossProduct(q - on).DotProduct(dir) > 0 ? segment : -segment;
+                }
             }
-            XYZ sum = XYZ.Zero;
-            for (int i = 0; i < points.Count; i++)
-                sum = sum + points[i].CrossProduct(points[(i + 1) % points.Count]);
-            return sum.DotProduct(dir) / 2;
+            return area;
         }
     }
 

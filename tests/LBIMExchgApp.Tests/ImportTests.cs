@@ -8,6 +8,9 @@ using AppDataMapToRevit.MappingAppData;
 using AppDataMapToRevit.UtilityTool;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
+using System.Drawing;
+using System.Windows.Forms;
+using WeltaDor;
 using LBIMKernel;
 using Xunit;
 
@@ -78,6 +81,7 @@ namespace LBIMExchgApp.Tests
             Assert.Equal(new[] { "1(首层)", "2(标准层)" }, levels.Select(l => l.Name));
             Assert.Equal(3000 * Ft, levels[1].Elevation, 9);
             Assert.Equal(levels, doc.Elements.OfType<ViewPlan>().Select(v => v.GenLevel).OrderBy(l => l.Elevation));
+            Assert.All(doc.Elements.OfType<ViewPlan>(), v => Assert.Equal(0, v.GetViewRange().GetOffset(PlanViewPlane.CutPlane)));
             Assert.Equal("示例", doc.ProjectInformation.Name);
 
             Grid grid = Assert.Single(doc.Elements.OfType<Grid>());
@@ -92,6 +96,96 @@ namespace LBIMExchgApp.Tests
             Assert.True(box.Max.IsAlmostEqualTo(new XYZ(500 * Ft, 400 * Ft, levels[1].Elevation + 1200 * Ft), 1e-9));
             Solid solid = (Solid)shape.get_Geometry(new Options()).Single();
             Assert.Equal(500 * 400 * 1200 * Ft * Ft * Ft, solid.Volume, 9);
+        }
+    
+        /// <summary>Shows the form on the manager's lists, lets the user act, clicks 导入 and hands the floors back, as LBIMImportCmd does.</summary>
+        private static Document ImportThroughForm(LbimProjectModel model, Action<ShowImportForm> user)
+        {
+            UIApplication app = NewHost();
+            string path = Write(model);
+            using (CAppDataMappingMgr mgr = new CAppDataMappingMgr())
+            {
+                Assert.True(mgr.InitData(app, path));
+                IList<stFloorSetting> floors = mgr.GetFloor();
+                IList<stComponentType> types = mgr.GetCompTypes();
+                List<stFloorSetting> edited = new List<stFloorSetting>();
+                using (ShowImportForm form = ImportFormTests.Open(floors, types))
+                {
+                    user(form);
+                    ImportFormTests.Call(form, "ImportBtn_Click", EventArgs.Empty);
+                    form.GetFloorData(ref edited);
+                }
+                mgr.SetFloor(edited);
+                Assert.True(mgr.RunAppDataMapping(false));
+            }
+            File.Delete(path);
+            return app.ActiveUIDocument.Document;
+        }
+
+        [Fact]
+        public void UntickedFloorGetsItsLevelButNoComponents()
+        {
+            Document doc = ImportThroughForm(SampleModel(), form =>
+                ((DataGridView)ImportFormTests.Field(form, "dgvSelFloor")).Rows[1].Cells[0].Value = false);
+
+            Assert.Equal(2, doc.Elements.OfType<Level>().Count());
+            Assert.Empty(doc.Elements.OfType<DirectShape>());
+        }
+
+        [Fact]
+        public void UntickedTypeIsNotImportedNorIsAnUnlistedOne()
+        {
+            LbimProjectModel model = SampleModel();
+            LbimComponent unlisted = model.Components[0];
+            model.Components.Add(new LbimComponent { Guid = "g2", Code = 1004, Floor = "F1", Template = "T1", Polylines = unlisted.Polylines, Extrusion = unlisted.Extrusion });
+            Document doc = ImportThroughForm(model, form =>
+            {
+                Rectangle rt;
+                Assert.True(form.GetXiaoLeiRt(0, out rt));
+                ImportFormTests.Call(form, "dGVSelComps_MouseUp", new MouseEventArgs(MouseButtons.Left, 1, rt.X + 6, rt.Y + 6, 0));
+            });
+
+            Assert.Empty(doc.Elements.OfType<DirectShape>());
+            Assert.Single(doc.Elements.OfType<Grid>());
+        }
+
+        [Fact]
+        public void BulgeMakesAnArcAndHeightsCountFromTheFloor()
+        {
+            // A 1000 mm square whose right side bulges out as a half circle (bulge 1), 100 mm above floor F2, 300 mm high.
+            LbimProjectModel model = SampleModel();
+            LbimComponent block = model.Components[0];
+            block.Polylines[0] = new List<double[]> { new double[] { 0, 0, 100, 0 }, new double[] { 1000, 0, 100, 1 }, new double[] { 1000, 1000, 100, 0 }, new double[] { 0, 1000, 100, 0 } };
+            block.Extrusion = new double[] { 0, 0, 300 };
+            UIApplication app = NewHost();
+            string path = Write(model);
+            using (CAppDataMappingMgr mgr = new CAppDataMappingMgr())
+            {
+                Assert.True(mgr.InitData(app, path));
+                Assert.True(mgr.RunAppDataMapping(false));
+            }
+            File.Delete(path);
+
+            DirectShape shape = Assert.Single(app.ActiveUIDocument.Document.Elements.OfType<DirectShape>());
+            BoundingBoxXYZ box = shape.get_BoundingBox(null);
+            Assert.True(box.Min.IsAlmostEqualTo(new XYZ(0, 0, 3100 * Ft), 1e-9));
+            Assert.True(box.Max.IsAlmostEqualTo(new XYZ(1500 * Ft, 1000 * Ft, 3400 * Ft), 1e-9));
+            Solid solid = (Solid)shape.get_Geometry(new Options()).Single();
+            double area = 1000 * 1000 + Math.PI * 500 * 500 / 2;
+            Assert.Equal(area * 300 * Ft * Ft * Ft, solid.Volume, 9);
+        }
+
+        [Fact]
+        public void UnreadableFileStopsTheImport()
+        {
+            string path = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".lbim");
+            File.WriteAllText(path, "PK not a project");
+            using (CAppDataMappingMgr mgr = new CAppDataMappingMgr())
+            {
+                Assert.False(mgr.InitData(NewHost(), path));
+                Assert.False(mgr.RunAppDataMapping(false));
+            }
+            File.Delete(path);
         }
     }
 }

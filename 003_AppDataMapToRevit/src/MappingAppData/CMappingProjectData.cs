@@ -289,6 +289,7 @@ namespace AppDataMapToRevit.MappingAppData
 					viewRange.SetOffset(PlanViewPlane.CutPlane, 0);
 					viewRange.SetOffset(PlanViewPlane.BottomClipPlane, 0);
 					viewRange.SetOffset(PlanViewPlane.ViewDepthPlane, 0);
+					newViewPlan.SetViewRange(viewRange);
 
 					// 修改标高名称
 					pCreateLevel.Name = pstFlrSet.m_strFlrName + "(" + pstFlrSet.m_strPropertyOfFloor + ")";	// 标高 = 转换名字 + 原始名字

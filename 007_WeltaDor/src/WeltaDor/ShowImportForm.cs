@@ -1062,7 +1062,7 @@ namespace WeltaDor
 
                     //判断是否存在其他选项
                     Boolean bOtherActvie = false;
-                    for (int i = 9; i < m_listXiaoLei.Count; i++)
+                    for (int i = 0; i < m_listXiaoLei.Count; i++)
                     {
                         if (m_dicXiaoLeiToDaLei[i] == iParentIndex)
                         {
