@@ -76,10 +76,9 @@ public struct KnSbInterface
 {
 }
 
-/// <summary>The kernel's body kinds of a component's geometry; only the default is met.</summary>
+/// <summary>The kernel's body kinds of a component's geometry; the code only passes the default.</summary>
 public enum BodyType
 {
-    Extrusion = 0,
 }
 
 /// <summary>The kernel's director singleton: the stand-in has no state to set up.</summary>

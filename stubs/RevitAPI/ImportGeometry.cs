@@ -79,7 +79,8 @@ namespace Autodesk.Revit.DB
 
         public XYZ Center { get; private set; }
         public double Radius { get; private set; }
-        public XYZ Normal { get; private set; }
+        // The side of the arc's plane its angles are measured on (either; Tessellate follows the point on the arc).
+        internal XYZ Normal { get; private set; }
 
         internal XYZ PointOnArc { get { return m_onArc; } }
 
