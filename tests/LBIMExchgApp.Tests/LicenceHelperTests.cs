@@ -1,3 +1,5 @@
+using Autodesk.Revit.DB;
+using Autodesk.Revit.UI;
 using LBNetProxyServer;
 using Xunit;
 
@@ -16,6 +18,19 @@ namespace LBIMExchgApp.Tests
             Lb_UserInfo user = server.GetLBUserInfo();
             Assert.Equal(LB_USER_TYPE.LB_USER_TYPE_FREE, user.nUserType);
             Assert.Equal("", user.strNickName);
+        }
+
+        [Fact]
+        public void ImportCommandStopsAtTheRefusedLicence()
+        {
+            Document doc = new Document("Licence");
+            UIApplication app = new UIApplication(new UIControlledApplication()) { ActiveUIDocument = new UIDocument(doc) };
+            string message = "";
+
+            Result result = new ExternalAppCmd.LBIMImportCmd().Execute(new ExternalCommandData(app), ref message, new ElementSet());
+
+            Assert.Equal(Result.Failed, result);
+            Assert.Single(doc.Elements);  // only the project information: nothing was imported
         }
     }
 }
