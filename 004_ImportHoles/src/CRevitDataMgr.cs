@@ -231,11 +231,8 @@ namespace ImportHoles
                 return false;
 
             // Keeps only the add-in assembly's folder, e.g. "C:\a\ImportHoles.dll" becomes "C:\a".
-            // A path with no backslash is kept whole.
             String strAppPath = System.Reflection.Assembly.GetExecutingAssembly().Location;
-            int iPos = strAppPath.LastIndexOf("\\");
-            if (0 < iPos)
-                strAppPath = strAppPath.Substring(0, iPos);
+            strAppPath = System.IO.Path.GetDirectoryName(strAppPath);
 
             // 删除已存在的族
             DelFamily(pVoidName, BuiltInCategory.OST_GenericModel);
@@ -247,7 +244,7 @@ namespace ImportHoles
             try
             {
                 // The expected file is <add-in folder>\Revit\孔洞\<family name>.rfa.
-                rvtDoc.LoadFamily(strAppPath + "\\Revit\\孔洞\\" + pVoidName + ".rfa", out rvtFamily);
+                rvtDoc.LoadFamily(System.IO.Path.Combine(strAppPath, "Revit", "孔洞", pVoidName + ".rfa"), out rvtFamily);
                 CommitTransaction();
             }
             catch (Exception exception)

@@ -26,10 +26,7 @@ namespace ImportHoles
   
             if (fInfo.Exists == false)
             {
-                // The folder is everything before the last backslash; a path with no backslash
-                // gives -1 and Substring throws.
-                int nIndex = m_sLogFile.LastIndexOf("\\");
-                string strDir = m_sLogFile.Substring(0, nIndex);
+                string strDir = Path.GetDirectoryName(m_sLogFile);
                 if (!System.IO.Directory.Exists(strDir))
                 {
                     System.IO.Directory.CreateDirectory(strDir);
@@ -69,12 +66,12 @@ namespace ImportHoles
 
         public void NewTempLog(string sFileName)
         {
-            string tempPath = System.Environment.GetEnvironmentVariable("TEMP");
+            string tempPath = Path.GetTempPath();
             // A new GUID folder per call keeps logs from separate runs apart; WriteLogFile creates
             // it on first write.
-            tempPath = tempPath + "\\" + System.Guid.NewGuid();
+            tempPath = Path.Combine(tempPath, System.Guid.NewGuid().ToString());
 
-            m_sLogFile = tempPath + "\\" + sFileName + "转化日志.txt";
+            m_sLogFile = Path.Combine(tempPath, sFileName + "转化日志.txt");
         }
 
         public void NewTempLog()
@@ -103,7 +100,9 @@ namespace ImportHoles
 
         public void OpenLog()
         {
-            System.Diagnostics.Process.Start("notepad.exe", m_sLogFile);
+            // Where no notepad exists (not Windows) the log is left unopened.
+            try { System.Diagnostics.Process.Start("notepad.exe", m_sLogFile); }
+            catch (System.ComponentModel.Win32Exception) { }
         }
 
         public static CRevitLog getInstance

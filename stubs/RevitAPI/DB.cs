@@ -466,6 +466,7 @@ namespace Autodesk.Revit.DB
             if (m_status == TransactionStatus.Started)
                 throw new InvalidOperationException("The transaction has already been started.");
             m_snapshot = m_document.Snapshot();
+            SaveJoins();
             return m_status = TransactionStatus.Started;
         }
 
@@ -481,6 +482,7 @@ namespace Autodesk.Revit.DB
             if (m_status != TransactionStatus.Started)
                 throw new InvalidOperationException("The transaction has not been started.");
             m_document.Restore(m_snapshot);
+            RestoreJoins();
             return m_status = TransactionStatus.RolledBack;
         }
 
