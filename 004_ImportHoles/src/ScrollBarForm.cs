@@ -45,8 +45,8 @@ namespace ImportHoles
             double timerpro = HoleDataprogressBar.Maximum * m_dbProcessValue.m_dbValue;
             HoleDataprogressBar.Value = (int)timerpro;  // 进度条进度条
 
-            // The form closes itself once progress passes 0.99 or the close flag is set.
-            if (m_dbProcessValue.m_dbValue > 0.99 || m_dbProcessValue.m_iCloseFlag == 1)
+            // The form closes itself once progress reaches 1 or the close flag is set.
+            if (m_dbProcessValue.m_dbValue >= 1.0 || m_dbProcessValue.m_iCloseFlag == 1)
             {
                 Processtimer.Stop();
                 b_bShowClosingTip = false;

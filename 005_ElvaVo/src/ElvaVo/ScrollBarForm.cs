@@ -40,9 +40,9 @@ namespace ElvaVo
             // 0.456 gives 45.6, which is truncated to 45.
             double iValue = HoleDataprogressBar.Maximum * m_dbProcessValue.m_dbValue;
             HoleDataprogressBar.Value = (int)iValue;
-            // Closes once the fraction passes 0.99 or the manager raises the close flag, and
+            // Closes once the fraction reaches 1 or the manager raises the close flag, and
             // clears the tip flag so this close never prompts.
-            if ((m_dbProcessValue.m_dbValue > 0.99) ||
+            if ((m_dbProcessValue.m_dbValue >= 1.0) ||
                 (1 == m_dbProcessValue.m_iCloseFlag ))
             {
                 Processtimer.Stop();
