@@ -63,7 +63,7 @@ namespace ImportHoles
             System.Windows.Forms.DialogResult iDialog = System.Windows.Forms.MessageBox.Show(
                 "是否终止孔洞数据导入？", "提示",
                 MessageBoxButtons.YesNo, MessageBoxIcon.Question);
-            if (System.Windows.Forms.DialogResult.OK != iDialog)
+            if (System.Windows.Forms.DialogResult.Yes == iDialog)
             {
                 e.Cancel = false;
             }

@@ -60,6 +60,19 @@ namespace LBIMExchgApp.Tests
             Assert.False(JoinGeometryUtils.AreElementsJoined(doc, primary, column));
         }
 
+        [Fact]
+        public void ClosingTheFormReleasesItsEventOnce()
+        {
+            ExternalEvent exEvent = ExternalEvent.Create(new CutRequestHandler());
+            CutComponentForm form = new CutComponentForm(exEvent);
+
+            // what Form does once a close goes through
+            typeof(Form).GetMethod("OnFormClosed", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, new object[] { new FormClosedEventArgs(CloseReason.UserClosing) });
+
+            Assert.Equal(ExternalEventRequest.Denied, exEvent.Raise());
+            form.Dispose();
+        }
+
         private static Document NewDocument()
         {
             Document doc = new Document("Cut.rvt");

@@ -68,7 +68,7 @@ namespace ElvaVo
                 MessageBoxButtons.YesNo,
                 MessageBoxIcon.Question);
 
-            if (DialogResult.OK != diaResult)
+            if (DialogResult.Yes == diaResult)
             {
                 e.Cancel = false;
             }

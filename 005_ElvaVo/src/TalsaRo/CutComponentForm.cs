@@ -303,8 +303,6 @@ namespace TalsaRo
             // raise it after this point.
             m_ExEvent.Dispose();
             m_ExEvent = null;
-
-            base.OnFormClosed(e);
         }
     }
 }
