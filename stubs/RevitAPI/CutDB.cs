@@ -156,22 +156,20 @@ namespace Autodesk.Revit.DB
     /// <summary>One failure as the host posts it; Resolved/Deleted record what the preprocessor did.</summary>
     public class FailureMessageAccessor : APIObject
     {
-        public FailureMessageAccessor(FailureSeverity severity, string description, bool hasResolutions)
+        private readonly FailureSeverity m_severity;
+        private readonly bool m_hasResolutions;
+
+        public FailureMessageAccessor(FailureSeverity severity, bool hasResolutions)
         {
-            Severity = severity;
-            Description = description;
-            Resolvable = hasResolutions;
+            m_severity = severity;
+            m_hasResolutions = hasResolutions;
         }
 
-        private FailureSeverity Severity { get; set; }
-        private string Description { get; set; }
-        private bool Resolvable { get; set; }
         public bool Resolved { get; internal set; }
         public bool Deleted { get; internal set; }
 
-        public FailureSeverity GetSeverity() { return Severity; }
-        public string GetDescriptionText() { return Description; }
-        public bool HasResolutions() { return Resolvable; }
+        public FailureSeverity GetSeverity() { return m_severity; }
+        public bool HasResolutions() { return m_hasResolutions; }
     }
 
     /// <summary>The failures of one transaction, handed to a preprocessor by the host.</summary>

@@ -61,6 +61,22 @@ namespace LBIMExchgApp.Tests
         }
 
         [Fact]
+        public void ARegionCutNeedsTwoSelectedElementsAndJoinsOnlyThose()
+        {
+            Document doc = NewDocument();
+            Element floor = Add(new Floor(doc), BuiltInCategory.OST_Floors, 0, 0, 0, 10, 10, 1);
+            Element selected = Add(new FamilyInstance(doc, null), BuiltInCategory.OST_Columns, 1, 1, 0, 2, 2, 3);
+            Element unselected = Add(new FamilyInstance(doc, null), BuiltInCategory.OST_Columns, 6, 6, 0, 7, 7, 3);
+
+            Assert.Equal(0, RunCut(doc, "checkBoxBeamSlab_BCloumn_Region", "buttonRegionCut_Click", floor));
+            Assert.Equal("请至少框选两个构件进行剪切！", TaskDialog.LastText);
+            Assert.Equal(1, RunCut(doc, "checkBoxBeamSlab_BCloumn_Region", "buttonRegionCut_Click", floor, selected));
+
+            Assert.True(JoinGeometryUtils.IsCuttingElementInJoin(doc, floor, selected));
+            Assert.False(JoinGeometryUtils.AreElementsJoined(doc, floor, unselected));
+        }
+
+        [Fact]
         public void ClosingTheFormReleasesItsEventOnce()
         {
             ExternalEvent exEvent = ExternalEvent.Create(new CutRequestHandler());
@@ -97,8 +113,15 @@ namespace LBIMExchgApp.Tests
         /// <summary>Ribbon button, then the user keeps one box of the 全部剪切 tab checked and clicks 一键剪切; Revit runs the event.</summary>
         private static void RunAllCut(Document doc, string checkBox)
         {
+            Assert.Equal(1, RunCut(doc, checkBox, "buttonAllCut_Click"));
+        }
+
+        /// <summary>Ribbon button; the user selects elements, keeps one box checked and clicks a cut button; Revit runs what was raised.</summary>
+        private static int RunCut(Document doc, string checkBox, string button, params Element[] selection)
+        {
             UIApplication uiApp = new UIApplication(null);
             uiApp.ActiveUIDocument = new UIDocument(doc);
+            uiApp.ActiveUIDocument.Selection.SetElementIds(selection.Select(e => e.Id).ToList());
             string message = "";
             Assert.Equal(Result.Succeeded, new CutComponentDataCmd().Execute(new ExternalCommandData(uiApp), ref message, new ElementSet()));
 
@@ -106,10 +129,12 @@ namespace LBIMExchgApp.Tests
             foreach (FieldInfo field in typeof(CutComponentForm).GetFields(BindingFlags.Instance | BindingFlags.NonPublic).Where(f => f.FieldType == typeof(CheckBox)))
                 ((CheckBox)field.GetValue(form)).Checked = field.Name == checkBox;
             ((RadioButton)Field(form, "radioButtonAllLevel")).Checked = true;
-            typeof(CutComponentForm).GetMethod("buttonAllCut_Click", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, new object[] { null, EventArgs.Empty });
+            typeof(CutComponentForm).GetMethod(button, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, new object[] { null, EventArgs.Empty });
 
-            Assert.Equal(1, ExternalEvent.RunPendingEvents(uiApp));
-            JoinBar(ElvaVo.CScrollBarMgr.GetInstance());
+            int run = ExternalEvent.RunPendingEvents(uiApp);
+            if (run > 0)
+                JoinBar(ElvaVo.CScrollBarMgr.GetInstance());
+            return run;
         }
 
         internal static object Field(object owner, string name)
