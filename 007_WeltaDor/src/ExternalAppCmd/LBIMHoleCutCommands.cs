@@ -37,12 +37,13 @@ namespace ExternalAppCmd
         /// </summary>
         public Result Execute(ExternalCommandData cmdData, ref string msg, ElementSet elems)
         {
-            CRevitDataMgr dataMgr = CRevitDataMgr.GetInstance();
-            dataMgr.InitData(cmdData.Application);
-            if (null == dataMgr.GetRvtDoc())
+            // With no open model there is nothing to load the families into.
+            if (null == cmdData.Application.ActiveUIDocument || null == cmdData.Application.ActiveUIDocument.Document)
             {
                 return Result.Failed;
             }
+            CRevitDataMgr dataMgr = CRevitDataMgr.GetInstance();
+            dataMgr.InitData(cmdData.Application);
 
             CRevitLog.getInstance.NewTempLog();
             ImportHoles.CScrollBarMgr.GetInstance().StartScrollBar("正在进行孔洞数据导入......");
