@@ -28,6 +28,8 @@ internal static class Program
                 uiApp.ActiveUIDocument = new UIDocument(new Document("Example"));
                 string message = "";
                 Console.WriteLine(args[0] + ": " + Run(() => command.Execute(new ExternalCommandData(uiApp), ref message, new ElementSet())));
+                // Revit runs raised external events when it is idle.
+                Console.WriteLine("external events run: " + ExternalEvent.RunPendingEvents(uiApp));
             }
         }
 

@@ -11,7 +11,7 @@ using Autodesk.Revit.DB.Events;
 
 namespace Autodesk.Revit.ApplicationServices
 {
-    public class Application
+    public partial class Application
     {
         private readonly Autodesk.Revit.Creation.Application m_create = new Autodesk.Revit.Creation.Application();
 
@@ -44,43 +44,6 @@ namespace Autodesk.Revit.Creation
         public Options NewGeometryOptions() { return new Options(); }
 
         public CurveLoopsProfile NewCurveLoopsProfile(CurveArrArray curveLoops) { return new CurveLoopsProfile(curveLoops); }
-    }
-}
-
-namespace Autodesk.Revit.DB
-{
-    public enum FailureSeverity { None = 0, Warning = 1, Error = 2, DocumentCorruption = 3 }
-
-    public enum FailureProcessingResult { Continue = 0, ProceedWithCommit = 1, WaitForUserInput = 2, ProceedWithRollBack = 3 }
-
-    public class FailureMessageAccessor : APIObject
-    {
-        public FailureMessageAccessor(FailureSeverity severity, string description) { Severity = severity; Description = description; }
-
-        public FailureSeverity Severity { get; private set; }
-        public string Description { get; private set; }
-
-        public FailureSeverity GetSeverity() { return Severity; }
-        public string GetDescriptionText() { return Description; }
-    }
-
-    /// <summary>The failures of one commit: resolving or deleting one takes it off the list.</summary>
-    public class FailuresAccessor : APIObject
-    {
-        private readonly List<FailureMessageAccessor> m_messages;
-
-        public FailuresAccessor(IEnumerable<FailureMessageAccessor> messages) { m_messages = new List<FailureMessageAccessor>(messages); }
-
-        public IList<FailureMessageAccessor> GetFailureMessages() { return new List<FailureMessageAccessor>(m_messages); }
-
-        public void ResolveFailure(FailureMessageAccessor failure) { m_messages.Remove(failure); }
-
-        public void DeleteWarning(FailureMessageAccessor failure)
-        {
-            if (failure.Severity != FailureSeverity.Warning)
-                throw new ArgumentException("Only warnings can be deleted.");
-            m_messages.Remove(failure);
-        }
     }
 }
 

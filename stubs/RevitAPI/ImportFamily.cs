@@ -46,18 +46,6 @@ namespace Autodesk.Revit.DB
             return loadedFamily.FamilyDocument;
         }
 
-        /// <summary>Loads a family file: false when there is none at that path.</summary>
-        public bool LoadFamily(string filename, out Family family)
-        {
-            family = null;
-            if (!File.Exists(filename))
-                return false;
-            family = new Family(this) { Name = Path.GetFileNameWithoutExtension(filename) };
-            family.FamilyDocument = new Document(family.Name) { IsFamilyDocument = true };
-            new FamilySymbol(this, family) { Name = family.Name };
-            return true;
-        }
-
         /// <summary>Loads this family document into the project: the family with one symbol per family type.</summary>
         public Family LoadFamily(Document projectDocument)
         {

@@ -149,15 +149,14 @@ namespace Autodesk.Revit.DB
     }
 
     /// <summary>An opening cut into a host along a boundary.</summary>
-    public class Opening : Element
+    public partial class Opening : Element
     {
-        internal Opening(Document document, Element host, CurveArray boundary) : base(document)
+        internal Opening(Document document, Element host, CurveArray boundary) : this(document)
         {
             Host = host;
             BoundaryCurves = boundary;
         }
 
-        public Element Host { get; private set; }
         public CurveArray BoundaryCurves { get; private set; }
     }
 
