@@ -1,36 +1,9 @@
-using Autodesk.Revit.DB;
-using System.Collections.Generic;
-
 namespace ImportHoles
 {
     /// <summary>
-    /// Attached to the "ImportHole" transaction: errors are resolved and warnings deleted without
-    /// prompting, then the commit proceeds.
+    /// Attached to the "ImportHole" transaction; the hole import handles failures as the component cut does.
     /// </summary>
-    public class FailurePreproccessor : IFailuresPreprocessor
+    public class FailurePreproccessor : TalsaRo.WarningDiscard
     {
-        public FailureProcessingResult PreprocessFailures(FailuresAccessor failuresAccessor)
-        {
-            IList<FailureMessageAccessor> failList = failuresAccessor.GetFailureMessages();
-            if (failList.Count == 0)
-            {
-                return FailureProcessingResult.Continue;
-            }
-
-            foreach (FailureMessageAccessor failure in failList)
-            {
-                FailureSeverity severity = failure.GetSeverity();
-                if (FailureSeverity.Error == severity)
-                {
-                    failuresAccessor.ResolveFailure(failure);
-                }
-                else if (FailureSeverity.Warning == severity)
-                {
-                    failuresAccessor.DeleteWarning(failure);
-                }
-            }
-
-            return FailureProcessingResult.ProceedWithCommit;
-        }
     }
 }

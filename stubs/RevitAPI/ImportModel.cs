@@ -239,11 +239,9 @@ namespace Autodesk.Revit.Creation
     using Autodesk.Revit.DB;
 
     /// <summary>Document-level creation of a project document.</summary>
-    public class Document
+    public class Document : ItemFactoryBase
     {
-        private readonly Autodesk.Revit.DB.Document m_document;
-
-        internal Document(Autodesk.Revit.DB.Document document) { m_document = document; }
+        internal Document(Autodesk.Revit.DB.Document document) : base(document) { }
 
         public Opening NewOpening(Element host, CurveArray profile, bool pierceHost)
         {

@@ -22,13 +22,8 @@ namespace ExternalAppCmd
     // 注意在此处修改Transaction 和Regeneration 属性
     [Autodesk.Revit.Attributes.TransactionAttribute(TransactionMode.Manual)]
     [Autodesk.Revit.Attributes.RegenerationAttribute(RegenerationOption.Manual)]
-    public class ChangeAccount : IExternalCommand
+    public class ChangeAccount : AccountLogin
     {
-        public Result Execute(ExternalCommandData commandData, ref string message, ElementSet elements)
-        {
-            LBIMAppUI.GetInstance().AccountPanelLogin();
-            return Result.Succeeded;
-        }
     }
 
     // 注意在此处修改Transaction 和Regeneration 属性
