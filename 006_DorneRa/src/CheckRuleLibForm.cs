@@ -44,11 +44,7 @@ namespace DorneRa
             ClientSize = new Size(644, 480);
             Controls.Add(treeListViewPart);
             Controls.Add(buttonClose);
-            Font = new Font("微软雅黑", 9F, FontStyle.Regular, GraphicsUnit.Point, ((byte)(134)));
-            FormBorderStyle = FormBorderStyle.FixedDialog;
-            MaximizeBox = false;
-            MinimizeBox = false;
-            StartPosition = FormStartPosition.CenterParent;
+            CommonTools.SetDialogStyle(this);
             Text = "查看规则库";
             Load += new EventHandler(CheckRuleLibForm_Load);
             ResumeLayout(false);

@@ -40,25 +40,10 @@ namespace DorneRa
             listBoxRule.Location = new Point(12, 12);
             listBoxRule.Size = new Size(300, 220);
             listBoxRule.DoubleClick += new EventHandler(buttonOK_Click);
-            buttonOK.Location = new Point(156, 242);
-            buttonOK.Size = new Size(75, 26);
-            buttonOK.Text = "确定";
-            buttonOK.Click += new EventHandler(buttonOK_Click);
-            buttonCancel.Location = new Point(237, 242);
-            buttonCancel.Size = new Size(75, 26);
-            buttonCancel.Text = "取消";
-            buttonCancel.DialogResult = DialogResult.Cancel;
-            AcceptButton = buttonOK;
-            CancelButton = buttonCancel;
             ClientSize = new Size(324, 280);
             Controls.Add(listBoxRule);
-            Controls.Add(buttonOK);
-            Controls.Add(buttonCancel);
-            Font = new Font("微软雅黑", 9F, FontStyle.Regular, GraphicsUnit.Point, ((byte)(134)));
-            FormBorderStyle = FormBorderStyle.FixedDialog;
-            MaximizeBox = false;
-            MinimizeBox = false;
-            StartPosition = FormStartPosition.CenterParent;
+            CommonTools.AddOkCancelButtons(this, buttonOK, buttonCancel, new Point(156, 242), new EventHandler(buttonOK_Click));
+            CommonTools.SetDialogStyle(this);
             Text = "选择规则库";
             ResumeLayout(false);
         }
