@@ -50,6 +50,7 @@ namespace ExternalAppCmd
             dataMgr.StartTransactionGroup();
 
             EHoleType[] holeTypes = { EHoleType.eCircleHole, EHoleType.eSquare };
+            int nReady = 0;
             for (int i = 0; i < holeTypes.Length; i++)
             {
                 if (!ImportHoles.CScrollBarMgr.GetInstance().SetProcessValue((1.0 * i) / holeTypes.Length))
@@ -64,6 +65,7 @@ namespace ExternalAppCmd
                 {
                     symbol = dataMgr.GetCutVoidSymbol(holeTypes[i]);
                 }
+                nReady += null == symbol ? 0 : 1;
                 CRevitLog.getInstance.WriteLogFile((null == symbol ? "空心体族加载失败：" + holeTypes[i] : "空心体族已就绪：" + symbol.FamilyName) + "\r\n");
             }
 
@@ -71,7 +73,7 @@ namespace ExternalAppCmd
             ImportHoles.CScrollBarMgr.GetInstance().SetProcessValue(1.0);
             ImportHoles.CScrollBarMgr.GetInstance().CloseScrollBar();
             CRevitLog.getInstance.OpenLog();
-            return Result.Succeeded;
+            return 0 == nReady ? Result.Failed : Result.Succeeded;
         }
 
         #endregion
