@@ -79,7 +79,8 @@ namespace LBIMKernel
     }
 
     /// <summary>
-    /// One component: its closed polylines (vertices x, y, z, bulge in mm) swept along Extrusion (dx, dy, dz in mm).
+    /// One component: its closed polylines (vertices x, y, z, bulge in mm) swept along Extrusion (dx, dy, dz in mm);
+    /// Host is the GUID of the component it sits in (an opening's wall or slab, a pit's raft).
     /// </summary>
     public class LbimComponent
     {
@@ -90,5 +91,6 @@ namespace LBIMKernel
         [JsonProperty("params")] public Dictionary<string, string> Params = new Dictionary<string, string>();
         [JsonProperty("polylines")] public List<List<double[]>> Polylines = new List<List<double[]>>();
         [JsonProperty("extrusion")] public double[] Extrusion = new double[3];
+        [JsonProperty("host")] public string Host = "";
     }
 }

@@ -89,7 +89,7 @@ namespace Autodesk.Revit.DB
             if (firstLine == null || !Enum.TryParse(firstLine.Trim(), out category))
                 return false;
             family = new Family(this) { Name = name, FamilyCategory = new Category(category, category.ToString()) };
-            family.FamilyDocument = new Document(name) { IsFamilyDocument = true };
+            family.FamilyDocument = FamilyFile.Read(filename, name);
             new FamilySymbol(this, family) { Name = name };
             return true;
         }

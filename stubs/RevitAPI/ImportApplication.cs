@@ -30,7 +30,7 @@ namespace Autodesk.Revit.ApplicationServices
         {
             if (!File.Exists(templateFileName))
                 throw new FileNotFoundException("No family template.", templateFileName);
-            return new Document(Path.GetFileNameWithoutExtension(templateFileName)) { IsFamilyDocument = true };
+            return FamilyFile.Read(templateFileName, Path.GetFileNameWithoutExtension(templateFileName));
         }
     }
 }

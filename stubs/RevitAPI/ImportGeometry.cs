@@ -162,7 +162,7 @@ namespace Autodesk.Revit.DB
     }
 
     /// <summary>A rigid move: origin plus three basis vectors.</summary>
-    public class Transform : APIObject
+    public partial class Transform : APIObject
     {
         public Transform() { Origin = XYZ.Zero; BasisX = XYZ.BasisX; BasisY = XYZ.BasisY; BasisZ = XYZ.BasisZ; }
 
@@ -240,7 +240,7 @@ namespace Autodesk.Revit.DB
     }
 
     /// <summary>A profile (closed loops, the first the outer one) swept along a straight vector.</summary>
-    public class Solid : GeometryObject
+    public partial class Solid : GeometryObject
     {
         private readonly List<List<Curve>> m_loops;
         private readonly XYZ m_sweep;

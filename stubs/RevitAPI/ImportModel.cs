@@ -82,7 +82,7 @@ namespace Autodesk.Revit.DB
         }
     }
 
-    public class WallType : ElementType
+    public partial class WallType : ElementType
     {
         public WallType(Document document) : base(document) { }
     }
@@ -239,7 +239,7 @@ namespace Autodesk.Revit.Creation
     using Autodesk.Revit.DB;
 
     /// <summary>Document-level creation of a project document.</summary>
-    public class Document : ItemFactoryBase
+    public partial class Document : ItemFactoryBase
     {
         internal Document(Autodesk.Revit.DB.Document document) : base(document) { }
 

@@ -17,8 +17,8 @@ namespace AppDataMapToRevit.MappingAppData
         }
 
         /// <summary>
-        /// The current component's section: its polylines from nIndex on, one curve array each (mm → ft, z as
-        /// given), moved by pTransform when one is given.
+        /// The current component's section: its polylines from nIndex on, one curve array each (mm → ft), in the
+        /// component's frame (GetComponentFrame of its handler), moved by pTransform when one is given.
         /// </summary>
         unsafe private void GetProfileData(ref CurveArrArray pProfile, int nIndex = 0, BodyType eBodyType = default(BodyType), Transform pTransform = null)
         {
@@ -28,11 +28,13 @@ namespace AppDataMapToRevit.MappingAppData
                 return;
             }
             List<List<double[]>> listPolylines = m_pcurComponent->Data.Polylines;
+            Transform pToFrame = m_pComponentData.GetComponentFrame().Inverse;
             for (int i = nIndex; i < listPolylines.Count; i++)
             {
                 CurveArray pCurves = new CurveArray();
-                foreach (Curve pCurve in CMappingComponentData.PolylineToCurves(listPolylines[i], 0))
+                foreach (Curve pWorldCurve in CMappingComponentData.PolylineToCurves(listPolylines[i], m_pComponentData.GetBaseElevation()))
                 {
+                    Curve pCurve = pWorldCurve.CreateTransformed(pToFrame);
                     pCurves.Append(null == pTransform ? pCurve : pCurve.CreateTransformed(pTransform));
                 }
                 pProfile.Append(pCurves);

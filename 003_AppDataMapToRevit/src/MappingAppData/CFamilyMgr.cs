@@ -70,7 +70,7 @@ namespace AppDataMapToRevit.MappingAppData
             DelFamily(strFamilyName, rvtCategory);
 
             //先载入族
-            Family pFamily = CRevitDataMgr.GetInstance().LoadFamily(@"Revit\" + strTypeName + @"\" + strTypeName + "-自定义断面.rfa");
+            Family pFamily = CRevitDataMgr.GetInstance().LoadFamily(System.IO.Path.Combine("Revit", strTypeName, strTypeName + "-自定义断面.rfa"));
             if (null == pFamily)
             {
                 return null;
@@ -260,7 +260,7 @@ namespace AppDataMapToRevit.MappingAppData
             DelFamily(strFamilyName, rvtCategory);
 
             //先载入族
-            Family pFamily = CRevitDataMgr.GetInstance().LoadFamily(@"Revit\" + strTypeName + @"\" + strTypeName + "-自定义断面.rfa");
+            Family pFamily = CRevitDataMgr.GetInstance().LoadFamily(System.IO.Path.Combine("Revit", strTypeName, strTypeName + "-自定义断面.rfa"));
             if (null == pFamily)
             {
                 return null;
@@ -397,7 +397,7 @@ namespace AppDataMapToRevit.MappingAppData
             DelFamily(strFamilyName, rvtCategory);
 
             //创建族文档，基于结构基础样板
-            Document pFamilyDoc = revitApp.NewFamilyDocument(CRevitDataMgr.GetInstance().GetSystemPath() + @"Revit\" + strTypeName + @"\" + strTypeName + "-自定义断面.rft");
+            Document pFamilyDoc = revitApp.NewFamilyDocument(CRevitDataMgr.GetInstance().GetSystemPath() + System.IO.Path.Combine("Revit", strTypeName, strTypeName + "-自定义断面.rft"));
 
             //把这个族的材质参数设置为不可修改
             AddFamilyParam(pFamilyDoc);

@@ -3,6 +3,7 @@ using System.Runtime.ExceptionServices;
 using System.Runtime.InteropServices;
 using LBNetProxyServerForTrans;
 using Autodesk.Revit.DB;
+using Autodesk.Revit.DB.Structure;
 using AppDataMapToRevit.UtilityTool;
 
 namespace AppDataMapToRevit.MappingAppData
@@ -80,6 +81,38 @@ namespace AppDataMapToRevit.MappingAppData
                     base.Dispose(false);
                 }
             }
+        }
+
+        /// <summary>
+        /// 梁: a family swept from its section (CreateLinearSymbol_Polyline) placed along its axis, from the centre of
+        /// its section (its first polyline) along its extrusion.
+        /// </summary>
+        public override bool RunAppDataMapping(bool bIsExported)
+        {
+            if (bIsExported)
+                return false;
+            FamilySymbol pSymbol = GetSymbol((strFamily, strType) => CFamilyMgr.GetInstance().CreateLinearSymbol_Polyline(strFamily, strType, "梁", BuiltInCategory.OST_StructuralFraming));
+            if (null == pSymbol)
+                return false;
+            XYZ pStart = GetComponentFrame().Origin;
+            Line pAxis = Line.CreateBound(pStart, pStart + GetExtrusion());
+            FinishInstance(CRevitDataMgr.GetInstance().GetDBDocument().Create.NewFamilyInstance(pAxis, pSymbol, m_BotLevel, StructuralType.Beam));
+            return true;
+        }
+
+        /// <summary>
+        /// The section's frame: x across the axis to its right, y up square to it, z along it, so that the family's
+        /// sweep (drawn from 杆件右 to 杆件左) placed along the axis gives the section back where it is.
+        /// </summary>
+        internal override Transform GetComponentFrame()
+        {
+            XYZ pAlong = GetExtrusion().Normalize();
+            XYZ pAcross = pAlong.CrossProduct(XYZ.BasisZ).Normalize();
+            Transform pFrame = base.GetComponentFrame();
+            pFrame.BasisX = pAcross;
+            pFrame.BasisY = pAcross.CrossProduct(pAlong);
+            pFrame.BasisZ = pAlong;
+            return pFrame;
         }
 
         private void DisposeManaged()

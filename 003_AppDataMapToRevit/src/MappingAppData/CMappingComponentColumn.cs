@@ -3,6 +3,7 @@ using System.Runtime.ExceptionServices;
 using System.Runtime.InteropServices;
 using LBNetProxyServerForTrans;
 using Autodesk.Revit.DB;
+using Autodesk.Revit.DB.Structure;
 using AppDataMapToRevit.UtilityTool;
 
 namespace AppDataMapToRevit.MappingAppData
@@ -46,6 +47,27 @@ namespace AppDataMapToRevit.MappingAppData
                 ((IDisposable)m_pMappingComponentColumn).Dispose();
                 m_pMappingComponentColumn = null;
             }
+        }
+
+        /// <summary>
+        /// 柱: a family of its section (CreateBlockSymbol_Polyline) placed on the bottom level; its base and top are
+        /// those of the component, the top kept from the next level up (the bottom level on the top floor).
+        /// </summary>
+        public override bool RunAppDataMapping(bool bIsExported)
+        {
+            if (bIsExported)
+                return false;
+            FamilySymbol pSymbol = GetSymbol((strFamily, strType) => CFamilyMgr.GetInstance().CreateBlockSymbol_Polyline(strFamily, strType, "柱", BuiltInCategory.OST_StructuralColumns));
+            if (null == pSymbol)
+                return false;
+            XYZ pBase = GetComponentFrame().Origin;
+            FamilyInstance pInstance = CRevitDataMgr.GetInstance().GetDBDocument().Create.NewFamilyInstance(pBase, pSymbol, m_BotLevel, StructuralType.Column);
+            Level pTopLevel = m_TopLevel ?? m_BotLevel;
+            pInstance.get_Parameter(BuiltInParameter.FAMILY_BASE_LEVEL_OFFSET_PARAM).Set(pBase.Z - m_BotLevel.Elevation);
+            pInstance.get_Parameter(BuiltInParameter.FAMILY_TOP_LEVEL_PARAM).Set(pTopLevel.Id);
+            pInstance.get_Parameter(BuiltInParameter.FAMILY_TOP_LEVEL_OFFSET_PARAM).Set(pBase.Z + GetExtrusion().Z - pTopLevel.Elevation);
+            FinishInstance(pInstance);
+            return true;
         }
 
         /// <summary>

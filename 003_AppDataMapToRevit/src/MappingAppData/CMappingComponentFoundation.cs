@@ -1,4 +1,6 @@
 using System;
+using Autodesk.Revit.DB;
+using Autodesk.Revit.DB.Structure;
 
 namespace AppDataMapToRevit.MappingAppData
 {
@@ -66,6 +68,26 @@ namespace AppDataMapToRevit.MappingAppData
         /// </summary>
         public override void beginFamily()
         {
+        }
+
+        /// <summary>
+        /// 基础: a family from the foundation template (CreateFoundationSymbol_Polyline) placed at the top of the
+        /// component, its 基础厚度 the component's height.
+        /// </summary>
+        public override bool RunAppDataMapping(bool bIsExported)
+        {
+            if (bIsExported)
+                return false;
+            FamilySymbol pSymbol = GetSymbol((strFamily, strType) => CFamilyMgr.GetInstance().CreateFoundationSymbol_Polyline(strFamily, strType, "基础", BuiltInCategory.OST_StructuralFoundation));
+            if (null == pSymbol)
+                return false;
+            XYZ pExtrusion = GetExtrusion();
+            FamilyInstance pInstance = UtilityTool.CRevitDataMgr.GetInstance().GetDBDocument().Create.NewFamilyInstance(GetComponentFrame().Origin + pExtrusion, pSymbol, m_BotLevel, StructuralType.Footing);
+            FinishInstance(pInstance);
+            Parameter pThick = pInstance.LookupParameter("基础厚度");
+            if (null != pThick)
+                pThick.Set(pExtrusion.GetLength());
+            return true;
         }
         #endregion
     }

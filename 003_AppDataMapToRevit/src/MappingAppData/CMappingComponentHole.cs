@@ -150,6 +150,22 @@ namespace AppDataMapToRevit.MappingAppData
         }
 
         /// <summary>
+        /// 井坑: its first polyline is its outline on the bottom level, cut by ModifyJinKengInstance into the 满堂基 slab
+        /// of its host GUID.
+        /// </summary>
+        public override unsafe bool RunAppDataMapping(bool bIsExported)
+        {
+            if (bIsExported)
+                return false;
+            stJinKengInfo pInfo = new stJinKengInfo(GetPlanProfile(), m_BotLevel, m_TopLevel);
+            pInfo.AddMj(m_pcurComponent->Data.Host);
+            if (null == m_listJinKengInfo)
+                m_listJinKengInfo = new List<stJinKengInfo>();
+            m_listJinKengInfo.Add(pInfo);
+            return true;
+        }
+
+        /// <summary>
         /// 获取楼板开洞信息
         /// </summary>
         ///<param name="listJKengInfo">

@@ -138,6 +138,49 @@ namespace AppDataMapToRevit.MappingAppData
             }
         }
        
+        /// <summary>
+        /// 门窗: a family of its plan outline (CreateBlockSymbol_Polyline; a window when its template's family names
+        /// 窗 and not 门) placed in its host wall; the wall, the direction of its outline's first side and its 开启方向
+        /// are kept for ModefyInstance.
+        /// </summary>
+        public override unsafe bool RunAppDataMapping(bool bIsExported)
+        {
+            if (bIsExported)
+                return false;
+            LBIMKernel.LbimComponent pData = m_pcurComponent->Data;
+            Wall pWall = CMappingComponentWall.GetInstance().GetRvtWallByGUID(std.NativeString.FromString(pData.Host, pData)) as Wall;
+            if (null == pWall)
+            {
+                m_strLogMsg = "未找到所在墙";
+                return false;
+            }
+            string strFamily = m_pcurTemplateComponent->Data.Family;
+            bool bWindow = strFamily.Contains("窗") && !strFamily.Contains("门");
+            FamilySymbol pSymbol = GetSymbol((strFamilyName, strType) => CFamilyMgr.GetInstance().CreateBlockSymbol_Polyline(strFamilyName, strType,
+                bWindow ? "窗" : "门", bWindow ? BuiltInCategory.OST_Windows : BuiltInCategory.OST_Doors));
+            if (null == pSymbol)
+                return false;
+            Transform pFrame = GetComponentFrame();
+            FamilyInstance pInstance = AppDataMapToRevit.UtilityTool.CRevitDataMgr.GetInstance().GetDBDocument().Create.NewFamilyInstance(
+                pFrame.Origin, pSymbol, pWall, m_BotLevel, Autodesk.Revit.DB.Structure.StructuralType.NonStructural);
+            FinishInstance(pInstance);
+            string strOpenDirection;
+            pData.Params.TryGetValue("开启方向", out strOpenDirection);
+            m_dicOpeningInfo[pInstance] = new stOpeningInfo(pWall, null, pFrame.BasisX, strOpenDirection, (ELBIMComponentType)pData.Code);
+            return true;
+        }
+
+        /// <summary>The outline's frame: x along its first side, y square to it in plan, origin its centre.</summary>
+        internal override unsafe Transform GetComponentFrame()
+        {
+            List<double[]> listOutline = m_pcurComponent->Data.Polylines[0];
+            XYZ pSide = new XYZ(listOutline[1][0] - listOutline[0][0], listOutline[1][1] - listOutline[0][1], 0).Normalize();
+            Transform pFrame = base.GetComponentFrame();
+            pFrame.BasisX = pSide;
+            pFrame.BasisY = XYZ.BasisZ.CrossProduct(pSide);
+            return pFrame;
+        }
+
         public override void ModefyInstance()//更改洞口方向，添加孔
         {
             #region modify the opening's direction

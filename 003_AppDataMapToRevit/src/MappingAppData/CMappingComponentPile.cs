@@ -76,6 +76,23 @@ namespace AppDataMapToRevit.MappingAppData
 
             return true;
         }
+
+        /// <summary>
+        /// 桩: a family of its section (CreateBlockSymbol_Polyline, category and template from GetFamilyInfo) placed
+        /// at its bottom.
+        /// </summary>
+        public override bool RunAppDataMapping(bool bIsExported)
+        {
+            if (bIsExported)
+                return false;
+            stFamilyInfo pInfo = new stFamilyInfo();
+            GetFamilyInfo(pInfo);
+            FamilySymbol pSymbol = GetSymbol((strFamily, strType) => CFamilyMgr.GetInstance().CreateBlockSymbol_Polyline(strFamily, strType, pInfo.m_TypeName, pInfo.m_Category));
+            if (null == pSymbol)
+                return false;
+            FinishInstance(UtilityTool.CRevitDataMgr.GetInstance().GetDBDocument().Create.NewFamilyInstance(GetComponentFrame().Origin, pSymbol, m_BotLevel, Autodesk.Revit.DB.Structure.StructuralType.Footing));
+            return true;
+        }
         #endregion
     }
 }

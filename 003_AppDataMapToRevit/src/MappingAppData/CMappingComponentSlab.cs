@@ -136,6 +136,33 @@ namespace AppDataMapToRevit.MappingAppData
         }
 
         /// <summary>
+        /// 板: its first polyline is its outline on the bottom level. A slab with a host is an opening in that slab
+        /// (kept for ModifySlabOpeneingInstance); any other is a floor of the document's first floor type, kept under
+        /// its GUID.
+        /// </summary>
+        public override unsafe bool RunAppDataMapping(bool bIsExported)
+        {
+            if (bIsExported)
+                return false;
+            LBIMKernel.LbimComponent pData = m_pcurComponent->Data;
+            if (!string.IsNullOrEmpty(pData.Host))
+            {
+                if (null == m_dicOpeningInfo)
+                    m_dicOpeningInfo = new List<stSlabOpeningInfo>();
+                m_dicOpeningInfo.Add(new stSlabOpeningInfo(GetManTangJiByGuid(pData.Host), GetPlanProfile(), m_BotLevel, m_TopLevel, 0));
+                return true;
+            }
+            Document pDocument = AppDataMapToRevit.UtilityTool.CRevitDataMgr.GetInstance().GetDBDocument();
+            FloorType pFloorType = AppDataMapToRevit.UtilityTool.CRevitDataMgr.GetInstance().FindElement(pDocument, typeof(FloorType), "") as FloorType;
+            Floor pFloor = pDocument.Create.NewFloor(GetPlanProfile(), pFloorType, m_BotLevel, true);
+            m_mapGuidManJi[pData.Guid] = pFloor;
+            AddParam(pFloor, BuiltInCategory.OST_Floors);
+            ModifyParamVal(pFloor);
+            InsertCopyElementId(pFloor.Id);
+            return true;
+        }
+
+        /// <summary>
         /// 获取楼板开洞信息
         /// </summary>
         ///<param name="dicOpeningInfo">

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using LBNetProxyServerForTrans;
 using Autodesk.Revit.DB;
 using AppDataMapToRevit.UtilityTool;
@@ -199,6 +200,48 @@ namespace AppDataMapToRevit.MappingAppData
         }
 
         /// <summary>
+        /// 墙: its first polyline is its path at its bottom (open, x, y, z, bulge in mm), its extrusion its height; the
+        /// wall is made from that profile (CreateNonRectangularWall) with the wall type of its template, its base offset
+        /// the lowest point of the path.
+        /// </summary>
+        public override unsafe bool RunAppDataMapping(bool bIsExported)
+        {
+            if (bIsExported)
+                return false;
+            List<double[]> listPath = m_pcurComponent->Data.Polylines[0];
+            double dBase = m_BotLevel.Elevation;
+            List<Curve> curveTopList = PolylineToCurves(listPath, dBase + GetExtrusion().Z).GetRange(0, listPath.Count - 1);
+            List<Curve> curveBotList = PolylineToCurves(listPath, dBase).GetRange(0, listPath.Count - 1);
+            WallType pWallType = GetWallType();
+            if (null == pWallType)
+            {
+                m_strLogMsg = "未能创建构件,没有墙类型";
+                return false;
+            }
+            return CreateNonRectangularWall(curveTopList, curveBotList, pWallType, listPath.Min(v => v[2]) * 0.0032808398950131);
+        }
+
+        // The wall type named after the template (family_type), else a copy of the document's first one with one
+        // layer as thick as the template's 厚度 (mm).
+        private unsafe WallType GetWallType()
+        {
+            Document pDocument = CRevitDataMgr.GetInstance().GetDBDocument();
+            string strKey = GetFamilySymbolKey();
+            WallType pWallType = CRevitDataMgr.GetInstance().FindElement(pDocument, typeof(WallType), strKey) as WallType;
+            WallType pFirst = CRevitDataMgr.GetInstance().FindElement(pDocument, typeof(WallType), "") as WallType;
+            if (null != pWallType || null == pFirst)
+            {
+                return pWallType;
+            }
+            string strThick;
+            m_pcurTemplateComponent->Data.Params.TryGetValue("厚度", out strThick);
+            double dThick = Convert.ToDouble(strThick, System.Globalization.CultureInfo.InvariantCulture) * 0.0032808398950131;
+            pWallType = pFirst.Duplicate(strKey) as WallType;
+            pWallType.SetCompoundStructure(CompoundStructure.CreateSingleLayerCompoundStructure(MaterialFunctionAssignment.Structure, dThick, CRevitDataMgr.GetInstance().GetMaterialId(m_pcurComponent->Data.Code)));
+            return pWallType;
+        }
+
+        /// <summary>
         /// 创建RVT构件墙（非矩形）
         /// </summary>
         /// <param name="curveTopList">墙顶面轮廓线.</param>
@@ -233,8 +276,8 @@ namespace AppDataMapToRevit.MappingAppData
                 return false;
             }
             // The left edge runs from bottom to top, and the right edge below runs from top to
-            // bottom. Together they close the loop in one direction, so the bottom curves must be
-            // ordered right to left.
+            // bottom; both lists run from left to right, as their first start points and last end
+            // points make the edges.
             Curve leftCurve = Line.CreateBound(botleft, topleft);
 
             XYZ topright = curveTopList[iTopCount - 1].GetEndPoint(1);
