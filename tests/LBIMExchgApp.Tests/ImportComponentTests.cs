@@ -145,5 +145,68 @@ namespace LBIMExchgApp.Tests
             Near(new XYZ(500 * Ft, 500 * Ft, z1 + 3000 * Ft), openings[0].BoundaryCurves[0].GetEndPoint(0));
             Near(new XYZ(4500 * Ft, 4500 * Ft, z1 + 3000 * Ft), openings[1].BoundaryCurves[0].GetEndPoint(0));
         }
+        [Theory]
+        [InlineData(6000, 0)]
+        [InlineData(0, 6000)]
+        [InlineData(-6000, 0)]
+        public void BeamSectionComesBackUnmirroredWhateverItsDirection(double dx, double dy)
+        {
+            // An L section (across, up) drawn square to the beam at its start, across being x or y by direction.
+            double[][] section = { new double[] { 0, 0 }, new double[] { 300, 0 }, new double[] { 300, 100 }, new double[] { 100, 100 }, new double[] { 100, 500 }, new double[] { 0, 500 } };
+            List<double[]> polyline = section.Select(v => dx != 0 ? new[] { 0, v[0], v[1], 0 } : new[] { v[0], 0, v[1], 0 }).ToList();
+            LbimProjectModel model = Model();
+            Add(model, "b1", 900, "F1", "异形梁", "L1", polyline, new double[] { dx, dy, 0 });
+            Document doc = Import(model);
+
+            FamilyInstance beam = Instance(doc, BuiltInCategory.OST_StructuralFraming);
+            XYZ dir = new XYZ(dx, dy, 0).Normalize();
+            IEnumerable<string> Across(IEnumerable<XYZ> points) => points.Select(p => p - dir * p.DotProduct(dir)).Select(p => p.X.ToString("F6") + "," + p.Y.ToString("F6") + "," + p.Z.ToString("F6")).OrderBy(k => k);
+            Solid solid = (Solid)beam.get_Geometry(new Options()).Single();
+            List<XYZ> sides = solid.Faces.Cast<Face>().OfType<PlanarFace>().Where(f => System.Math.Abs(f.FaceNormal.DotProduct(dir)) < 1e-9).Select(f => f.Origin).ToList();
+            Assert.Equal(Across(polyline.Select(v => new XYZ(v[0] * Ft, v[1] * Ft, v[2] * Ft + 500 * Ft))), Across(sides));
+        }
+
+        [Fact]
+        public void OnTheTopFloorAColumnTopsOutOnItsOwnLevelAndAWallKeepsItsBaseOffset()
+        {
+            LbimProjectModel model = Model();
+            Add(model, "c1", 700, "F2", "矩形柱", "KZ1", Rect(0, 0, 400, 400, -50), new double[] { 0, 0, 3000 });
+            Add(model, "w1", 800, "F2", "砼墙", "Q200", Poly(new double[] { 0, 0, 200, 0 }, new double[] { 0, 5000, 200, 0 }), new double[] { 0, 0, 2800 });
+            Document doc = Import(model);
+            Level l2 = doc.Elements.OfType<Level>().Single(l => l.Name == "2(标准层)");
+
+            FamilyInstance column = Instance(doc, BuiltInCategory.OST_StructuralColumns);
+            Assert.Equal(l2.Id, column.LevelId);
+            Assert.Equal(l2.Id, column.get_Parameter(BuiltInParameter.FAMILY_TOP_LEVEL_PARAM).AsElementId());
+            Assert.Equal(-50 * Ft, column.get_Parameter(BuiltInParameter.FAMILY_BASE_LEVEL_OFFSET_PARAM).AsDouble(), 9);
+            Assert.Equal(2950 * Ft, column.get_Parameter(BuiltInParameter.FAMILY_TOP_LEVEL_OFFSET_PARAM).AsDouble(), 9);
+            Wall wall = Assert.Single(doc.Elements.OfType<Wall>());
+            Assert.Equal(200 * Ft, wall.get_Parameter(BuiltInParameter.WALL_BASE_OFFSET).AsDouble(), 9);
+            Near(new XYZ(0, 0, 3700 * Ft), wall.Profile[0].GetEndPoint(0));
+            Near(new XYZ(0, 5000 * Ft, 6500 * Ft), wall.Profile[1].GetEndPoint(1));
+        }
+
+        [Theory]
+        [InlineData(true, "1", 1800, true, true)]
+        [InlineData(true, "3", 1802, true, false)]
+        [InlineData(false, null, 1802, true, true)]
+        [InlineData(false, "2", 1800, true, false)]
+        public void DoorIsTurnedToItsOutlineThenFlippedByItsOpenDirection(bool alongWall, string openDirection, int code, bool handFlipped, bool facingFlipped)
+        {
+            LbimProjectModel model = Model();
+            Add(model, "w1", 800, "F1", "砼墙", "Q200", Poly(new double[] { 0, 0, 0, 0 }, new double[] { 6000, 0, 0, 0 }), new double[] { 0, 0, 3000 });
+            List<double[]> outline = alongWall ? Rect(1000, -100, 2000, 100, 0) : Rect(2000, 100, 1000, -100, 0);
+            LbimComponent door = Add(model, "d1", code, "F1", "门", "M1", outline, new double[] { 0, 0, 2100 }, "w1");
+            if (openDirection != null)
+                door.Params["开启方向"] = openDirection;
+            model.ComponentTypes.Add(new LbimComponentType { Code = 19, Name = "门", SubTypes = { new LbimComponentType { Code = 1800, Name = "门" } } });
+            Document doc = Import(model);
+
+            FamilyInstance instance = Instance(doc, BuiltInCategory.OST_Doors);
+            Assert.Equal(handFlipped, instance.HandFlipped);
+            Assert.Equal(facingFlipped, instance.FacingFlipped);
+            Near(new XYZ(1000 * Ft, -100 * Ft, 500 * Ft), Box(instance).Min);
+            Assert.Equal(code == 1802 ? 1 : 0, InstanceVoidCutUtils.GetCuttingVoidInstances(doc.Elements.OfType<Wall>().Single()).Count);
+        }
     }
 }
