@@ -1,5 +1,5 @@
 using System;
-using RENLEVO.Interface;
+using LBIM.Interface;
 using LBIMEXPIMP.Interface;
 
 namespace RVTMapping

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
-using RENLEVO.Interface;
-using RENLEVO.Product;
+using LBIM.Interface;
+using LBIM.Product;
 using LBIMEXPIMP.Interface;
 
 namespace RVTMapping

@@ -5,8 +5,8 @@ using System.Linq;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.Mechanical;
 using Autodesk.Revit.DB.Structure;
-using RENLEVO.DomainResource;
-using RENLEVO.Product;
+using LBIM.DomainResource;
+using LBIM.Product;
 
 namespace RVTMapping
 {

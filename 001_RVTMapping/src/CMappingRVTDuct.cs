@@ -5,8 +5,8 @@ using System.Collections.Generic;
 
 using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.Mechanical;
-using RENLEVO.Product;
-using RENLEVO.DomainResource;
+using LBIM.Product;
+using LBIM.DomainResource;
 
 namespace RVTMapping
 {

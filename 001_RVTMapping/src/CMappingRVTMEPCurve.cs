@@ -9,7 +9,7 @@ namespace RVTMapping
 {
 	partial class CMappingRVTMEPCurve : CMappingRVTElement
 	{
-		unsafe protected RENLEVO.Product.CLBIMTemplateComponent* m_pCurveTComp;
+		unsafe protected LBIM.Product.CLBIMTemplateComponent* m_pCurveTComp;
 		protected double m_dRotationAngle;
 		protected string m_strSystemCode;
 
@@ -301,12 +301,12 @@ namespace RVTMapping
 			return true;
 		}
 
-		protected virtual unsafe RENLEVO.Product.CLBIMComponentElement* GetRENLEVONormalFitting(Element pElement, string strFloorId)
+		protected virtual unsafe LBIM.Product.CLBIMComponentElement* GetRENLEVONormalFitting(Element pElement, string strFloorId)
 		{
 			return null;
 		}
 
-		protected virtual unsafe RENLEVO.Product.CLBIMComponentElement* GetRENLEVOGeometryFitting(Element pElement, string strFloorId)
+		protected virtual unsafe LBIM.Product.CLBIMComponentElement* GetRENLEVOGeometryFitting(Element pElement, string strFloorId)
 		{
 			return null;
 		}

@@ -3,8 +3,8 @@ using System.Collections.Generic;
 
 using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.Mechanical;
-using RENLEVO.DomainResource;
-using RENLEVO.Product;
+using LBIM.DomainResource;
+using LBIM.Product;
 
 namespace RVTMapping
 {
@@ -178,7 +178,7 @@ namespace RVTMapping
         /// The default implementation leaves both outputs untouched, so callers must set defaults
         /// before calling it unless a subclass overrides it.
         /// </summary>
-        protected virtual unsafe void GetRENLEVONodeType(ELBIMDomainType* eDomain, ELBIMComponentType* eType)
+        protected override unsafe void GetLBIMNodeType(ELBIMDomainType* eDomain, ELBIMComponentType* eType)
         {
         }
 

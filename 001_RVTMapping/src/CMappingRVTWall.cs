@@ -25,6 +25,14 @@ namespace RVTMapping
         private CMappingRVTWallHole m_cMappingWallHole;
         private CMappingRVTWallDecoration m_cMappingWallDecoration;
         private sCompoundStructureLayerInfo m_sRvtWallLayerInfo;
+        public CMappingRVTWall()
+        {
+            m_listMultiWallInfo = new List<sMultiWallInfo>();
+            m_cMappingDoorWindow = new CMappingRVTDoorWindow();
+            m_cMappingWallHole = new CMappingRVTWallHole();
+            m_cMappingWallDecoration = new CMappingRVTWallDecoration();
+            m_sRvtWallLayerInfo = null;
+        }
         protected override LBIM.Product.ELBIMComponentType GetLBIMGeometryType()
         {
             return LBIM.Product.ELBIMComponentType.LBIM_COMPONENT_ARC_WALL;

@@ -3,8 +3,8 @@ using System.Collections.Generic;
 
 using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.Electrical;
-using RENLEVO.DomainResource;
-using RENLEVO.Product;
+using LBIM.DomainResource;
+using LBIM.Product;
 
 namespace RVTMapping
 {

@@ -85,6 +85,7 @@ namespace LBIMKernel
     {
         [JsonProperty("guid")] public string Guid = "";
         [JsonProperty("code")] public int Code;
+        [JsonProperty("domain")] public int Domain;
         [JsonProperty("floor")] public string Floor = "";
         [JsonProperty("template")] public string Template = "";
         [JsonProperty("params")] public Dictionary<string, string> Params = new Dictionary<string, string>();

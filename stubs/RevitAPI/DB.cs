@@ -185,7 +185,7 @@ namespace Autodesk.Revit.DB
         public XYZ Point { get; set; }
     }
 
-    public class Options : APIObject
+    public partial class Options : APIObject
     {
         public bool ComputeReferences { get; set; }
         public View View { get; set; }
@@ -267,7 +267,7 @@ namespace Autodesk.Revit.DB
         public void Dispose() { }
     }
 
-    public class ElementType : Element
+    public partial class ElementType : Element
     {
         public ElementType(Document document) : base(document) { }
 
@@ -327,7 +327,7 @@ namespace Autodesk.Revit.DB
         public Element Host { get; set; }
     }
 
-    public class HostObject : Element
+    public partial class HostObject : Element
     {
         public HostObject(Document document) : base(document) { }
     }

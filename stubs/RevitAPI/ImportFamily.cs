@@ -105,7 +105,7 @@ namespace Autodesk.Revit.DB
         }
 
         public IList<FamilyParameter> Parameters { get { return m_parameters; } }
-        public IEnumerable<FamilyType> Types { get { return m_types; } }
+        public FamilyTypeSet Types { get { return new FamilyTypeSet(m_types); } }
         public FamilyType CurrentType { get; set; }
 
         public FamilyParameter get_Parameter(string name) { return m_parameters.FirstOrDefault(p => p.Definition.Name == name); }

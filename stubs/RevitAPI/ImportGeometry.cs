@@ -12,7 +12,7 @@ namespace Autodesk.Revit.DB
     {
     }
 
-    public abstract class Curve : GeometryObject
+    public abstract partial class Curve : GeometryObject
     {
         public abstract XYZ GetEndPoint(int index);
 
@@ -24,7 +24,7 @@ namespace Autodesk.Revit.DB
         public abstract Curve CreateTransformed(Transform transform);
     }
 
-    public class Line : Curve
+    public partial class Line : Curve
     {
         private readonly XYZ m_start;
         private readonly XYZ m_end;
@@ -80,7 +80,7 @@ namespace Autodesk.Revit.DB
         public XYZ Center { get; private set; }
         public double Radius { get; private set; }
         // The side of the arc's plane its angles are measured on (either; Tessellate follows the point on the arc).
-        internal XYZ Normal { get; private set; }
+        public XYZ Normal { get; private set; }
 
         internal XYZ PointOnArc { get { return m_onArc; } }
 
@@ -162,7 +162,7 @@ namespace Autodesk.Revit.DB
     }
 
     /// <summary>A rigid move: origin plus three basis vectors.</summary>
-    public class Transform : APIObject
+    public partial class Transform : APIObject
     {
         public Transform() { Origin = XYZ.Zero; BasisX = XYZ.BasisX; BasisY = XYZ.BasisY; BasisZ = XYZ.BasisZ; }
 
@@ -214,7 +214,7 @@ namespace Autodesk.Revit.DB
         public IEnumerator GetEnumerator() { return m_items.GetEnumerator(); }
     }
 
-    public class Face : GeometryObject
+    public partial class Face : GeometryObject
     {
         internal Face(Element owner) { Reference = owner == null ? null : new Reference(owner); }
 
@@ -265,8 +265,9 @@ namespace Autodesk.Revit.DB
                     return faces;
                 XYZ dir = m_sweep.Normalize();
                 XYZ start = m_loops[0][0].GetEndPoint(0);
-                faces.m_faces.Add(new PlanarFace(m_owner, dir.Negate(), start));
-                faces.m_faces.Add(new PlanarFace(m_owner, dir, start + m_sweep));
+                Transform up = Transform.CreateTranslation(m_sweep);
+                faces.m_faces.Add(new PlanarFace(m_owner, dir.Negate(), start) { m_edgeLoops = m_loops });
+                faces.m_faces.Add(new PlanarFace(m_owner, dir, start + m_sweep) { m_edgeLoops = m_loops.Select(l => l.Select(c => c.CreateTransformed(up)).ToList()).ToList() });
                 foreach (List<Curve> loop in m_loops)
                 {
                     // Outward side normals: tangent × sweep for a loop turning anticlockwise about the sweep.
@@ -275,13 +276,20 @@ namespace Autodesk.Revit.DB
                     {
                         Line line = curve as Line;
                         if (line != null)
-                            faces.m_faces.Add(new PlanarFace(m_owner, line.Direction.CrossProduct(dir).Normalize() * turn, line.GetEndPoint(0)));
+                            faces.m_faces.Add(new PlanarFace(m_owner, line.Direction.CrossProduct(dir).Normalize() * turn, line.GetEndPoint(0)) { m_edgeLoops = SideLoop(line, m_sweep) });
                         else
                             faces.m_faces.Add(new Face(m_owner));
                     }
                 }
                 return faces;
             }
+        }
+
+        // The side face over a line: the line, up the sweep, the line back, down again.
+        private static List<List<Curve>> SideLoop(Line line, XYZ sweep)
+        {
+            XYZ p = line.GetEndPoint(0), q = line.GetEndPoint(1);
+            return new List<List<Curve>> { new List<Curve> { line, Line.CreateBound(q, q + sweep), Line.CreateBound(q + sweep, p + sweep), Line.CreateBound(p + sweep, p) } };
         }
 
         public double Volume
@@ -356,7 +364,7 @@ namespace Autodesk.Revit.DB
         /// <summary>The element's geometry, or null when it has none.</summary>
         public GeometryElement get_Geometry(Options options)
         {
-            IList<GeometryObject> objects = GetGeometryObjects();
+            IList<GeometryObject> objects = GetGeometryObjects() ?? GetHostGeometry(options);
             if (objects == null)
                 return null;
             if (options != null && options.ComputeReferences)

@@ -82,7 +82,7 @@ namespace Autodesk.Revit.DB
         }
     }
 
-    public class WallType : ElementType
+    public partial class WallType : HostObjAttributes
     {
         public WallType(Document document) : base(document) { }
     }

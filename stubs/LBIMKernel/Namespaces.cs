@@ -1,0 +1,21 @@
+// Stand-in for native libraries the export (001) names only in using directives: empty namespaces.
+namespace LBIM { internal static class NamespaceAnchor { } }
+namespace LBIM.Engine { internal static class NamespaceAnchor { } }
+namespace LBIM.Geometry { internal static class NamespaceAnchor { } }
+namespace LBIM.Foundation { internal static class NamespaceAnchor { } }
+namespace LBIM.GeometryBasicResource { internal static class NamespaceAnchor { } }
+namespace LBIM.NumericResource { internal static class NamespaceAnchor { } }
+namespace LBIM.Service { internal static class NamespaceAnchor { } }
+namespace LBIM.Enumerations { internal static class NamespaceAnchor { } }
+namespace LBIM.Metadata { internal static class NamespaceAnchor { } }
+namespace LBIM.APIAdapt { internal static class NamespaceAnchor { } }
+namespace MIMP.Encapsulation { internal static class NamespaceAnchor { } }
+namespace Project { internal static class NamespaceAnchor { } }
+namespace MyRxData { internal static class NamespaceAnchor { } }
+namespace CmdReviseLinear { internal static class NamespaceAnchor { } }
+namespace CmdReviseRebarID { internal static class NamespaceAnchor { } }
+namespace CmdReviseCurveArray { internal static class NamespaceAnchor { } }
+namespace CmdReviseLightFlr { internal static class NamespaceAnchor { } }
+namespace CmdReviseCopyComp { internal static class NamespaceAnchor { } }
+namespace AppEntry { internal static class NamespaceAnchor { } }
+namespace RVTOperation { internal static class NamespaceAnchor { } }
