@@ -301,7 +301,7 @@ namespace RVTMapping
                 pDictTemp.Add("250", "De250");
                 pDictTemp.Add("275", "De280");
                 pDictTemp.Add("300", "De315");
-                pDictTemp.Add("325", "De335");
+                pDictTemp.Add("325", "De355");
                 pDictTemp.Add("400", "De400");
                 pDictTemp.Add("450", "De450");
                 pDictTemp.Add("500", "De500");
@@ -452,9 +452,9 @@ namespace RVTMapping
                 pDictTemp.Add("De250", "22.7");
                 pDictTemp.Add("De280", "25.4");
                 pDictTemp.Add("De315", "28.6");
-                // The cast iron diameter table produces "De335", "De450", "De500", "De560" and
-                // "De630", none of which appear in this thickness table, so those sizes cannot be
-                // fully mapped.
+                // The cast iron diameter table produces "De450", "De500", "De560" and "De630",
+                // none of which appear in this thickness table, so those sizes cannot be fully
+                // mapped.
                 pDictTemp.Add("De355", "32.3");
                 pDictTemp.Add("De400", "36.4");
                 m_dictPipeThickness.Add((int)EPipeMaterialType.PMT_Cast_Iron, pDictTemp);

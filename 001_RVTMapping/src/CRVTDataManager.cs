@@ -272,9 +272,9 @@ namespace RVTMapping
                     if (MaterialFunctionAssignment.Insulation == iFunction)
                     {
                         pInfo.m_dUpperEnvelopeBWCTH += dLayerWidth;
-                        if (string.IsNullOrEmpty(pInfo.m_strLowerBWCName))
+                        if (string.IsNullOrEmpty(pInfo.m_strUpperBWCName))
                         {
-                            pInfo.m_strLowerBWCName = strLayerName;
+                            pInfo.m_strUpperBWCName = strLayerName;
                         }
                     }
                     continue;
