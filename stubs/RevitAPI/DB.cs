@@ -267,7 +267,7 @@ namespace Autodesk.Revit.DB
         public void Dispose() { }
     }
 
-    public partial class ElementType : Element
+    public class ElementType : Element
     {
         public ElementType(Document document) : base(document) { }
 
@@ -327,7 +327,7 @@ namespace Autodesk.Revit.DB
         public Element Host { get; set; }
     }
 
-    public partial class HostObject : Element
+    public class HostObject : Element
     {
         public HostObject(Document document) : base(document) { }
     }
