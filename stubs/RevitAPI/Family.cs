@@ -52,25 +52,6 @@ namespace Autodesk.Revit.DB
         }
     }
 
-    public partial class Transform
-    {
-        /// <summary>The inverse of a transform with an orthonormal basis (mirrored or not).</summary>
-        public Transform Inverse
-        {
-            get
-            {
-                Transform t = new Transform
-                {
-                    BasisX = new XYZ(BasisX.X, BasisY.X, BasisZ.X),
-                    BasisY = new XYZ(BasisX.Y, BasisY.Y, BasisZ.Y),
-                    BasisZ = new XYZ(BasisX.Z, BasisY.Z, BasisZ.Z),
-                };
-                t.Origin = t.OfVector(Origin).Negate();
-                return t;
-            }
-        }
-    }
-
     public partial class Solid
     {
         internal Solid Transformed(Transform t)
@@ -82,13 +63,6 @@ namespace Autodesk.Revit.DB
     public static class SolidUtils
     {
         public static Solid CreateTransformed(Solid solid, Transform transform) { return solid.Transformed(transform); }
-    }
-
-    public class LocationCurve : Location
-    {
-        public LocationCurve(Curve curve) { Curve = curve; }
-
-        public Curve Curve { get; set; }
     }
 
     public partial class FamilyInstance
@@ -127,65 +101,24 @@ namespace Autodesk.Revit.DB
         }
     }
 
-    public class FloorType : ElementType
-    {
-        public FloorType(Document document) : base(document) { }
-    }
-
     public partial class Floor
     {
         public ElementId LevelId { get; internal set; }
         public CurveArray Profile { get; internal set; }
     }
 
-    public enum MaterialFunctionAssignment { None = 0, Structure = 1, Substrate = 2, Insulation = 3, Finish1 = 4, Finish2 = 5, Membrane = 6, StructuralDeck = 7 }
-
-    public class CompoundStructureLayer : APIObject
-    {
-        public CompoundStructureLayer(double width, MaterialFunctionAssignment function, ElementId materialId)
-        {
-            Width = width;
-            Function = function;
-            MaterialId = materialId;
-        }
-
-        public double Width { get; set; }
-        public MaterialFunctionAssignment Function { get; set; }
-        public ElementId MaterialId { get; set; }
-    }
-
-    public class CompoundStructure : APIObject
-    {
-        private readonly List<CompoundStructureLayer> m_layers = new List<CompoundStructureLayer>();
-
-        public static CompoundStructure CreateSingleLayerCompoundStructure(MaterialFunctionAssignment layerFunction, double width, ElementId materialId)
-        {
-            CompoundStructure structure = new CompoundStructure();
-            structure.m_layers.Add(new CompoundStructureLayer(width, layerFunction, materialId));
-            return structure;
-        }
-
-        public IList<CompoundStructureLayer> GetLayers() { return m_layers.ToList(); }
-
-        public double GetWidth() { return m_layers.Sum(l => l.Width); }
-    }
-
     /// <summary>A wall type keeps its layers; its width is theirs.</summary>
     public partial class WallType
     {
-        private CompoundStructure m_structure;
+        public double Width { get { return CompoundStructure == null ? 0 : CompoundStructure.GetWidth(); } }
 
-        public double Width { get { return m_structure == null ? 0 : m_structure.GetWidth(); } }
-
-        public CompoundStructure GetCompoundStructure() { return m_structure; }
-
-        public void SetCompoundStructure(CompoundStructure structure) { m_structure = structure; }
+        public void SetCompoundStructure(CompoundStructure structure) { CompoundStructure = structure; }
 
         public ElementType Duplicate(string name)
         {
             if (Document.Elements.OfType<WallType>().Any(t => t.Name == name))
                 throw new ArgumentException("A wall type named " + name + " exists already.");
-            return new WallType(Document) { Name = name, Category = Category, m_structure = m_structure };
+            return new WallType(Document) { Name = name, Category = Category, CompoundStructure = CompoundStructure };
         }
     }
 }
