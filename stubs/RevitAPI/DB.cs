@@ -167,7 +167,7 @@ namespace Autodesk.Revit.DB
         }
     }
 
-    public class ParameterSet : APIObject, IEnumerable
+    public partial class ParameterSet : APIObject, IEnumerable
     {
         internal readonly List<Parameter> m_items = new List<Parameter>();
 
@@ -185,7 +185,7 @@ namespace Autodesk.Revit.DB
         public XYZ Point { get; set; }
     }
 
-    public class Options : APIObject
+    public partial class Options : APIObject
     {
         public bool ComputeReferences { get; set; }
         public View View { get; set; }

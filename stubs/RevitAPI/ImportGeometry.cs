@@ -240,7 +240,7 @@ namespace Autodesk.Revit.DB
     }
 
     /// <summary>A profile (closed loops, the first the outer one) swept along a straight vector.</summary>
-    public class Solid : GeometryObject
+    public partial class Solid : GeometryObject
     {
         private readonly List<List<Curve>> m_loops;
         private readonly XYZ m_sweep;

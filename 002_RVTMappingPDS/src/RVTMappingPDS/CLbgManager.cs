@@ -3,6 +3,8 @@ using System.Collections.Generic;
 using System.Linq;
 using System.IO;
 using RVTMappingPDS;
+using NativeLayouts;
+using TordaTra;
 
 namespace RVTMappingPDS
 {

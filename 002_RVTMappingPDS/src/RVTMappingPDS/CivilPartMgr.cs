@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using Autodesk.Revit.DB;
 using DorneRa;
 
 namespace RVTMappingPDS
@@ -88,6 +89,29 @@ namespace RVTMappingPDS
             return bRet;
         }
 
+
+        /// <summary>
+        /// 构件类型映射的部品（类别、族、类型相同的映射项所选部品）；无映射时为"".
+        /// </summary>
+        public string GetMappedPart(Element pElem)
+        {
+            ElementType pType = pElem.Document.GetElement(pElem.GetTypeId()) as ElementType;
+            if (null == m_RvtTypeMappedPartInfoList || null == pType || null == pType.Category)
+            {
+                return "";
+            }
+            RVTCategoryMappedData data = m_RvtTypeMappedPartInfoList.Find(d => d.CategoryName == pType.Category.Name
+                && d.FamilyName == (pType.FamilyName ?? "") && d.ElementTypeName == pType.Name);
+            return null == data ? "" : data.SelectedPartNode;
+        }
+
+        /// <summary>
+        /// 土建模式只导出所映射部品要导出的构件；其他模式全部导出.
+        /// </summary>
+        public bool IsElementExport(Element pElem)
+        {
+            return !m_bCivil || IsPartExport(GetMappedPart(pElem));
+        }
 
         /// <summary>
         /// The class holds only references to collections supplied by the caller, so there is
