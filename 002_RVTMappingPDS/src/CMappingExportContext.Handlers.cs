@@ -83,7 +83,12 @@ partial class CMappingExportContext
         {
             return;
         }
-        string strFloorID = m_bPolymeshExecuted ? MappingFloor() : null;
+        // The floor from the element's own level (or its host's), else through MappingFloor.
+        string strFloorID = m_bPolymeshExecuted ? CRVTDataManager.GetInstancePtr().GetHostFloorID(m_pRVTElement) : null;
+        if (m_bPolymeshExecuted && string.IsNullOrEmpty(strFloorID))
+        {
+            strFloorID = MappingFloor();
+        }
         if (!string.IsNullOrEmpty(strFloorID) && CRVTDataManager.GetInstancePtr().IsExport(strFloorID)
             && CivilPartMgr.GetInstancePtr().IsElementExport(m_pRVTElement))
         {

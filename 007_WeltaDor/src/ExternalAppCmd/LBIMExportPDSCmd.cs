@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
@@ -24,7 +25,23 @@ namespace ExternalAppCmd
             {
                 return Result.Cancelled;
             }
-            UIApplication app = cmdData.Application;
+            return ExportPDS(cmdData.Application, ChoosePDSPath);
+        }
+
+        /// <summary>
+        /// 包路径（保存对话框），取消时为null.
+        /// </summary>
+        private static string ChoosePDSPath(Document doc)
+        {
+            SaveFileDialog dlg = new SaveFileDialog { Filter = "PDS|*.pds", FileName = doc.Title };
+            return DialogResult.OK == dlg.ShowDialog() ? dlg.FileName : null;
+        }
+
+        /// <summary>
+        /// 证书检查之后的导出.
+        /// </summary>
+        public static Result ExportPDS(UIApplication app, Func<Document, string> choosePath)
+        {
             IAppDataMappingExtMgr pMgr = new CAppDataMappingExtMgr();
             try
             {
@@ -51,12 +68,12 @@ namespace ExternalAppCmd
                 pMgr.SetExportPartState(exportParts);
                 pMgr.SetMappedPartInfo(listParts);
 
-                SaveFileDialog dlg = new SaveFileDialog { Filter = "PDS|*.pds", FileName = doc.Title };
-                if (DialogResult.OK != dlg.ShowDialog())
+                string strPath = choosePath(doc);
+                if (null == strPath)
                 {
                     return Result.Cancelled;
                 }
-                return pMgr.RunAppDataMapping(dlg.FileName) ? Result.Succeeded : Result.Failed;
+                return pMgr.RunAppDataMapping(strPath) ? Result.Succeeded : Result.Failed;
             }
             finally
             {
