@@ -116,7 +116,7 @@ namespace LBIMExchgApp.Tests
             IList<stFloorExportFlag> flags = mgr.GetFloorExportFlag();
             Assert.Equal(new[] { "F1", "F3", "F4" }, flags.Select(f => f.m_sFloorName));
             flags[1].m_bIsExport = false;
-            mgr.SetFloorOrder(new List<string> { "F4", "F3", "F1" });
+            mgr.SetFloorOrder(new List<string> { "F4", "F3" });  // F1 not named: after the named ones
             mgr.SetExportOption(false, true, false, true, false);
             string package = Path.Combine(m_dir, "floors.pds");
             Assert.True(mgr.RunAppDataMapping(package));

@@ -97,16 +97,13 @@ namespace RVTMappingPDS
         }
 
         /// <summary>
-        /// 导出楼层：按设置的楼层顺序，未设置时按高程.
+        /// 导出楼层：先按设置的楼层顺序，其余按高程.
         /// </summary>
         public IList<Level> GetExportFloors()
         {
-            IEnumerable<Level> floors = m_dicExportNameFloors.Values.OrderBy(l => l.Elevation);
-            if (m_listFloorOrders.Count > 0)
-            {
-                floors = m_listFloorOrders.Distinct().Where(m_dicExportNameFloors.ContainsKey).Select(n => m_dicExportNameFloors[n]);
-            }
-            return floors.ToList();
+            List<Level> floors = m_listFloorOrders.Distinct().Where(m_dicExportNameFloors.ContainsKey).Select(n => m_dicExportNameFloors[n]).ToList();
+            floors.AddRange(m_dicExportNameFloors.Values.Except(floors).OrderBy(l => l.Elevation));
+            return floors;
         }
 
         /// <summary>
