@@ -167,7 +167,7 @@ namespace Autodesk.Revit.DB
         }
     }
 
-    public class ParameterSet : APIObject, IEnumerable
+    public partial class ParameterSet : APIObject, IEnumerable
     {
         internal readonly List<Parameter> m_items = new List<Parameter>();
 

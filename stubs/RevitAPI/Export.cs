@@ -199,7 +199,7 @@ namespace Autodesk.Revit.DB.Structure
     }
 
     /// <summary>A rebar set: its centreline curves and the normal of their plane; the host sets them.</summary>
-    public class Rebar : Element
+    public partial class Rebar : Element
     {
         public Rebar(Document document) : base(document) { }
 
@@ -217,7 +217,7 @@ namespace Autodesk.Revit.DB.Structure
         }
     }
 
-    public class RebarInSystem : Element
+    public partial class RebarInSystem : Element
     {
         public RebarInSystem(Document document) : base(document) { }
 
@@ -293,17 +293,17 @@ namespace Autodesk.Revit.DB
         public ConnectorSet Connectors { get; } = new ConnectorSet();
     }
 
-    public class ConnectorSet : APIObject, IEnumerable
+    public partial class ConnectorSet : APIObject, IEnumerable
     {
         private readonly List<Connector> m_connectors = new List<Connector>();
 
-        public void Insert(Connector connector) { m_connectors.Add(connector); }
+        public bool Insert(Connector connector) { m_connectors.Add(connector); return true; }
         public int Size { get { return m_connectors.Count; } }
         public IEnumerator GetEnumerator() { return m_connectors.GetEnumerator(); }
     }
 
     /// <summary>A connector of its owner; connecting two links each to the other.</summary>
-    public class Connector : APIObject
+    public partial class Connector : APIObject
     {
         public Connector(Element owner, XYZ origin) { Owner = owner; Origin = origin; }
 
@@ -495,7 +495,7 @@ namespace Autodesk.Revit.DB.Architecture
         public RailingType(Document document) : base(document) { }
     }
 
-    public class Railing : Element
+    public partial class Railing : Element
     {
         public Railing(Document document) : base(document) { }
 
