@@ -33,6 +33,7 @@ namespace RVTMapping
             MappingRVTRoof();
             MappingRVTRail();
             MappingRVTArchitecture();
+            MappingRVTRebar();
             MappingRVTDuct();
             MappingRVTPipe();
             MappingRVTCableTray();
@@ -66,6 +67,38 @@ namespace RVTMapping
                 }
             }
             pMappingRVTElement.EndMappingRVTElement();
+        }
+
+        /// <summary>
+        /// Rebar goes with its host: each rebar set (Rebar, RebarInSystem) whose host element has been written is
+        /// mapped into the host's component, with the bottom of the host's floor.
+        /// </summary>
+        private unsafe void MappingRVTRebar()
+        {
+            CMappingRVTSteel pMappingRVTSteel = new CMappingRVTSteel();
+            Document pDoc = CRVTDataManager.GetInstancePtr().GetActDoc();
+            CLBIMDataManager pLBIMDataMgr = CLBIMDataManager.GetInstancePtr();
+            using (FilteredElementCollector collector = new FilteredElementCollector(pDoc))
+            {
+                foreach (Element pElement in collector.OfCategory(BuiltInCategory.OST_Rebar).WhereElementIsNotElementType().ToElements())
+                {
+                    Autodesk.Revit.DB.Structure.Rebar pRebar = pElement as Autodesk.Revit.DB.Structure.Rebar;
+                    Autodesk.Revit.DB.Structure.RebarInSystem pRebarSys = pElement as Autodesk.Revit.DB.Structure.RebarInSystem;
+                    Element pHost = pDoc.GetElement(null != pRebar ? pRebar.GetHostId() : null != pRebarSys ? pRebarSys.GetHostId() : ElementId.InvalidElementId);
+                    LBIM.Product.CLBIMComponentElement* pHostSComp = null == pHost ? null : LBIMKernel.Writer.FindComponent(pLBIMDataMgr.GetRENLEVOModelPtr(), pHost.UniqueId);
+                    sFloorInfo pFloor = null;
+                    if (null == pHostSComp || !pLBIMDataMgr.GetFloorById(LBIMKernel.Writer.GetFloorId(pHostSComp), ref pFloor))
+                    {
+                        continue;
+                    }
+                    pMappingRVTSteel.SetHostSComponent(pHostSComp);
+                    pMappingRVTSteel.SetBotFloorElevation(pFloor.m_dBot);
+                    pMappingRVTSteel.RunMappingRVTElement(pElement);
+                }
+            }
+            pMappingRVTSteel.EndMappingRVTElement();
+            pMappingRVTSteel.FreeMappingRVTElement();
+            ((System.IDisposable)pMappingRVTSteel).Dispose();
         }
 
         /// <summary>Frees both data managers (the project is released unsaved if still open) and the progress bar.</summary>

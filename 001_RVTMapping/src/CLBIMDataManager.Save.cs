@@ -65,10 +65,10 @@ namespace RVTMapping
         }
 
         /// <summary>
-        /// A new component of eType in eDomain on the floor, named by the element's unique id, with the template of
-        /// its family and type; eType is listed under its big type (code / 100) in the project's types.
+        /// A new component of eType in eDomain on the floor, named by the element's unique id (or strGuid), with the
+        /// template of its family and type; eType is listed under its big type (code / 100) in the project's types.
         /// </summary>
-        public unsafe CLBIMComponentElement* CreateSComponent(ELBIMComponentType eType, ELBIMDomainType eDomain, string strFloorId, Element pElement)
+        public unsafe CLBIMComponentElement* CreateSComponent(ELBIMComponentType eType, ELBIMDomainType eDomain, string strFloorId, Element pElement, string strGuid = null)
         {
             Element pType = pElement.Document.GetElement(pElement.GetTypeId());
             FamilySymbol pSymbol = pType as FamilySymbol;
@@ -76,7 +76,7 @@ namespace RVTMapping
             string strType = null == pType ? pElement.Name : pType.Name;
             LBIMKernel.Writer.AddComponentType(m_pRENLEVOModelPtr, (int)eType / 100, strFamily, (int)eType, eType.ToString());
             CLBIMTemplateComponent* pTemplate = LBIMKernel.Writer.GetOrAddTemplate(m_pRENLEVOModelPtr, strFamily, strType);
-            return LBIMKernel.Writer.CreateComponent(m_pRENLEVOModelPtr, (int)eType, (int)eDomain, strFloorId, pElement.UniqueId, pTemplate);
+            return LBIMKernel.Writer.CreateComponent(m_pRENLEVOModelPtr, (int)eType, (int)eDomain, strFloorId, strGuid ?? pElement.UniqueId, pTemplate);
         }
 
         /// <summary>Writes what has been mapped so far to the file.</summary>

@@ -79,6 +79,11 @@ namespace RVTMapping
 			}
 		}
 
+		protected override unsafe void GetLBIMNodeType(ELBIMDomainType* eDomain, ELBIMComponentType* eType)
+		{
+			GetRENLEVODuctType(eDomain, eType);
+		}
+
 		/// <summary>
 		/// Defaults to HVAC and a general flexible duct, and narrows the type only when the system
 		/// type parameter has a non-empty value.

@@ -11,7 +11,7 @@ namespace RVTMapping
     /// Base of every mapper: keeps the element being mapped and its parameters, and writes an element as one
     /// component (its solid's bottom face swept up to its top) on the floor its bottom stands on.
     /// </summary>
-    class CMappingRVTElement : IDisposable
+    partial class CMappingRVTElement : IDisposable
     {
         protected Element m_pElement;
         // 专业 → (构件类型 → 分类路径)
@@ -177,6 +177,13 @@ namespace RVTMapping
         /// </summary>
         protected unsafe bool MappingRVTGeometry(ELBIMComponentType eType, ELBIMDomainType eDomain)
         {
+            sFloorInfo pFloor = null;
+            return null != MappingRVTSolid(eType, eDomain, ref pFloor);
+        }
+
+        /// <summary>MappingRVTGeometry's component (null when none is written) and the floor it is on.</summary>
+        protected unsafe CLBIMComponentElement* MappingRVTSolid(ELBIMComponentType eType, ELBIMDomainType eDomain, ref sFloorInfo pFloor)
+        {
             const double dFeetPerMM = 0.0032808398950131;
             bool bArc = ELBIMDomainType.ELDT_ArchitectureStructură == eDomain;
             Options opt = new Options();
@@ -184,7 +191,7 @@ namespace RVTMapping
             Solid pSolid = GetElementSolid(m_pElement, opt, false, false);
             if (null == pSolid)
             {
-                return false;
+                return null;
             }
             PlanarFace pBottom = null;
             double dTop = double.MinValue;
@@ -205,14 +212,14 @@ namespace RVTMapping
             }
             if (null == pBottom)
             {
-                return false;
+                return null;
             }
             double dBottom = pBottom.Origin.Z;
-            sFloorInfo pFloor = null;
+            pFloor = null;
             CLBIMDataManager pDataMgr = CLBIMDataManager.GetInstancePtr();
             if (!pDataMgr.GetFloor(dBottom, false, true, ref pFloor))
             {
-                return false;
+                return null;
             }
             CLBIMComponentElement* pComponent = pDataMgr.CreateSComponent(eType, eDomain, pFloor.m_sID, m_pElement);
             foreach (EdgeArray pLoop in pBottom.EdgeLoops)
@@ -232,11 +239,11 @@ namespace RVTMapping
             {
                 LBIMKernel.Writer.SetParameter(pComponent, pair.Key, pair.Value);
             }
-            return true;
+            return pComponent;
         }
 
         // The bulge of a segment seen from above: tan(θ/4), positive when the arc turns anticlockwise; 0 for a line.
-        private static double GetBulge(Curve pCurve)
+        protected static double GetBulge(Curve pCurve)
         {
             Arc pArc = pCurve as Arc;
             if (null == pArc)
@@ -267,9 +274,17 @@ namespace RVTMapping
             return MappingRVTGeometry(GetLBIMGeometryType());
         }
 
-        protected bool MappingRVTGeometry(ELBIMComponentType eType)
+        /// <summary>The element as one component; a curtain wall, system or roof with its grids (MappingRVTArchitecture).</summary>
+        protected unsafe bool MappingRVTGeometry(ELBIMComponentType eType)
         {
-            return MappingRVTGeometry(eType, ELBIMDomainType.ELDT_ArchitectureStructură);
+            sFloorInfo pFloor = null;
+            CLBIMComponentElement* pSComponent = MappingRVTSolid(eType, ELBIMDomainType.ELDT_ArchitectureStructură, ref pFloor);
+            if (null == pSComponent)
+            {
+                return false;
+            }
+            MappingRVTArchitecture(pFloor.m_dBot, pSComponent);
+            return true;
         }
     }
 

@@ -214,14 +214,14 @@ namespace RVTMapping
 			}
 
 			// The part-type checks only apply when the fitting's own category is duct or pipe
-			// curves; any other category passes once its connectors are valid.
+			// fittings; any other category passes once its connectors are valid.
 			var fittingCatagoryID = (BuiltInCategory)pElement.Category.Id.IntegerValue;
 			if (BuiltInCategory.OST_CableTray == fittingCatagoryID)
 			{
 				return true;
 			}
-			else if (BuiltInCategory.OST_DuctCurves == fittingCatagoryID ||
-			fittingCatagoryID == BuiltInCategory.OST_PipeCurves)
+			else if (BuiltInCategory.OST_DuctFitting == fittingCatagoryID ||
+			fittingCatagoryID == BuiltInCategory.OST_PipeFitting)
 			{
 				var pMechFitting = pMEPModel as MechanicalFitting;
 				if (null == pMechFitting)

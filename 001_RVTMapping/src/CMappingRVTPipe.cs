@@ -137,6 +137,11 @@ namespace RVTMapping
             }
         }
 
+        protected override unsafe void GetLBIMNodeType(ELBIMDomainType* eDomain, ELBIMComponentType* eType)
+        {
+            GetRENLEVOPipeType(eDomain, eType);
+        }
+
         /// <summary>
         /// 获取revit族对应的构件类型
         /// </summary>

@@ -17,7 +17,7 @@ namespace RVTMapping
     /// Maps a wall and owns the mappers for its doors and windows, openings and decorations, which
     /// are disposed with it.
     /// </summary>
-    class CMappingRVTWall : CMappingRVTArchitecture
+    partial class CMappingRVTWall : CMappingRVTArchitecture
     {
         private List<sMultiWallInfo> m_listMultiWallInfo;
         private bool m_bIsArcWall = false;

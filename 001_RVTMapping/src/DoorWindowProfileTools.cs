@@ -58,7 +58,7 @@ namespace RVTMapping
                 XYZ direction = list[(i + 1) % 4].Direction;
                 XYZ direction2 = line.Direction;
 
-                if ((null == direction2 || null == direction || !(direction2.DotProduct(direction) < 0.0000001)))
+                if ((null == direction2 || null == direction || !(Math.Abs(direction2.DotProduct(direction)) < 0.0000001)))
                 {
                     return false;
                 }
@@ -163,7 +163,7 @@ namespace RVTMapping
         {
             if (null != pFirstDir && null != pSecondDir)
             {
-                if (pFirstDir.DotProduct(pSecondDir) < 1E-07)
+                if (Math.Abs(pFirstDir.DotProduct(pSecondDir)) < 1E-07)
                 {
                     return true;
                 }

@@ -142,6 +142,14 @@ namespace LBIM.Product
         LBIM_COMPONENT_ARC_DOOR = 1800,
         LBIM_COMPONENT_ARC_WINDOW = 1801,
         LBIM_COMPONENT_UNKNOWN = 0,
+        // The category mappers' own kinds: railings and fittings take the import's codes; the finishes the
+        // stand-in's choice among the import's geometry codes (1100-1103).
+        LBIM_COMPONENT_ARC_RAILING = 1601,
+        LBIM_COMPONENT_MEP_FITTING = 3100,
+        LBIM_COMPONENT_ARC_FLOORFINISH = 1100,
+        LBIM_COMPONENT_ARC_CEILINGFINISH = 1101,
+        LBIM_COMPONENT_ARC_WALLFINISH = 1102,
+        LBIM_COMPONENT_ARC_WALLINSULATION = 1103,
         CT_ELEC_BRIDGET = 2600,
         CT_ELEC_COMBINED_BRIDGET = 2601,
         CT_ELEC_Conduit = 2602,

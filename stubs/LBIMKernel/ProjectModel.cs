@@ -93,5 +93,23 @@ namespace LBIMKernel
         [JsonProperty("polylines")] public List<List<double[]>> Polylines = new List<List<double[]>>();
         [JsonProperty("extrusion")] public double[] Extrusion = new double[3];
         [JsonProperty("host")] public string Host = "";
+        [JsonProperty("rebars")] public List<LbimRebar> Rebars = new List<LbimRebar>();
+    }
+
+    /// <summary>
+    /// A rebar set in its host component: each bar's centreline as a polyline (x, y, z, 0 in mm) in the set's own
+    /// frame (origin in mm, z from the floor's bottom; unit axes), Count bars Spacing (mm) apart along the frame's z
+    /// when it has one shape, else one shape per bar; Level is the grade (1-4), Diameter in mm.
+    /// </summary>
+    public class LbimRebar
+    {
+        [JsonProperty("guid")] public string Guid = "";
+        [JsonProperty("level")] public string Level = "";
+        [JsonProperty("diameter")] public double Diameter;
+        [JsonProperty("count")] public int Count;
+        [JsonProperty("spacing")] public double Spacing;
+        [JsonProperty("origin")] public double[] Origin = new double[3];
+        [JsonProperty("axes")] public double[][] Axes = new double[3][];
+        [JsonProperty("shapes")] public List<List<double[]>> Shapes = new List<List<double[]>>();
     }
 }

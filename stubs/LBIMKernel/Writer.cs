@@ -85,7 +85,7 @@ namespace LBIM.DomainResource
 namespace LBIMKernel
 {
     /// <summary>Creates and fills a project; the components keep their polylines (mm) and extrusion.</summary>
-    public static unsafe class Writer
+    public static unsafe partial class Writer
     {
         public static CLBIMPolyline* CreatePolyline()
         {

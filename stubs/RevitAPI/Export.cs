@@ -170,11 +170,11 @@ namespace Autodesk.Revit.DB
         public CompoundStructure GetCompoundStructure() { return CompoundStructure; }
     }
 
-    public class CurtainGrid : APIObject
+    public partial class CurtainGrid : APIObject
     {
     }
 
-    public class CurtainGridSet : APIObject, IEnumerable
+    public partial class CurtainGridSet : APIObject, IEnumerable
     {
         private readonly List<CurtainGrid> m_grids = new List<CurtainGrid>();
 
@@ -199,7 +199,7 @@ namespace Autodesk.Revit.DB.Structure
     }
 
     /// <summary>A rebar set: its centreline curves and the normal of their plane; the host sets them.</summary>
-    public class Rebar : Element
+    public partial class Rebar : Element
     {
         public Rebar(Document document) : base(document) { }
 
@@ -213,11 +213,11 @@ namespace Autodesk.Revit.DB.Structure
 
         public IList<Curve> GetCenterlineCurves(bool adjustForSelfIntersection, bool suppressHooks, bool suppressBendRadius, MultiplanarOption multiplanarOption, int barPositionIndex)
         {
-            return CenterlineCurves.ToList();
+            return GetBarPositionCurves(barPositionIndex);
         }
     }
 
-    public class RebarInSystem : Element
+    public partial class RebarInSystem : Element
     {
         public RebarInSystem(Document document) : base(document) { }
 
@@ -490,12 +490,12 @@ namespace Autodesk.Revit.DB.Architecture
         public TopRail(Document document) : base(document) { }
     }
 
-    public class RailingType : ElementType
+    public partial class RailingType : ElementType
     {
         public RailingType(Document document) : base(document) { }
     }
 
-    public class Railing : Element
+    public partial class Railing : Element
     {
         public Railing(Document document) : base(document) { }
 
