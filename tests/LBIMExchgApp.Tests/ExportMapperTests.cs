@@ -156,6 +156,10 @@ namespace LBIMExchgApp.Tests
             grid.MullionIds.Add(mullion.Id);
             curtain.CurtainGrids = new CurtainGridSet();
             curtain.CurtainGrids.Insert(grid);
+            // Curtain wall with a mullion on its grid.
+            Wall curtainWall = s.Add(new Wall(s.Doc) { CurtainGrid = new CurtainGrid() }, BuiltInCategory.OST_Walls, new WallType(s.Doc) { Kind = WallKind.Curtain }, new[] { 0, 5500, 0, 3000, 5600, 3000.0 });
+            Element wallMullion = s.Add(new Element(s.Doc), BuiltInCategory.OST_CurtainWallMullions, new ElementType(s.Doc), new[] { 0, 5500, 0, 50, 5600, 3000.0 });
+            curtainWall.CurtainGrid.MullionIds.Add(wallMullion.Id);
             // Railing along two lines, its top rail 1100 mm up.
             Railing railing = s.Add(new Railing(s.Doc) { TopRail = new TopRail(s.Doc).Id }, BuiltInCategory.OST_StairsRailing, new RailingType(s.Doc) { TopRailHeight = 1100 * Ft });
             railing.Path.Add(Line.CreateBound(new XYZ(0, 6000, 0) * Ft, new XYZ(3000, 6000, 0) * Ft));
@@ -198,6 +202,8 @@ namespace LBIMExchgApp.Tests
             LbimComponent panelComponent = of(panel, ""), mullionComponent = of(mullion, "");
             Assert.All(new[] { panelComponent, mullionComponent }, c => Assert.Equal(curtain.UniqueId, c.Host));
             Assert.Equal(20, panelComponent.Polylines.Single().Max(v => v[1]) - 5000, 6);
+            // Curtain wall: the wall, and its grid's mullion once, on its own in the later mullion pass (a single grid writes nothing).
+            Assert.Equal(Tuple.Create(800, ""), Tuple.Create(of(curtainWall, "").Code, of(wallMullion, "").Host));
             // Railing (1601): its path swept up to the top rail.
             LbimComponent rail = of(railing, "");
             Assert.Equal(1601, rail.Code);
