@@ -170,11 +170,11 @@ namespace Autodesk.Revit.DB
         public CompoundStructure GetCompoundStructure() { return CompoundStructure; }
     }
 
-    public class CurtainGrid : APIObject
+    public partial class CurtainGrid : APIObject
     {
     }
 
-    public class CurtainGridSet : APIObject, IEnumerable
+    public partial class CurtainGridSet : APIObject, IEnumerable
     {
         private readonly List<CurtainGrid> m_grids = new List<CurtainGrid>();
 
@@ -213,7 +213,7 @@ namespace Autodesk.Revit.DB.Structure
 
         public IList<Curve> GetCenterlineCurves(bool adjustForSelfIntersection, bool suppressHooks, bool suppressBendRadius, MultiplanarOption multiplanarOption, int barPositionIndex)
         {
-            return CenterlineCurves.ToList();
+            return GetBarPositionCurves(barPositionIndex);
         }
     }
 
@@ -490,7 +490,7 @@ namespace Autodesk.Revit.DB.Architecture
         public TopRail(Document document) : base(document) { }
     }
 
-    public class RailingType : ElementType
+    public partial class RailingType : ElementType
     {
         public RailingType(Document document) : base(document) { }
     }
