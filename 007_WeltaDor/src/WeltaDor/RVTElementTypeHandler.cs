@@ -978,6 +978,58 @@ namespace WeltaDor
 
 
         /// <summary>
+        /// The placed element types of the categories, in placing order: one entry per type with one placed
+        /// instance and the distinct structural material names of its instances ("" for an instance with none),
+        /// named as the export (001) names them when it looks the ticked rows up.
+        /// </summary>
+        private List<CRVTCompCategoryInfo> GetElementTypeByCategory(List<BuiltInCategory> listCategory)
+        {
+            List<CRVTCompCategoryInfo> listInfo = new List<CRVTCompCategoryInfo>();
+            Dictionary<int, CRVTCompCategoryInfo> dicByType = new Dictionary<int, CRVTCompCategoryInfo>();
+            foreach (BuiltInCategory category in listCategory)
+            {
+                foreach (Element element in new FilteredElementCollector(m_ActRVTDoc).OfCategory(category).WhereElementIsNotElementType().ToElements())
+                {
+                    ElementType elementType = m_ActRVTDoc.GetElement(element.GetTypeId()) as ElementType;
+                    if (null == elementType)
+                    {
+                        continue;
+                    }
+                    CRVTCompCategoryInfo info;
+                    if (!dicByType.TryGetValue(elementType.Id.IntegerValue, out info))
+                    {
+                        info = new CRVTCompCategoryInfo(element.Category.Name, elementType.FamilyName, elementType.Name);
+                        info.ElementTypeID = elementType.Id.IntegerValue;
+                        info.RvtInstance = element;
+                        dicByType.Add(info.ElementTypeID, info);
+                        listInfo.Add(info);
+                    }
+                    string strMatName = GetStructuralMaterialName(element, elementType);
+                    if (!info.listStructuralMatName.Contains(strMatName))
+                    {
+                        info.listStructuralMatName.Add(strMatName);
+                    }
+                }
+            }
+            return listInfo;
+        }
+
+        /// <summary>The structural material of the element, else of its type, as 001's GetStructuralMaterialName; "" when none.</summary>
+        private string GetStructuralMaterialName(Element element, ElementType elementType)
+        {
+            foreach (Element owner in new Element[] { element, elementType })
+            {
+                Parameter param = owner.get_Parameter(BuiltInParameter.STRUCTURAL_MATERIAL_PARAM);
+                Element material = null == param ? null : m_ActRVTDoc.GetElement(param.AsElementId());
+                if (null != material)
+                {
+                    return material.Name;
+                }
+            }
+            return "";
+        }
+
+        /// <summary>
         /// 添加到图元类别中
         /// </summary>
         /// <param name="lbCompType"></param>
@@ -1178,7 +1230,7 @@ namespace WeltaDor
             // Opens the family document; Revit does not allow EditFamily while the host document
             // has an open transaction. The document is recorded so that CloseEditFamilyDoc can
             // close it after the scan.
-            Document pFamilyDoc = m_ActRVTDoc.EditFamily(pFamily);
+            Document pFamilyDoc = pElement.Document.EditFamily(pFamily);
 
             if (null == pFamilyDoc)
             {

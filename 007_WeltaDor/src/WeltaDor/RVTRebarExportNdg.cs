@@ -57,7 +57,7 @@ namespace WeltaDor
         /// </summary>
         /// <param name="cmdData"></param>
         /// <returns></returns>
-        public Autodesk.Revit.UI.Result ExecuteRENLEVOExport(ExternalCommandData cmdData, 
+        public Autodesk.Revit.UI.Result ExecuteLBIMExport(ExternalCommandData cmdData, 
             ELBIMExportStyle eType)
         {
             Autodesk.Revit.UI.UIApplication uiApp = cmdData.Application;

@@ -1,0 +1,169 @@
+// Stand-in for the parts of the Revit API that 007's export dialog and commands use: extensible storage
+// (Autodesk.Revit.DB.ExtensibleStorage), picking, groups, save-as, wall functions and the remaining family forms.
+// Part of the plain in-memory host in stubs/RevitAPI, not Revit: schemas live for the session, an element keeps
+// one entity per schema, an entity one value per field; the host plays the user's pick (Selection.NextPick);
+// SaveAs only re-points the document to the new path (the in-memory model is not written).
+using System;
+using System.Collections.Generic;
+using System.IO;
+using Autodesk.Revit.DB;
+using Autodesk.Revit.DB.ExtensibleStorage;
+
+namespace Autodesk.Revit.DB.ExtensibleStorage
+{
+    public class Schema
+    {
+        private static readonly List<Schema> s_schemas = new List<Schema>();
+        internal readonly HashSet<string> m_fields = new HashSet<string>();
+
+        internal Schema(Guid guid, string name) { GUID = guid; SchemaName = name; s_schemas.Add(this); }
+
+        public Guid GUID { get; private set; }
+        public string SchemaName { get; private set; }
+
+        public static IList<Schema> ListSchemas() { return new List<Schema>(s_schemas); }
+    }
+
+    public class SchemaBuilder
+    {
+        private readonly Guid m_guid;
+        private string m_name = "";
+        private readonly List<string> m_fields = new List<string>();
+
+        public SchemaBuilder(Guid guid) { m_guid = guid; }
+
+        public SchemaBuilder SetSchemaName(string name) { m_name = name; return this; }
+
+        public void AddSimpleField(string fieldName, Type fieldType) { m_fields.Add(fieldName); }
+
+        public Schema Finish()
+        {
+            Schema schema = new Schema(m_guid, m_name);
+            schema.m_fields.UnionWith(m_fields);
+            return schema;
+        }
+    }
+
+    public class Entity
+    {
+        private readonly Dictionary<string, object> m_values = new Dictionary<string, object>();
+
+        public Entity() { }
+        public Entity(Schema schema) { Schema = schema; }
+
+        public Schema Schema { get; private set; }
+
+        public bool IsValid() { return Schema != null; }
+
+        public T Get<T>(string fieldName)
+        {
+            if (Schema == null || !Schema.m_fields.Contains(fieldName))
+                throw new ArgumentException("No field " + fieldName);
+            object value;
+            return m_values.TryGetValue(fieldName, out value) ? (T)value : default(T);
+        }
+
+        public void Set<T>(string fieldName, T value)
+        {
+            if (Schema == null || !Schema.m_fields.Contains(fieldName))
+                throw new ArgumentException("No field " + fieldName);
+            m_values[fieldName] = value;
+        }
+    }
+}
+
+namespace Autodesk.Revit.DB
+{
+    public partial class Element
+    {
+        private readonly Dictionary<Schema, Entity> m_entities = new Dictionary<Schema, Entity>();
+
+        public Entity GetEntity(Schema schema)
+        {
+            Entity entity;
+            return m_entities.TryGetValue(schema, out entity) ? entity : new Entity();
+        }
+
+        public void SetEntity(Entity entity) { m_entities[entity.Schema] = entity; }
+    }
+
+    public class SaveAsOptions
+    {
+        public bool OverwriteExistingFile { get; set; }
+    }
+
+    public partial class Document
+    {
+        public Element GetElement(Reference reference) { return reference == null ? null : GetElement(reference.ElementId); }
+
+        /// <summary>Re-points the document to the path (title and path name); the model stays in memory.</summary>
+        public void SaveAs(string filepath, SaveAsOptions options)
+        {
+            if (File.Exists(filepath) && (options == null || !options.OverwriteExistingFile))
+                throw new InvalidOperationException("The file already exists.");
+            PathName = filepath;
+            Title = Path.GetFileName(filepath);
+        }
+    }
+
+    /// <summary>A group of elements the host makes.</summary>
+    public class Group : Element
+    {
+        private readonly List<ElementId> m_memberIds;
+
+        public Group(Document document, ICollection<ElementId> memberIds) : base(document) { m_memberIds = new List<ElementId>(memberIds); }
+
+        public IList<ElementId> GetMemberIds() { return new List<ElementId>(m_memberIds); }
+    }
+
+    public enum WallFunction { Interior = 0, Exterior = 1, Foundation = 2, Retaining = 3, Soffit = 4, Coreshaft = 5 }
+
+    public partial class WallType
+    {
+        public WallFunction Function { get; set; } = WallFunction.Exterior;
+    }
+
+    public class Revolution : GenericForm
+    {
+        internal Revolution(Document document, Solid solid) : base(document, solid) { }
+    }
+
+    public class Blend : GenericForm
+    {
+        internal Blend(Document document, Solid solid) : base(document, solid) { }
+    }
+
+    public class SweptBlend : GenericForm
+    {
+        internal SweptBlend(Document document, Solid solid) : base(document, solid) { }
+    }
+}
+
+namespace Autodesk.Revit.UI.Selection
+{
+    public enum ObjectType { Nothing = 0, Element = 1, PointOnElement = 2, Edge = 3, Face = 4, LinkedElement = 5, Subelement = 6 }
+
+    public partial class Selection
+    {
+        /// <summary>What the user picks next (the host plays the user); null: the user presses Esc.</summary>
+        public IList<Element> NextPick { get; set; }
+
+        public IList<Reference> PickObjects(ObjectType objectType, string statusPrompt)
+        {
+            if (NextPick == null)
+                throw new Autodesk.Revit.Exceptions.OperationCanceledException();
+            List<Reference> picked = new List<Reference>();
+            foreach (Element element in NextPick)
+                picked.Add(new Reference(element));
+            return picked;
+        }
+    }
+}
+
+namespace Autodesk.Revit.Exceptions
+{
+    public class OperationCanceledException : Exception
+    {
+        public OperationCanceledException() : base("The user cancelled the operation.") { }
+    }
+}
