@@ -123,9 +123,9 @@ namespace WeltaDor
                 string dir = Assembly.GetExecutingAssembly().Location;
                 // Drops the file name and appends "..", so the configuration file is read from the
                 // parent of the assembly's folder: "<dir>\bin\x.dll" gives "<dir>\bin\..".
-                dir = dir.Substring(0, dir.LastIndexOf('\\')) + "\\..";
+                dir = Path.Combine(Path.GetDirectoryName(dir), "..");
 
-                XmlReader reader = XmlReader.Create(dir + "\\RevitMapToLBIMConfig.xml", xmlReadSettings);
+                XmlReader reader = XmlReader.Create(Path.Combine(dir, "RevitMapToLBIMConfig.xml"), xmlReadSettings);
 
                 xmlSchemaDoc.Load(reader);
 

@@ -17,6 +17,8 @@ namespace WeltaDor
     {
         private ELBIMExportStyle    m_eRENLEVOExportType;
         private String              m_strLBIMDBFileName = String.Empty;
+        /// <summary>The file the user chose in ShowUIForUserSelected.</summary>
+        internal String ExportFileName { get { return m_strLBIMDBFileName; } }
         private UIDocument          m_document;
         private Document            m_rvtDoc;
 
@@ -98,7 +100,7 @@ namespace WeltaDor
                 System.IO.Directory.CreateDirectory(strNdgTempPath);
                 // Each export in this mode gets a new GUID folder under %TEMP%, so earlier files
                 // are never overwritten.
-                m_strLBIMDBFileName = strNdgTempPath + "\\" + strTitle + ".rndg";
+                m_strLBIMDBFileName = System.IO.Path.Combine(strNdgTempPath, strTitle + ".rndg");
             }
            
             //创建导出核心功能对象
@@ -128,7 +130,7 @@ namespace WeltaDor
                 strSaveTitle = strSaveTitle.Remove(nPointPos, strSaveTitle.Length - nPointPos);
             }
             System.IO.Directory.CreateDirectory(strTempPath);
-            strSavePath = strTempPath + "\\"  + strSaveTitle + "+LBTrans_Revit" + strRYTSuffix;
+            strSavePath = System.IO.Path.Combine(strTempPath, strSaveTitle + "+LBTrans_Revit" + strRYTSuffix);
             
 
             Autodesk.Revit.DB.SaveAsOptions option = new Autodesk.Revit.DB.SaveAsOptions();
@@ -205,11 +207,11 @@ namespace WeltaDor
         /// 显示界面让用户选择数据交换文件路径
         /// </summary>
         /// <returns></returns>
-        private bool ShowUIForUserSelected(string strTitle)
+        internal bool ShowUIForUserSelected(string strTitle, string strFilter = "Revit RENLEVO files (*.rndg)|*.rndg")
         {
             SaveFileDialog saveFileDialog = new SaveFileDialog();
-            saveFileDialog.Filter = "Revit RENLEVO files (*.rndg)|*.rndg";
-            saveFileDialog.DefaultExt = ".rndg";
+            saveFileDialog.Filter = strFilter;
+            saveFileDialog.DefaultExt = System.IO.Path.GetExtension(strFilter);
             saveFileDialog.Title = "保存NDG文件路径";
             // The filter string defines only one entry, so index 2 does not match any filter.
             saveFileDialog.FilterIndex = 2;
@@ -461,14 +463,14 @@ namespace WeltaDor
         /// <returns></returns>
         private string CreateTempPath()
         {
-            string strDataExchangeDir = System.Environment.GetEnvironmentVariable("TEMP");
+            string strDataExchangeDir = System.IO.Path.GetTempPath();
             Guid guid;
             guid = Guid.NewGuid();
             string strGuid = guid.ToString();
-            return strDataExchangeDir + "\\" + strGuid;
+            return System.IO.Path.Combine(strDataExchangeDir, strGuid);
         }
 
-        private System.Collections.Generic.Dictionary<int, KeyValuePair<double, double>>
+        internal System.Collections.Generic.Dictionary<int, KeyValuePair<double, double>>
             GetFlrInfo(System.Collections.Generic.List<double> listRevitLeve)
         {
 
@@ -556,10 +558,10 @@ namespace WeltaDor
             if (string.IsNullOrEmpty(m_strVersionRangeConfigPath))
             {
                 strVersionRangeConfig = System.Reflection.Assembly.GetExecutingAssembly().Location;
-                int nIndex = strVersionRangeConfig.LastIndexOf("\\");
+                int nIndex = strVersionRangeConfig.LastIndexOf(System.IO.Path.DirectorySeparatorChar);
                 if (nIndex != -1)
                 {
-                    strVersionRangeConfig = strVersionRangeConfig.Remove(nIndex, strVersionRangeConfig.Length - nIndex);
+                    strVersionRangeConfig = System.IO.Path.GetDirectoryName(strVersionRangeConfig);
                 }
                 else
                 {
@@ -571,7 +573,7 @@ namespace WeltaDor
             // path has "\..\LBNodeVersion.ini" appended, which names the file in the parent folder
             // of the assembly folder.
             strVersionRangeConfig.TrimEnd(new char[] { '\\' });
-            m_strVersionRangeConfigPath = strVersionRangeConfig + "\\..\\LBNodeVersion.ini";
+            m_strVersionRangeConfigPath = System.IO.Path.Combine(strVersionRangeConfig, "..", "LBNodeVersion.ini");
 
             if (!System.IO.File.Exists(m_strVersionRangeConfigPath))
             {

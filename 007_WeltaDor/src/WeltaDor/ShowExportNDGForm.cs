@@ -322,8 +322,8 @@ namespace WeltaDor
                 // The file is looked up in the parent of the assembly's folder. For an assembly in
                 // X\bin, that is X\bin\..\RevitComponent.xml.
                 string dllPath = System.Reflection.Assembly.GetExecutingAssembly().Location;
-                dllPath = dllPath.Substring(0, dllPath.LastIndexOf('\\')) + @"\..";
-                XmlReader reader = System.Xml.XmlReader.Create(dllPath + @"\RevitComponent.xml", settings);
+                dllPath = Path.Combine(Path.GetDirectoryName(dllPath), "..");
+                XmlReader reader = System.Xml.XmlReader.Create(Path.Combine(dllPath, "RevitComponent.xml"), settings);
                 xmldoc.Load(reader);
                 XmlNode xn1 = xmldoc.SelectSingleNode("ComponentList");
                 XmlNodeList xn2 = xn1.ChildNodes;
