@@ -16,7 +16,7 @@ namespace LBIMExchgApp.Tests
         private const double Ft = 0.0032808398950131;
 
         /// <summary>Two levels (0 and 3000 mm); a 200 mm wall and a 400 mm column from 0 up to 3000, a 250×500 beam under level 2.</summary>
-        private class Model
+        internal class Model
         {
             public readonly UIApplication App = ImportTests.NewHost();
             public Document Doc { get { return App.ActiveUIDocument.Document; } }
@@ -84,7 +84,7 @@ namespace LBIMExchgApp.Tests
             }
         }
 
-        private static Solid Box(double x0, double y0, double z0, double x1, double y1, double z1)
+        internal static Solid Box(double x0, double y0, double z0, double x1, double y1, double z1)
         {
             CurveLoop loop = Loop(new XYZ(x0, y0, z0), new XYZ(x1, y0, z0), new XYZ(x1, y1, z0), new XYZ(x0, y1, z0));
             return GeometryCreationUtilities.CreateExtrusionGeometry(new List<CurveLoop> { loop }, XYZ.BasisZ, (z1 - z0) * Ft);
