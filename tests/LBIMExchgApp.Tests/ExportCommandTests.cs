@@ -125,5 +125,63 @@ namespace LBIMExchgApp.Tests
             Assert.Equal(new[] { "column", "beam" }, Written(LbimProjectModel.Load(path), m));
             File.Delete(path);
         }
+    
+        /// <summary>One placed element of the kind, its type named typeName (its family too), with the structural material given.</summary>
+        private static void Place(Document doc, string kind, string typeName, string material)
+        {
+            Func<BuiltInCategory, Category> cat = doc.Settings.Categories.get_Item;
+            ElementType type;
+            Element element;
+            if (kind.StartsWith("wall") || kind == "curtain")
+            {
+                type = new WallType(doc) { Name = typeName, FamilyName = "基本墙", Kind = kind == "curtain" ? WallKind.Curtain : WallKind.Basic,
+                    Function = kind == "wall, interior" ? WallFunction.Interior : WallFunction.Exterior };
+                element = new Wall(doc) { Category = cat(BuiltInCategory.OST_Walls) };
+            }
+            else if (kind == "floor" || kind == "raft")
+            {
+                type = new FloorType(doc) { Name = typeName, FamilyName = "楼板" };
+                element = new Floor(doc) { Category = cat(kind == "floor" ? BuiltInCategory.OST_Floors : BuiltInCategory.OST_StructuralFoundation) };
+            }
+            else
+            {
+                BuiltInCategory bic = kind == "door" ? BuiltInCategory.OST_Doors : kind == "column" ? BuiltInCategory.OST_StructuralColumns
+                    : kind == "footing" ? BuiltInCategory.OST_StructuralFoundation : BuiltInCategory.OST_GenericModel;
+                type = new FamilySymbol(doc, new Family(doc) { Name = typeName, FamilyCategory = cat(bic) }) { Name = typeName };
+                element = new FamilyInstance(doc, (FamilySymbol)type);
+            }
+            element.TypeId = type.Id;
+            if (material != "")
+                type.AddParameter(BuiltInParameter.STRUCTURAL_MATERIAL_PARAM, StorageType.ElementId).Set(new Material(doc) { Name = material }.Id);
+        }
+
+        /// <summary>
+        /// The row ExportUI shows for a type (material | 大类/小类/混凝土等级): walls by material and function, a keyword in
+        /// the type name over both; curtain walls, non-structural columns and other categories as geometry; slabs and rafts
+        /// with the default grade unless the material names one; doors without grade; footings by keyword.
+        /// </summary>
+        [Theory]
+        [InlineData("wall", "外墙200", "混凝土C35", "混凝土C35|墙/砼外墙/C35")]
+        [InlineData("wall, interior", "内墙200", "混凝土", "混凝土|墙/砼内墙/C30")]
+        [InlineData("wall", "墙240", "砖MU10", "砖MU10|墙/砖外墙/")]
+        [InlineData("wall, interior", "砖外墙240", "混凝土", "混凝土|墙/砖外墙/")]
+        [InlineData("curtain", "幕墙", "", "|几何构件/几何墙/")]
+        [InlineData("column", "柱400", "钢Q235", "钢Q235|几何构件/钢柱/")]
+        [InlineData("floor", "楼板120", "", "|楼板楼梯/现浇板/C30")]
+        [InlineData("raft", "筏板800", "混凝土C40", "混凝土C40|基础工程/满堂基/C40")]
+        [InlineData("footing", "柱状独立基J1", "混凝土", "混凝土|基础工程/柱状独立基/C30")]
+        [InlineData("door", "M0921", "", "|门窗洞口/门/")]
+        [InlineData("generic", "设备基座", "", "|几何构件/其它构件/")]
+        public void ExportUIClassifiesEachPlacedType(string kind, string typeName, string material, string row)
+        {
+            Document doc = new Document("Rules");
+            Place(doc, kind, typeName, material);
+            using (ExportUI ui = new ExportUI(doc, true))
+            {
+                ListViewItem.ListViewSubItemCollection cells = Assert.Single(Rows(ui)).SubItems;
+                Assert.Equal(typeName, cells[0].Text);
+                Assert.Equal(row, cells[1].Text + "|" + cells[2].Text + "/" + cells[3].Text + "/" + cells[4].Text);
+            }
+        }
     }
 }
