@@ -39,8 +39,9 @@ namespace Autodesk.Revit.DB
 
         public Document EditFamily(Family loadedFamily)
         {
-            if (IsFamilyDocument || loadedFamily == null || loadedFamily.Document != this)
-                throw new ArgumentException("The family is not loaded in this project.");
+            // A family document edits the families nested in it; a project the families loaded in it.
+            if (loadedFamily == null || loadedFamily.Document != this)
+                throw new ArgumentException("The family is not loaded in this document.");
             if (loadedFamily.FamilyDocument == null || !loadedFamily.FamilyDocument.IsOpen)
                 loadedFamily.FamilyDocument = new Document(loadedFamily.Name) { IsFamilyDocument = true };
             return loadedFamily.FamilyDocument;

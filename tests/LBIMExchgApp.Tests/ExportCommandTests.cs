@@ -183,5 +183,30 @@ namespace LBIMExchgApp.Tests
                 Assert.Equal(row, cells[1].Text + "|" + cells[2].Text + "/" + cells[3].Text + "/" + cells[4].Text);
             }
         }
+    
+        /// <summary>
+        /// A column placed at a point whose family holds one nested family of two solids counts as built of several forms,
+        /// so it is a concrete column (柱/砼柱), not a geometric one; the nested family is opened from the family holding it.
+        /// </summary>
+        [Fact]
+        public void ColumnWithANestedFamilyOfSeveralSolidsIsAConcreteColumn()
+        {
+            Document doc = new Document("Nested");
+            Place(doc, "column", "柱500", "混凝土");
+            FamilyInstance column = new FilteredElementCollector(doc).OfClass(typeof(FamilyInstance)).Cast<FamilyInstance>().Single();
+            column.Location = new LocationPoint(XYZ.Zero);
+            column.Symbol.Family.IsEditable = true;
+            Document familyDoc = doc.EditFamily(column.Symbol.Family);
+            Family nested = new Family(familyDoc) { Name = "柱身", IsEditable = true };
+            new FamilyInstance(familyDoc, new FamilySymbol(familyDoc, nested));
+            Document nestedDoc = familyDoc.EditFamily(nested);
+            for (int i = 0; i < 2; i++)
+                new FamilyInstance(nestedDoc, new FamilySymbol(nestedDoc, new Family(nestedDoc))).SetSolid(ExportTests.Box(0, 0, i * 1000, 500, 500, i * 1000 + 1000));
+            using (ExportUI ui = new ExportUI(doc, true))
+            {
+                ListViewItem.ListViewSubItemCollection cells = Assert.Single(Rows(ui)).SubItems;
+                Assert.Equal("柱/砼柱/C30", cells[2].Text + "/" + cells[3].Text + "/" + cells[4].Text);
+            }
+        }
     }
 }
