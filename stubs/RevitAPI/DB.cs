@@ -123,7 +123,7 @@ namespace Autodesk.Revit.DB
 
     public enum StorageType { None = 0, Integer = 1, Double = 2, String = 3, ElementId = 4 }
 
-    public class Definition : APIObject
+    public partial class Definition : APIObject
     {
         public Definition(string name) { Name = name; }
 

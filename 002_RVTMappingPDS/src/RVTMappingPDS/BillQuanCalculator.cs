@@ -126,8 +126,8 @@ namespace RVTMappingPDS
         /// <returns>true是字母，false不是字母</returns>
         private bool CheckChar(string str)
         {
-            // Holds only the letters found in the mapped function names, so TransMathPowLeft can
-            // step back over a name such as "Math.sqrt" before a bracket.
+            // Holds only the letters found in the mapped function names and in Math.pow, so
+            // TransMathPowLeft can step back over a name such as "Math.sqrt" before a bracket.
             if (null == m_listChar)
             {
                 m_listChar = new List<string>(); ;
@@ -144,6 +144,8 @@ namespace RVTMappingPDS
                 m_listChar.Add("M");
                 m_listChar.Add("h");
                 m_listChar.Add("q");
+                m_listChar.Add("p");
+                m_listChar.Add("w");
             }
             return m_listChar.Contains(str);
         }
@@ -165,19 +167,20 @@ namespace RVTMappingPDS
             if (1 != nSize)
             {
                 nLoop = 0;
-                // Every split after the first rewrites the next pair, and the right-hand piece is
-                // added whole, so chained powers are processed one split at a time.
+                // Each split rewrites the text translated so far as the left piece, so in
+                // "a^2+b^2" the second power finds its left operand b in "Math.pow(a,2)+b", and
+                // "a^b^c" becomes Math.pow(Math.pow(a,b),c).
                 if (0 < nSize - 1)
                 {
                     do
                     {
                         string strBack = null;
 
-                        string strForward = strTemps[nLoop];
+                        string strForward = 0 == nLoop ? strTemps[0] : strTemp;
 
                         strBack = TransMathPowLeft(strForward);
 
-                        strTemp += strBack + ",";
+                        strTemp = strBack + ",";
 
                         strBack = strTemps[nLoop + 1];
 
@@ -230,8 +233,6 @@ namespace RVTMappingPDS
                     nPosi = nIndex + 8;//Math.sin的长度
                     nLeft = -1;
                     nLoop = nPosi;
-                    // The scan length is taken once per function name, so text inserted during the
-                    // loop is not counted in it.
                     if (nPosi < nSize)
                     {
                         do
@@ -260,6 +261,10 @@ namespace RVTMappingPDS
                                 strTemp1 = strFormula.Insert(nLoop, ")/180*" + Math.PI.ToString());
                                 strFormula = strTemp1;
                                 strFormula = strTemp1.Insert(nPosi, "(");
+                                // One argument per call: the scan ends at its bracket, and the next
+                                // call is searched for in the text as it now is.
+                                nSize = strFormula.Length;
+                                break;
                             }
                             ++nLoop;
                         } while (nLoop < nSize);
@@ -481,9 +486,8 @@ namespace RVTMappingPDS
                 while (-1 != nIndex)
                 {
                     int nPreIndex = nIndex - 1;
-                    // The check uses "> 0", so a character at index 0 is never checked as the left
-                    // neighbour.
-                    if ( nPreIndex > 0)
+                    // A name at index 0 has no left neighbour to check.
+                    if ( nPreIndex >= 0)
                     {
                         string strTemp1 = strDim.Substring(nPreIndex, 1);
                         if (!m_listOperator.Contains(strTemp1))//strDim[nIndex-1]
@@ -506,18 +510,15 @@ namespace RVTMappingPDS
                     string strTemp = strDim.Insert(nIndex, entry.Value);
 
                     strDim = strTemp;
-                    // The next search begins just past the old key length, which lines up with the
-                    // replaced text only when the value and key have the same length.
-                    nIndex = nIndex + nSizeKey;
-                    // This bound uses the length from before the replacement, so the search can
-                    // stop early if the value is longer than the key.
+                    // The next search begins just past the inserted value.
+                    nIndex = nIndex + entry.Value.Length;
+                    nSizeForm = strTemp.Length;
                     if (nIndex >= nSizeForm)
                     {
                         // 断点 强行跳出while循环
                         break;
                     }
 
-                    nSizeForm = strTemp.Length;
                     nIndex = strDim.IndexOf(entry.Key, nIndex);
                 }
             }

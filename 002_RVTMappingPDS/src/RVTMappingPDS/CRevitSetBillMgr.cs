@@ -113,13 +113,13 @@ namespace RVTMappingPDS
 
             strFilePath = Assembly.GetExecutingAssembly().Location;
             // The library file is resolved relative to the folder above the assembly's folder. If
-            // the path has no backslash, the library is not loaded at all and initialisation still
-            // returns true.
-            int nPos = strFilePath.LastIndexOf("\\");
+            // the path has no directory separator, the library is not loaded at all and
+            // initialisation still returns true.
+            int nPos = strFilePath.LastIndexOf(System.IO.Path.DirectorySeparatorChar);
             if (nPos != -1)
             {
                 strFilePath = strFilePath.Remove(nPos, strFilePath.Length - nPos);
-                strFilePath += "\\..\\全国2013建设工程工程量计算规范.qdk";
+                strFilePath = System.IO.Path.Combine(strFilePath, "..", "全国2013建设工程工程量计算规范.qdk");
                 CRevitSetBillMgr.GetInstancePtr().LoadInternalBillLib(strFilePath, false);
                 if (true == bAsynchronous)
                 {
@@ -490,13 +490,13 @@ namespace RVTMappingPDS
         }
 
         /// <summary>
-        /// Takes the file name between the last backslash and the last dot. It assumes a saved path
-        /// that contains both.
+        /// Takes the file name between the last directory separator and the last dot. It assumes a
+        /// saved path that contains both.
         /// </summary>
         public string GetProjectName()
         {
             string strFilePath = this.m_pRVTActDoc.PathName;
-            int nBegin = strFilePath.LastIndexOf('\\');
+            int nBegin = strFilePath.LastIndexOf(System.IO.Path.DirectorySeparatorChar);
             int nEnd = strFilePath.LastIndexOf('.');
             string strProjectName = strFilePath.Substring(nBegin + 1, nEnd - nBegin - 1);
             return strProjectName;

@@ -218,8 +218,8 @@ namespace WeltaDor
                     strFormula = strFormula.Insert(nFindIndex, "0.1");
                     // The search resumes after the inserted text, so the same spot is not scanned
                     // again.
-                    nIndex = nFindIndex + nDimLength;
-                } while (nIndex < nFormulaLength);
+                    nIndex = nFindIndex + "0.1".Length;
+                } while (nIndex < strFormula.Length);
             }
         }
 

@@ -92,7 +92,7 @@ namespace WeltaDor
             if (null == m_BilRootlDir)
             {
                 String strFilePath = System.Reflection.Assembly.GetExecutingAssembly().Location;
-                int index = strFilePath.LastIndexOf("\\");
+                int index = strFilePath.LastIndexOf(System.IO.Path.DirectorySeparatorChar);
                 String strDirPath;
                 if (-1 != index)
                 {
@@ -104,7 +104,7 @@ namespace WeltaDor
                 }
                 // The library file is looked up in the parent of the assembly folder. If loading
                 // fails, the method returns before the combo box is filled.
-                strDirPath += "\\..\\全国2013建设工程工程量计算规范.qdk";
+                strDirPath = System.IO.Path.Combine(strDirPath, "..", "全国2013建设工程工程量计算规范.qdk");
                 bool bRtn = CRevitSetBillMgr.GetInstancePtr().LoadInternalBillLib(strDirPath, false);
                 if (!bRtn)
                 {
@@ -662,7 +662,7 @@ namespace WeltaDor
             bRes = CRevitSetBillMgr.GetInstancePtr().GetBillDataByIndex(strIndex, ref data);
             if (!bRes)
             {
-                bRes = CRevitSetBillMgr.GetInstancePtr().GetBillDataByIndex(strIndex, ref data);
+                bRes = CRevitSetBillMgr.GetInstancePtr().GetExBillDataByIndex(strIndex, ref data);
             }
             return bRes;
         }

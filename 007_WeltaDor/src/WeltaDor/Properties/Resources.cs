@@ -1,6 +1,6 @@
 namespace WeltaDor.Properties
 {
-    internal static class Resources
+    internal static partial class Resources
     {
         /// <summary>The add-in id, the same GUID as AddInId in LBIMExchgApp.addin.</summary>
         internal static string LBIMExtAppID
