@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
@@ -67,27 +68,58 @@ namespace LBIMExchgApp.Tests
             return ((FamilyInstance)Instance(app, typeName)).Symbol.UniqueId;
         }
 
-        /// <summary>Runs a command whose form is modal; act works on the form once it is shown, then it is closed.</summary>
-        internal static Result RunWithForm<TForm>(IExternalCommand command, UIApplication app, Action<TForm> act) where TForm : Form
+        private static readonly List<Exception> s_failures = new List<Exception>();
+        private static readonly List<EventHandler> s_waiting = new List<EventHandler>();
+
+        /// <summary>Once a shown form matches, act works on it (the form is closed by act or after it).</summary>
+        internal static void WhenShown(Func<Form, bool> match, Action<Form> act)
         {
-            Exception failure = null;
             EventHandler idle = null;
             idle = (s, e) =>
             {
-                TForm form = Application.OpenForms.OfType<TForm>().FirstOrDefault(f => f.Visible);
+                Form form = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && match(f));
                 if (form == null)
                     return;
                 Application.Idle -= idle;
+                s_waiting.Remove(idle);
                 try { act(form); }
-                catch (Exception ex) { failure = ex; }
-                form.Close();
+                catch (Exception ex) { s_failures.Add(ex); }
+                if (form.Visible)
+                    form.Close();
             };
+            s_waiting.Add(idle);
             Application.Idle += idle;
+        }
+
+        internal static void WhenShown<TForm>(Action<TForm> act) where TForm : Form
+        {
+            WhenShown(f => f is TForm, f => act((TForm)f));
+        }
+
+        /// <summary>Answers the next file dialog (Mono's, a form of the dialog) with a file name, as typed and confirmed.</summary>
+        internal static void AnswerFileDialog(string path)
+        {
+            const BindingFlags flags = BindingFlags.Instance | BindingFlags.NonPublic;
+            WhenShown(f => f.GetType().FullName == "System.Windows.Forms.CommonDialog+DialogForm", f =>
+            {
+                FileDialog dialog = (FileDialog)f.GetType().GetField("owner", flags).GetValue(f);
+                ((ComboBox)typeof(FileDialog).GetField("fileNameComboBox", flags).GetValue(dialog)).Text = path;
+                typeof(FileDialog).GetMethod("OnClickOpenSaveButton", flags).Invoke(dialog, new object[] { null, EventArgs.Empty });
+            });
+        }
+
+        /// <summary>Runs a command whose form is modal; act works on the form once it is shown, then it is closed.</summary>
+        internal static Result RunWithForm<TForm>(IExternalCommand command, UIApplication app, Action<TForm> act) where TForm : Form
+        {
+            s_failures.Clear();
+            WhenShown(act);
             string message = "";
             Result result = command.Execute(new ExternalCommandData(app), ref message, new ElementSet());
-            Application.Idle -= idle;
-            if (failure != null)
-                throw new Xunit.Sdk.XunitException("in the form: " + failure);
+            foreach (EventHandler idle in s_waiting)
+                Application.Idle -= idle;
+            s_waiting.Clear();
+            if (s_failures.Count > 0)
+                throw new Xunit.Sdk.XunitException("in a form: " + string.Join("\n", s_failures));
             return result;
         }
 

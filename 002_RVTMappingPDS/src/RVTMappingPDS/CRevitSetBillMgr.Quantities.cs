@@ -10,10 +10,10 @@ namespace RVTMappingPDS
         /// The bills of all types merged per code: a library code per name, trait and unit (under the
         /// extend code GetPdsBillExtandCode gives), any other code into one entry. With bCalculate each
         /// bill's formula is evaluated on every placed instance of its type and the results are summed;
-        /// without it the quantities stay 0. bShowProgress shows the progress bar, whose cancel returns
-        /// null.
+        /// without it the quantities stay 0. bKeepResult keeps the result as the manager's last
+        /// calculation.
         /// </summary>
-        public Dictionary<string, List<SMergedBillQuantity>> CalculateBillQuantities(bool bCalculate, bool bShowProgress)
+        public Dictionary<string, List<SMergedBillQuantity>> CalculateBillQuantities(bool bCalculate, bool bKeepResult)
         {
             if (null == this.m_mapElementTypeGuidToBill || null == this.m_mapCateToEleTypeData)
             {
@@ -32,21 +32,9 @@ namespace RVTMappingPDS
                 }
             }
 
-            if (bShowProgress)
-            {
-                ElvaVo.CScrollBarMgr.GetInstance().StartScrollBar("正在进行工程量计算......", "是否终止工程量计算？");
-            }
-
             Dictionary<string, List<SMergedBillQuantity>> dicMerged = new Dictionary<string, List<SMergedBillQuantity>>();
-            int nType = 0;
             foreach (KeyValuePair<string, SElementTypeBillData> typeBill in this.m_mapElementTypeGuidToBill)
             {
-                if (bShowProgress && !ElvaVo.CScrollBarMgr.GetInstance().SetProcessValue((double)nType++ / this.m_mapElementTypeGuidToBill.Count))
-                {
-                    ElvaVo.CScrollBarMgr.GetInstance().CloseScrollBar();
-                    return null;
-                }
-
                 // One merged entry per bill of the type, then the type's instances add to it.
                 List<KeyValuePair<SCustomBillData, SMergedBillQuantity>> listBillToMerged = new List<KeyValuePair<SCustomBillData, SMergedBillQuantity>>();
                 foreach (KeyValuePair<string, List<SCustomBillData>> codeBills in typeBill.Value.mapElementTypeGuidToBillData)
@@ -78,14 +66,12 @@ namespace RVTMappingPDS
                 }
             }
 
-            if (bShowProgress)
+            if (bKeepResult)
             {
-                ElvaVo.CScrollBarMgr.GetInstance().SetProcessValue(1.0);
-                ElvaVo.CScrollBarMgr.GetInstance().CloseScrollBar();
+                this.m_dicMergedBillQuantities = dicMerged;
+                this.m_bHasCalculated = bCalculate;
             }
 
-            this.m_dicMergedBillQuantities = dicMerged;
-            this.m_bHasCalculated = bCalculate;
             return dicMerged;
         }
 

@@ -26,4 +26,25 @@ namespace ExternalAppCmd
             return Result.Cancelled;
         }
     }
+
+    /// <summary>
+    /// 外部清单: the same chain with the external bill form, which imports bills from Excel into the
+    /// manager's external map.
+    /// </summary>
+    [Autodesk.Revit.Attributes.TransactionAttribute(TransactionMode.Manual)]
+    [Autodesk.Revit.Attributes.RegenerationAttribute(RegenerationOption.Manual)]
+    public class LBIMExternalQinDanCmd : IExternalCommand
+    {
+        public Result Execute(ExternalCommandData commandData, ref string message, ElementSet elements)
+        {
+            if (!CRevitSetBillMgr.GetInstancePtr().Initialize(commandData.Application, true))
+            {
+                return Result.Cancelled;
+            }
+
+            new ShowExternalBillForm().ShowDialog();
+            CRevitSetBillMgr.GetInstancePtr().SaveBillInfo();
+            return Result.Cancelled;
+        }
+    }
 }

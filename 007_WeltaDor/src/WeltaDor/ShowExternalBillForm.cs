@@ -404,7 +404,8 @@ namespace WeltaDor
                 return;
             }
 
-            int iMaxRowCount = sheet.UsedRange.Rows.Count;
+            // The last used row: the used range may start below row 1.
+            int iMaxRowCount = sheet.UsedRange.Row + sheet.UsedRange.Rows.Count - 1;
             if (0 == iMaxRowCount)
             {
                 return;
@@ -444,7 +445,7 @@ namespace WeltaDor
             ref Dictionary<string, RVTMappingPDS.SRvtBillData> dicRtn)
         {
             Dictionary<int, EBillColumnType> dicColType = null;
-            while (iCurRow < iMaxRowCount)
+            while (iCurRow <= iMaxRowCount)
             {
                 if (!CScrollBarMgr.GetInstance().SetProcessValue((double)(iCurRow) / iMaxRowCount))
                 {

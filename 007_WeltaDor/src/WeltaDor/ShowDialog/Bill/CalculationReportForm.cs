@@ -37,12 +37,16 @@ namespace WeltaDor.ShowDialog.Bill
         }
 
         /// <summary>
-        /// Stores the caller's dictionary as given. Call before the form loads, since Load reads it
-        /// only once.
+        /// Stores the caller's dictionary as given. A form already loaded (it is reused) is filled
+        /// again here, since Load runs only once.
         /// </summary>
         public void SetCalculatedQuantities(ref Dictionary<string, List<RVTMappingPDS.SMergedBillQuantity>> dicCalculateQuan)
         {
             m_mapCodeToBillQuantity = dicCalculateQuan;
+            if (IsHandleCreated)
+            {
+                CalculationReportForm_Load(this, EventArgs.Empty);
+            }
         }
 
         /// <summary>
@@ -242,7 +246,7 @@ namespace WeltaDor.ShowDialog.Bill
             {
                 // A new instance is created for every export, so Quit in the finally block closes
                 // only this instance.
-                excelApp = (Application)Activator.CreateInstance(Marshal.GetTypeFromCLSID(new Guid("00024500-0000-0000-C000-000000000046")));
+                excelApp = new Application();
 
                 excelApp.Visible = false;
 
