@@ -184,18 +184,6 @@ namespace TordaTra
     }
 }
 
-// Namespaces 002 imports and uses nothing from.
-namespace TordaTra.Geom { internal static class PdsNamespaceAnchor { } }
-namespace TordaTra.Attr { internal static class PdsNamespaceAnchor { } }
-namespace TordaTra.CallComm { internal static class PdsNamespaceAnchor { } }
-namespace LBIM.Cluster { internal static class PdsNamespaceAnchor { } }
-namespace LBIM.MappingTools { internal static class PdsNamespaceAnchor { } }
-namespace LBIM.PackageFile { internal static class PdsNamespaceAnchor { } }
-namespace LBIM.MetaDataModelResource { internal static class PdsNamespaceAnchor { } }
-namespace LBIM.BasicUtility { internal static class PdsNamespaceAnchor { } }
-namespace LBIM.GeometryModelResource.Surface { internal static class PdsNamespaceAnchor { } }
-namespace LBIM.GeometryModelResource.SubModel { internal static class PdsNamespaceAnchor { } }
-
 namespace LBIM.GeometryModelResource.Model
 {
     /// <summary>A shell: the points (x, y, z in mm) of the geometry put into it.</summary>

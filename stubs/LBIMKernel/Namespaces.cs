@@ -1,4 +1,4 @@
-// Stand-in for native libraries the export (001) names only in using directives: empty namespaces.
+// Stand-in for native libraries the exports (001, 002) name only in using directives: empty namespaces.
 namespace LBIM { internal static class NamespaceAnchor { } }
 namespace LBIM.Engine { internal static class NamespaceAnchor { } }
 namespace LBIM.Geometry { internal static class NamespaceAnchor { } }
@@ -19,3 +19,13 @@ namespace CmdReviseLightFlr { internal static class NamespaceAnchor { } }
 namespace CmdReviseCopyComp { internal static class NamespaceAnchor { } }
 namespace AppEntry { internal static class NamespaceAnchor { } }
 namespace RVTOperation { internal static class NamespaceAnchor { } }
+namespace TordaTra.Geom { internal static class NamespaceAnchor { } }
+namespace TordaTra.Attr { internal static class NamespaceAnchor { } }
+namespace TordaTra.CallComm { internal static class NamespaceAnchor { } }
+namespace LBIM.Cluster { internal static class NamespaceAnchor { } }
+namespace LBIM.MappingTools { internal static class NamespaceAnchor { } }
+namespace LBIM.PackageFile { internal static class NamespaceAnchor { } }
+namespace LBIM.MetaDataModelResource { internal static class NamespaceAnchor { } }
+namespace LBIM.BasicUtility { internal static class NamespaceAnchor { } }
+namespace LBIM.GeometryModelResource.Surface { internal static class NamespaceAnchor { } }
+namespace LBIM.GeometryModelResource.SubModel { internal static class NamespaceAnchor { } }

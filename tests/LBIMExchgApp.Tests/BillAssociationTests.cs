@@ -103,6 +103,7 @@ namespace LBIMExchgApp.Tests
             WhenShown(f => f.GetType().FullName == "System.Windows.Forms.CommonDialog+DialogForm", f =>
             {
                 FileDialog dialog = (FileDialog)f.GetType().GetField("owner", flags).GetValue(f);
+                typeof(FileDialog).GetMethod("SetFileAndDirectory", flags).Invoke(dialog, new object[] { path });
                 ((ComboBox)typeof(FileDialog).GetField("fileNameComboBox", flags).GetValue(dialog)).Text = path;
                 typeof(FileDialog).GetMethod("OnClickOpenSaveButton", flags).Invoke(dialog, new object[] { null, EventArgs.Empty });
             });

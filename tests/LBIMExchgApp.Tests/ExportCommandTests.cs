@@ -40,6 +40,9 @@ namespace LBIMExchgApp.Tests
         {
             WhenShown(f => f.Text == "保存NDG文件路径", f =>
             {
+                const System.Reflection.BindingFlags flags = System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic;
+                object dialog = f.GetType().GetField("owner", flags).GetValue(f);
+                typeof(FileDialog).GetMethod("SetFileAndDirectory", flags).Invoke(dialog, new object[] { path });
                 All(f).OfType<ComboBox>().Single(c => c.GetType() == typeof(ComboBox) && !c.Text.Contains("(*.")).Text = path;
                 All(f).OfType<Button>().Single(b => b.Text == "Save").PerformClick();
             });
@@ -52,12 +55,13 @@ namespace LBIMExchgApp.Tests
             return tree.Items.Cast<TreeListViewItem>().SelectMany(c => c.Items.Cast<TreeListViewItem>()).SelectMany(f => f.Items.Cast<TreeListViewItem>()).ToList();
         }
 
-        /// <summary>In ExportUI, unticks the type rows named and presses 导出.</summary>
-        private static void Export(params string[] untick)
+        /// <summary>In ExportUI, looks at the dialog (if asked), unticks the type row named and presses 导出.</summary>
+        private static void Export(string untick = null, Action<ExportUI> look = null)
         {
             WhenShown(f => f is ExportUI, f =>
             {
-                foreach (TreeListViewItem row in Rows((ExportUI)f).Where(r => untick.Contains(r.Text)))
+                look?.Invoke((ExportUI)f);
+                foreach (TreeListViewItem row in Rows((ExportUI)f).Where(r => r.Text == untick))
                     row.Checked = false;
                 // 导出 as on Windows: its Click handler, then the close. (Mono runs FormClosing as soon as the button
                 // sets the form's DialogResult, before the Click handler, so PerformClick would end in Cancel.)
@@ -117,8 +121,7 @@ namespace LBIMExchgApp.Tests
             string path = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".lbim");
             SaveAs(path);
             int pages = 0;
-            WhenShown(f => f is ExportUI, f => pages = ((TabControl)ImportFormTests.Field(f, "TabControl")).TabPages.Count);
-            Export("墙200");
+            Export("墙200", f => pages = ((TabControl)ImportFormTests.Field(f, "TabControl")).TabPages.Count);
 
             Assert.Equal(Result.Succeeded, LBIMExportLbimCmd.ExportLbim(m.App));
             Assert.Equal(2, pages);
