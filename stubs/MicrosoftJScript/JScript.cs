@@ -25,7 +25,7 @@ namespace Microsoft.JScript
         /// <summary>Runs the source as JavaScript and returns its value (a double for a number); a script error throws (Jint's exception).</summary>
         public static object JScriptEvaluate(object source, VsaEngine engine)
         {
-            return engine.Engine.Execute(Convert.ToString(source)).GetCompletionValue().ToObject();
+            return engine.Engine.Evaluate(Convert.ToString(source)).ToObject();
         }
     }
 }
