@@ -38,7 +38,7 @@ namespace RVTMappingPDS
             m_strLBIMDataPath = Path.Combine(Path.GetTempPath(), "PDS" + Guid.NewGuid().ToString("N")) + Path.DirectorySeparatorChar;
             Directory.CreateDirectory(m_strLBIMDataPath);
             m_pLBIMDBManager = CLBIMDBManager.Create();
-            m_pLBIMDBPtr = Handles.Of<ILBIMRWProjectObject>(new LbimDatabase(GetProjectFilePath(), new LbimProjectModel()), null);
+            m_pLBIMDBPtr = Writer.CreateProject(GetProjectFilePath(), null);
             m_pLBIMModelPtr = m_pLBIMDBPtr->GetProjectObject();
             return null != m_pLBIMModelPtr;
         }
@@ -56,7 +56,7 @@ namespace RVTMappingPDS
             {
                 double dBottom = floors[i].Elevation / FeetPerMillimeter;
                 double dTop = floors.Where(l => l.Elevation > floors[i].Elevation).Select(l => l.Elevation / FeetPerMillimeter).DefaultIfEmpty(dBottom).Min();
-                model.Floors.Add(new LbimFloor { Id = floors[i].UniqueId, Number = i + 1, Name = floors[i].Name, OriginalName = floors[i].Name, Bottom = dBottom, Height = dTop - dBottom });
+                Writer.AddFloor(m_pLBIMModelPtr, floors[i].UniqueId, i + 1, floors[i].Name, dBottom, dTop - dBottom);
             }
         }
 
