@@ -129,7 +129,7 @@ namespace LBIMExchgApp.Tests
             return (DataGridView)Field(form, name);
         }
 
-        private static string[] Row(DataGridView grid, int i)
+        internal static string[] Row(DataGridView grid, int i)
         {
             return grid.Rows[i].Cells.Cast<DataGridViewCell>().Select(c => Convert.ToString(c.Value)).ToArray();
         }

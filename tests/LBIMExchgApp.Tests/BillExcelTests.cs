@@ -58,11 +58,6 @@ namespace LBIMExchgApp.Tests
             Assert.False(bar.IsAlive);
         }
 
-        private static string[] Row(DataGridView grid, int i)
-        {
-            return grid.Rows[i].Cells.Cast<DataGridViewCell>().Select(c => Convert.ToString(c.Value)).ToArray();
-        }
-
         [Fact]
         public void BillsImportedFromTheChosenSheetReachTheManagerAndAreSavedWithTheProject()
         {
