@@ -288,15 +288,18 @@ namespace RVTMappingPDS
                 if (suffixIndex > 0)
                 {
                     var strFileName = strFilePath.Substring(0, suffixIndex);
-                    // The name lies between the last directory separator and the dot.
+                    // The name lies between the last directory separator and the dot; for "C:\\p\\m.rvt",
+                    // pos = 4 and suffixIndex = 6, which gives "m".
                     int pos = strFilePath.LastIndexOf(Path.DirectorySeparatorChar);
                     if (null != strFileName && pos > 0)
                     {
-                        var fileName = Path.GetFileNameWithoutExtension(strFilePath);
+                        var fileName = strFileName.Substring(pos + 1, suffixIndex - pos - 1);
                         if (File.Exists(strFileName + ".lbwt"))
                         {
-                            // The copy goes into the data path; an existing copy is overwritten.
-                            File.Copy(strFileName + ".lbwt", Path.Combine(targetFile, fileName + ".lbwt"), true);
+                            // The target path is the data path joined straight to the name, so
+                            // strDataPath must already end with a separator; an existing copy is
+                            // overwritten.
+                            File.Copy(strFileName + ".lbwt", targetFile + fileName + ".lbwt", true);
                         }
                     }
                 }
