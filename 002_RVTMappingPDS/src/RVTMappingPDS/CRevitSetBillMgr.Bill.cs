@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
+using System.Linq;
 using Autodesk.Revit.DB;
 
 namespace RVTMappingPDS
@@ -132,21 +133,23 @@ namespace RVTMappingPDS
                 this.m_mapElementTypeGuidToBill = new Dictionary<string, SElementTypeBillData>();
             }
 
-            foreach (Dictionary<string, SRVTFamilyData> mapFamily in this.m_mapCateToEleTypeData.Values)
+            foreach (SRvtElementTypeData typeData in this.GetPlacedTypes())
             {
-                foreach (SRVTFamilyData familyData in mapFamily.Values)
+                if (!this.m_mapElementTypeGuidToBill.ContainsKey(typeData.strUniqueId))
                 {
-                    foreach (SRvtElementTypeData typeData in familyData.MapElementTypeData.Values)
-                    {
-                        if (!this.m_mapElementTypeGuidToBill.ContainsKey(typeData.strUniqueId))
-                        {
-                            SElementTypeBillData typeBill = new SElementTypeBillData();
-                            typeBill.ElementTypeId = typeData.ElementTypeId;
-                            this.m_mapElementTypeGuidToBill.Add(typeData.strUniqueId, typeBill);
-                        }
-                    }
+                    SElementTypeBillData typeBill = new SElementTypeBillData();
+                    typeBill.ElementTypeId = typeData.ElementTypeId;
+                    this.m_mapElementTypeGuidToBill.Add(typeData.strUniqueId, typeBill);
                 }
             }
+        }
+
+        /// <summary>
+        /// The placed types, walking the placed instances' map (category → family → type).
+        /// </summary>
+        private IEnumerable<SRvtElementTypeData> GetPlacedTypes()
+        {
+            return this.m_mapCateToEleTypeData.Values.SelectMany(mapFamily => mapFamily.Values).SelectMany(familyData => familyData.MapElementTypeData.Values);
         }
 
         /// <summary>

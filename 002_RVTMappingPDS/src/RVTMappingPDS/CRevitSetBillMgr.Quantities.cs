@@ -21,15 +21,9 @@ namespace RVTMappingPDS
             }
 
             Dictionary<string, List<ElementId>> mapTypeGuidToInstances = new Dictionary<string, List<ElementId>>();
-            foreach (Dictionary<string, SRVTFamilyData> mapFamily in this.m_mapCateToEleTypeData.Values)
+            foreach (SRvtElementTypeData typeData in this.GetPlacedTypes())
             {
-                foreach (SRVTFamilyData familyData in mapFamily.Values)
-                {
-                    foreach (SRvtElementTypeData typeData in familyData.MapElementTypeData.Values)
-                    {
-                        mapTypeGuidToInstances[typeData.strUniqueId] = typeData.listFamilyInstace;
-                    }
-                }
+                mapTypeGuidToInstances[typeData.strUniqueId] = typeData.listFamilyInstace;
             }
 
             Dictionary<string, List<SMergedBillQuantity>> dicMerged = new Dictionary<string, List<SMergedBillQuantity>>();
