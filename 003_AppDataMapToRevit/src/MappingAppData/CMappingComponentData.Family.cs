@@ -66,12 +66,12 @@ namespace AppDataMapToRevit.MappingAppData
             return pSymbol;
         }
 
-        // Parameters of a placed instance, as for the other elements the handlers make.
-        protected void FinishInstance(FamilyInstance pInstance)
+        // Parameters of a placed element (an instance, a floor), as for the other elements the handlers make.
+        protected void FinishInstance(Element pElement)
         {
-            AddParam(pInstance, (BuiltInCategory)pInstance.Category.Id.IntegerValue);
-            ModifyParamVal(pInstance);
-            InsertCopyElementId(pInstance.Id);
+            AddParam(pElement, (BuiltInCategory)pElement.Category.Id.IntegerValue);
+            ModifyParamVal(pElement);
+            InsertCopyElementId(pElement.Id);
         }
     }
 }

@@ -156,9 +156,7 @@ namespace AppDataMapToRevit.MappingAppData
             FloorType pFloorType = AppDataMapToRevit.UtilityTool.CRevitDataMgr.GetInstance().FindElement(pDocument, typeof(FloorType), "") as FloorType;
             Floor pFloor = pDocument.Create.NewFloor(GetPlanProfile(), pFloorType, m_BotLevel, true);
             m_mapGuidManJi[pData.Guid] = pFloor;
-            AddParam(pFloor, BuiltInCategory.OST_Floors);
-            ModifyParamVal(pFloor);
-            InsertCopyElementId(pFloor.Id);
+            FinishInstance(pFloor);
             return true;
         }
 
