@@ -8,6 +8,7 @@ using Autodesk.Revit.UI;
 using ExternalAppCmd;
 using TalsaRo;
 using Xunit;
+using static LBIMExchgApp.Tests.ImportFormTests;
 
 namespace LBIMExchgApp.Tests
 {
@@ -135,11 +136,6 @@ namespace LBIMExchgApp.Tests
             if (run > 0)
                 JoinBar(ElvaVo.CScrollBarMgr.GetInstance());
             return run;
-        }
-
-        internal static object Field(object owner, string name)
-        {
-            return owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(owner);
         }
 
         /// <summary>Waits until the progress form's thread has ended.</summary>

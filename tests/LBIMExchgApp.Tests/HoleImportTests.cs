@@ -26,7 +26,7 @@ namespace LBIMExchgApp.Tests
             Assert.All(symbols, s => Assert.True(s.IsActive && s.Category.Id.IntegerValue == (int)BuiltInCategory.OST_GenericModel));
 
             object log = typeof(ImportHoleDataCmd).Assembly.GetType("ImportHoles.CRevitLog").GetProperty("getInstance").GetValue(null);
-            string logFile = (string)CutComponentTests.Field(log, "m_sLogFile");
+            string logFile = (string)ImportFormTests.Field(log, "m_sLogFile");
             Assert.Equal("Holes转化日志.txt", Path.GetFileName(logFile));
             Assert.Equal("空心体族已就绪：圆形空心体\r\n空心体族已就绪：矩形空心体\r\n", File.ReadAllText(logFile));
         }
