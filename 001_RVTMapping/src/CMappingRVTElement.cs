@@ -184,7 +184,6 @@ namespace RVTMapping
         /// <summary>MappingRVTGeometry's component (null when none is written) and the floor it is on.</summary>
         protected unsafe CLBIMComponentElement* MappingRVTSolid(ELBIMComponentType eType, ELBIMDomainType eDomain, ref sFloorInfo pFloor)
         {
-            const double dFeetPerMM = 0.0032808398950131;
             bool bArc = ELBIMDomainType.ELDT_ArchitectureStructură == eDomain;
             Options opt = new Options();
             opt.DetailLevel = GetDetailLevel(bArc ? CRVTDataManager.GetInstancePtr().GetARCDetialLevel() : CRVTDataManager.GetInstancePtr().GetMEPDetialLevel());
@@ -229,12 +228,12 @@ namespace RVTMapping
                 {
                     Curve pCurve = pEdge.AsCurve();
                     XYZ ptStart = pCurve.GetEndPoint(0);
-                    CDllImportClass.AddPolylineVertex(pPolyline, ptStart.X / dFeetPerMM, ptStart.Y / dFeetPerMM, (ptStart.Z - pFloor.m_dBot) / dFeetPerMM, GetBulge(pCurve));
+                    CDllImportClass.AddPolylineVertex(pPolyline, ptStart.X / FeetPerMM, ptStart.Y / FeetPerMM, (ptStart.Z - pFloor.m_dBot) / FeetPerMM, GetBulge(pCurve));
                 }
                 LBIMKernel.Writer.AddProfile(pComponent, pPolyline);
                 LBIMKernel.Writer.FreePolyline(pPolyline);
             }
-            LBIMKernel.Writer.SetExtrusion(pComponent, 0, 0, (dTop - dBottom) / dFeetPerMM);
+            LBIMKernel.Writer.SetExtrusion(pComponent, 0, 0, (dTop - dBottom) / FeetPerMM);
             foreach (KeyValuePair<string, string> pair in m_dictParameters)
             {
                 LBIMKernel.Writer.SetParameter(pComponent, pair.Key, pair.Value);
@@ -298,10 +297,9 @@ namespace RVTMapping
             {
                 return false;
             }
-            const double dFeetPerMM = 0.0032808398950131;
             XYZ ptStart = pGrid.Curve.GetEndPoint(0), ptEnd = pGrid.Curve.GetEndPoint(1);
             LBIMKernel.Writer.AddGrid(CLBIMDataManager.GetInstancePtr().GetRENLEVOModelPtr(), pGrid.Name,
-                ptStart.X / dFeetPerMM, ptStart.Y / dFeetPerMM, ptEnd.X / dFeetPerMM, ptEnd.Y / dFeetPerMM);
+                ptStart.X / FeetPerMM, ptStart.Y / FeetPerMM, ptEnd.X / FeetPerMM, ptEnd.Y / FeetPerMM);
             return true;
         }
     }

@@ -45,7 +45,6 @@ namespace RVTMapping
             {
                 return false;
             }
-            const double dFeetPerMM = 0.0032808398950131;
             *pLBIMPolyLine = CDllImportClass.CreatePolyline(CDllImportClass.CreateCurveBuilder());
             for (int i = 0; i < pCurves.Count; i++)
             {
@@ -53,7 +52,7 @@ namespace RVTMapping
                 // Each curve after the first starts where the one before ended.
                 for (int j = 0 == i ? 0 : 1; j < listPoints.Count; j++)
                 {
-                    CDllImportClass.AddPolylineVertex(*pLBIMPolyLine, listPoints[j].X / dFeetPerMM, listPoints[j].Y / dFeetPerMM, listPoints[j].Z / dFeetPerMM, 0);
+                    CDllImportClass.AddPolylineVertex(*pLBIMPolyLine, listPoints[j].X / FeetPerMM, listPoints[j].Y / FeetPerMM, listPoints[j].Z / FeetPerMM, 0);
                 }
             }
             return true;

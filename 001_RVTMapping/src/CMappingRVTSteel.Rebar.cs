@@ -33,7 +33,6 @@ namespace RVTMapping
         /// </summary>
         private unsafe bool MappingRebarSet(Element pElement, int iCount, double dSpacing, bool bEachBar)
         {
-            const double dFeetPerMM = 0.0032808398950131;
             Transform pTrans = CreateLocalCoordinateTransform(pElement);
             if (null == m_pHostSComp || null == pTrans)
             {
@@ -68,9 +67,9 @@ namespace RVTMapping
             }
             XYZ ptOrigin = pTrans.Origin;
             LBIMKernel.Writer.AddRebar(m_pHostSComp, pElement.UniqueId, arrShapes,
-                new[] { ptOrigin.X / dFeetPerMM, ptOrigin.Y / dFeetPerMM, (ptOrigin.Z - m_dFloorBot) / dFeetPerMM },
+                new[] { ptOrigin.X / FeetPerMM, ptOrigin.Y / FeetPerMM, (ptOrigin.Z - m_dFloorBot) / FeetPerMM },
                 new[] { ToArray(pTrans.BasisX), ToArray(pTrans.BasisY), ToArray(pTrans.BasisZ) },
-                iCount, dSpacing / dFeetPerMM, strLevel, null == pBarType ? 0 : pBarType.BarDiameter / dFeetPerMM);
+                iCount, dSpacing / FeetPerMM, strLevel, null == pBarType ? 0 : pBarType.BarDiameter / FeetPerMM);
             foreach (ulong pShape in listShapes)
             {
                 LBIMKernel.Writer.FreePolyline((CLBIMPolyline*)pShape);
