@@ -234,10 +234,7 @@ namespace RVTMapping
                 LBIMKernel.Writer.FreePolyline(pPolyline);
             }
             LBIMKernel.Writer.SetExtrusion(pComponent, 0, 0, (dTop - dBottom) / FeetPerMM);
-            foreach (KeyValuePair<string, string> pair in m_dictParameters)
-            {
-                LBIMKernel.Writer.SetParameter(pComponent, pair.Key, pair.Value);
-            }
+            SetParameters(pComponent);
             return pComponent;
         }
 
