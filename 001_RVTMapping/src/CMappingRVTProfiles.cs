@@ -46,14 +46,9 @@ namespace RVTMapping
                 return false;
             }
             *pLBIMPolyLine = CDllImportClass.CreatePolyline(CDllImportClass.CreateCurveBuilder());
-            for (int i = 0; i < pCurves.Count; i++)
+            foreach (XYZ pt in GetPathPoints(pCurves))
             {
-                IList<XYZ> listPoints = pCurves[i].Tessellate();
-                // Each curve after the first starts where the one before ended.
-                for (int j = 0 == i ? 0 : 1; j < listPoints.Count; j++)
-                {
-                    CDllImportClass.AddPolylineVertex(*pLBIMPolyLine, listPoints[j].X / FeetPerMM, listPoints[j].Y / FeetPerMM, listPoints[j].Z / FeetPerMM, 0);
-                }
+                CDllImportClass.AddPolylineVertex(*pLBIMPolyLine, pt.X / FeetPerMM, pt.Y / FeetPerMM, pt.Z / FeetPerMM, 0);
             }
             return true;
         }
