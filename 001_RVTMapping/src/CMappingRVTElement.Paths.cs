@@ -36,6 +36,21 @@ namespace RVTMapping
             return pTop;
         }
 
+        /// <summary>The lowest downward planar face of the solid, else null.</summary>
+        protected static PlanarFace GetBottomFace(Solid pSolid)
+        {
+            PlanarFace pBottom = null;
+            foreach (Face pFace in pSolid.Faces)
+            {
+                PlanarFace pPlanar = pFace as PlanarFace;
+                if (null != pPlanar && pPlanar.FaceNormal.Z < -0.9999 && (null == pBottom || pPlanar.Origin.Z < pBottom.Origin.Z))
+                {
+                    pBottom = pPlanar;
+                }
+            }
+            return pBottom;
+        }
+
         /// <summary>Each loop of the face, in plan, as a closed profile of the component at elevation dZ (feet).</summary>
         protected static unsafe void AddFaceProfile(CLBIMComponentElement* pComponent, Face pFace, double dZ, double dFlrBot)
         {

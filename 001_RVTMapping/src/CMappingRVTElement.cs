@@ -192,7 +192,11 @@ namespace RVTMapping
             {
                 return null;
             }
-            PlanarFace pBottom = null;
+            PlanarFace pBottom = GetBottomFace(pSolid);
+            if (null == pBottom)
+            {
+                return null;
+            }
             double dTop = double.MinValue;
             foreach (Face pFace in pSolid.Faces)
             {
@@ -203,15 +207,6 @@ namespace RVTMapping
                         dTop = Math.Max(dTop, Math.Max(pEdge.AsCurve().GetEndPoint(0).Z, pEdge.AsCurve().GetEndPoint(1).Z));
                     }
                 }
-                PlanarFace pPlanar = pFace as PlanarFace;
-                if (null != pPlanar && pPlanar.FaceNormal.Z < -0.9999 && (null == pBottom || pPlanar.Origin.Z < pBottom.Origin.Z))
-                {
-                    pBottom = pPlanar;
-                }
-            }
-            if (null == pBottom)
-            {
-                return null;
             }
             double dBottom = pBottom.Origin.Z;
             pFloor = null;

@@ -28,15 +28,8 @@ namespace RVTMapping
             {
                 return true;
             }
-            double dBot = pTop.Origin.Z;
-            foreach (Face pFace in pSolid.Faces)
-            {
-                PlanarFace pPlanar = pFace as PlanarFace;
-                if (null != pPlanar && pPlanar.FaceNormal.Z < -0.9999 && pPlanar.Origin.Z < dBot)
-                {
-                    dBot = pPlanar.Origin.Z;
-                }
-            }
+            PlanarFace pBottom = GetBottomFace(pSolid);
+            double dBot = null != pBottom && pBottom.Origin.Z < pTop.Origin.Z ? pBottom.Origin.Z : pTop.Origin.Z;
             if (CLBIMDataManager.GetInstancePtr().GetFloor(dBot, false, true, ref pFloor))
             {
                 m_cMappingWallDecoration.SetRVTWall(pWall);
