@@ -183,13 +183,19 @@ namespace LBIMKernel
         /// <summary>Copies the polyline's vertices (x, y, z, scalar) as one profile loop of the component.</summary>
         public static void AddProfile(CLBIMComponentElement* component, CLBIMPolyline* polyline)
         {
-            List<double[]> loop = new List<double[]>();
+            component->Data.Polylines.Add(Vertices(polyline));
+        }
+
+        /// <summary>The polyline's vertices as (x, y, z, scalar) arrays.</summary>
+        private static List<double[]> Vertices(CLBIMPolyline* polyline)
+        {
+            List<double[]> points = new List<double[]>();
             for (int i = 0; i < polyline->Count; i++)
             {
                 CLBIMPosition* v = polyline->Sequence + i;
-                loop.Add(new[] { v->X, v->Y, v->Z, v->Scalar });
+                points.Add(new[] { v->X, v->Y, v->Z, v->Scalar });
             }
-            component->Data.Polylines.Add(loop);
+            return points;
         }
 
         public static void SetExtrusion(CLBIMComponentElement* component, double dx, double dy, double dz)

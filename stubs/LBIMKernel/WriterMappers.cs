@@ -1,6 +1,5 @@
 // Stand-in for the native LBIM kernel's writer side, the calls the export's category mappers (001) make beyond
 // Writer.cs: a component's host and GUID, finding a written component by GUID, and a rebar set in its host.
-using System.Collections.Generic;
 using LBIM.GeometryPrimitiveResource;
 using LBIM.Interface;
 using LBIM.Product;
@@ -43,13 +42,7 @@ namespace LBIMKernel
             LbimRebar rebar = new LbimRebar { Guid = guid ?? "", Origin = origin, Axes = axes, Count = count, Spacing = spacing, Level = level ?? "", Diameter = diameter };
             foreach (CLBIMPolyline* shape in shapes)
             {
-                List<double[]> points = new List<double[]>();
-                for (int i = 0; i < shape->Count; i++)
-                {
-                    CLBIMPosition* v = shape->Sequence + i;
-                    points.Add(new[] { v->X, v->Y, v->Z, v->Scalar });
-                }
-                rebar.Shapes.Add(points);
+                rebar.Shapes.Add(Vertices(shape));
             }
             host->Data.Rebars.Add(rebar);
         }
