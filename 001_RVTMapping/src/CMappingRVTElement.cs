@@ -29,12 +29,23 @@ namespace RVTMapping
         /// <summary>Maps one element as a node: the type and domain the mapper gives it, then its geometry.</summary>
         public virtual unsafe bool RunMappingRVTElement(Element pElement)
         {
+            ELBIMDomainType eDomain;
+            ELBIMComponentType eType;
+            SetMappedElement(pElement, &eDomain, &eType);
+            return MappingRVTGeometry(eType, eDomain);
+        }
+
+        /// <summary>
+        /// Takes pElement as the element being mapped, with its parameters, and gives the domain and type the mapper's
+        /// GetLBIMNodeType sets (MEP and unknown where it sets none).
+        /// </summary>
+        protected unsafe void SetMappedElement(Element pElement, ELBIMDomainType* eDomain, ELBIMComponentType* eType)
+        {
             m_pElement = pElement;
             GetAllParameters(pElement);
-            ELBIMDomainType eDomain = ELBIMDomainType.ELDT_MechanicalElectricalPlumbing;
-            ELBIMComponentType eType = ELBIMComponentType.LBIM_COMPONENT_UNKNOWN;
-            GetLBIMNodeType(&eDomain, &eType);
-            return MappingRVTGeometry(eType, eDomain);
+            *eDomain = ELBIMDomainType.ELDT_MechanicalElectricalPlumbing;
+            *eType = ELBIMComponentType.LBIM_COMPONENT_UNKNOWN;
+            GetLBIMNodeType(eDomain, eType);
         }
 
         /// <summary>How many elements are mapped between two saves.</summary>

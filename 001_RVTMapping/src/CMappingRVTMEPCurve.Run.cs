@@ -15,11 +15,9 @@ namespace RVTMapping
         /// </summary>
         public override unsafe bool RunMappingRVTElement(Element pElement)
         {
-            m_pElement = pElement;
-            GetAllParameters(pElement);
-            ELBIMDomainType eDomain = ELBIMDomainType.ELDT_MechanicalElectricalPlumbing;
-            ELBIMComponentType eType = ELBIMComponentType.LBIM_COMPONENT_UNKNOWN;
-            GetLBIMNodeType(&eDomain, &eType);
+            ELBIMDomainType eDomain;
+            ELBIMComponentType eType;
+            SetMappedElement(pElement, &eDomain, &eType);
             LocationCurve pLocation = pElement.Location as LocationCurve;
             if (null == pLocation || null == pLocation.Curve)
             {
@@ -58,11 +56,9 @@ namespace RVTMapping
         /// </summary>
         protected unsafe bool MappingRVTGeometryFitting(Element pElement)
         {
-            m_pElement = pElement;
-            GetAllParameters(pElement);
-            ELBIMDomainType eDomain = ELBIMDomainType.ELDT_MechanicalElectricalPlumbing;
-            ELBIMComponentType eType = ELBIMComponentType.LBIM_COMPONENT_UNKNOWN;
-            GetLBIMNodeType(&eDomain, &eType);
+            ELBIMDomainType eDomain;
+            ELBIMComponentType eType;
+            SetMappedElement(pElement, &eDomain, &eType);
             if (!MappingRVTGeometry(ELBIMComponentType.LBIM_COMPONENT_MEP_FITTING, eDomain))
             {
                 return false;
