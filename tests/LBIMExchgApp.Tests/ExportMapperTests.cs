@@ -31,7 +31,7 @@ namespace LBIMExchgApp.Tests
                 Level.Create(Doc, 3000 * Ft);
             }
 
-            /// <summary>The element in the category with a new ticked type; its body the box (mm) when given.</summary>
+            /// <summary>The element in the category with a new ticked type; its body, when given, the box (x0, y0, z0, x1, y1, z1 in mm).</summary>
             public T Add<T>(T element, BuiltInCategory bic, ElementType type, double[] box = null) where T : Element
             {
                 element.Category = Doc.Settings.Categories.get_Item(bic);
@@ -44,7 +44,7 @@ namespace LBIMExchgApp.Tests
                     m_ticked[type.Id.IntegerValue] = new List<sRvtConvertInfo> { new sRvtConvertInfo { m_strRvtMatName = material == null ? "" : Doc.GetElement(material.AsElementId()).Name } };
                 }
                 if (box != null)
-                    element.SetSolid(Box(box));
+                    element.SetSolid(ExportTests.Box(box[0], box[1], box[2], box[3], box[4], box[5]));
                 return element;
             }
 
@@ -104,16 +104,6 @@ namespace LBIMExchgApp.Tests
                 }
                 return fitting;
             }
-        }
-
-        // A box from (x0, y0, z0) to (x1, y1, z1) in mm.
-        private static Solid Box(double[] b)
-        {
-            CurveLoop loop = new CurveLoop();
-            XYZ[] p = { new XYZ(b[0], b[1], b[2]), new XYZ(b[3], b[1], b[2]), new XYZ(b[3], b[4], b[2]), new XYZ(b[0], b[4], b[2]) };
-            for (int i = 0; i < 4; i++)
-                loop.Append(Line.CreateBound(p[i] * Ft, p[(i + 1) % 4] * Ft));
-            return GeometryCreationUtilities.CreateExtrusionGeometry(new List<CurveLoop> { loop }, XYZ.BasisZ, (b[5] - b[2]) * Ft);
         }
 
         private static Connector End(MEPCurve curve, int index) { return curve.ConnectorManager.Connectors.Cast<Connector>().ElementAt(index); }
