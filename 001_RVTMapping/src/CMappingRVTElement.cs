@@ -29,12 +29,23 @@ namespace RVTMapping
         /// <summary>Maps one element as a node: the type and domain the mapper gives it, then its geometry.</summary>
         public virtual unsafe bool RunMappingRVTElement(Element pElement)
         {
+            ELBIMDomainType eDomain;
+            ELBIMComponentType eType;
+            SetMappedElement(pElement, &eDomain, &eType);
+            return MappingRVTGeometry(eType, eDomain);
+        }
+
+        /// <summary>
+        /// Takes pElement as the element being mapped, with its parameters, and gives the domain and type the mapper's
+        /// GetLBIMNodeType sets (MEP and unknown where it sets none).
+        /// </summary>
+        protected unsafe void SetMappedElement(Element pElement, ELBIMDomainType* eDomain, ELBIMComponentType* eType)
+        {
             m_pElement = pElement;
             GetAllParameters(pElement);
-            ELBIMDomainType eDomain = ELBIMDomainType.ELDT_MechanicalElectricalPlumbing;
-            ELBIMComponentType eType = ELBIMComponentType.LBIM_COMPONENT_UNKNOWN;
-            GetLBIMNodeType(&eDomain, &eType);
-            return MappingRVTGeometry(eType, eDomain);
+            *eDomain = ELBIMDomainType.ELDT_MechanicalElectricalPlumbing;
+            *eType = ELBIMComponentType.LBIM_COMPONENT_UNKNOWN;
+            GetLBIMNodeType(eDomain, eType);
         }
 
         /// <summary>How many elements are mapped between two saves.</summary>
@@ -184,7 +195,6 @@ namespace RVTMapping
         /// <summary>MappingRVTGeometry's component (null when none is written) and the floor it is on.</summary>
         protected unsafe CLBIMComponentElement* MappingRVTSolid(ELBIMComponentType eType, ELBIMDomainType eDomain, ref sFloorInfo pFloor)
         {
-            const double dFeetPerMM = 0.0032808398950131;
             bool bArc = ELBIMDomainType.ELDT_ArchitectureStructură == eDomain;
             Options opt = new Options();
             opt.DetailLevel = GetDetailLevel(bArc ? CRVTDataManager.GetInstancePtr().GetARCDetialLevel() : CRVTDataManager.GetInstancePtr().GetMEPDetialLevel());
@@ -193,7 +203,11 @@ namespace RVTMapping
             {
                 return null;
             }
-            PlanarFace pBottom = null;
+            PlanarFace pBottom = GetBottomFace(pSolid);
+            if (null == pBottom)
+            {
+                return null;
+            }
             double dTop = double.MinValue;
             foreach (Face pFace in pSolid.Faces)
             {
@@ -204,15 +218,6 @@ namespace RVTMapping
                         dTop = Math.Max(dTop, Math.Max(pEdge.AsCurve().GetEndPoint(0).Z, pEdge.AsCurve().GetEndPoint(1).Z));
                     }
                 }
-                PlanarFace pPlanar = pFace as PlanarFace;
-                if (null != pPlanar && pPlanar.FaceNormal.Z < -0.9999 && (null == pBottom || pPlanar.Origin.Z < pBottom.Origin.Z))
-                {
-                    pBottom = pPlanar;
-                }
-            }
-            if (null == pBottom)
-            {
-                return null;
             }
             double dBottom = pBottom.Origin.Z;
             pFloor = null;
@@ -229,16 +234,13 @@ namespace RVTMapping
                 {
                     Curve pCurve = pEdge.AsCurve();
                     XYZ ptStart = pCurve.GetEndPoint(0);
-                    CDllImportClass.AddPolylineVertex(pPolyline, ptStart.X / dFeetPerMM, ptStart.Y / dFeetPerMM, (ptStart.Z - pFloor.m_dBot) / dFeetPerMM, GetBulge(pCurve));
+                    CDllImportClass.AddPolylineVertex(pPolyline, ptStart.X / FeetPerMM, ptStart.Y / FeetPerMM, (ptStart.Z - pFloor.m_dBot) / FeetPerMM, GetBulge(pCurve));
                 }
                 LBIMKernel.Writer.AddProfile(pComponent, pPolyline);
                 LBIMKernel.Writer.FreePolyline(pPolyline);
             }
-            LBIMKernel.Writer.SetExtrusion(pComponent, 0, 0, (dTop - dBottom) / dFeetPerMM);
-            foreach (KeyValuePair<string, string> pair in m_dictParameters)
-            {
-                LBIMKernel.Writer.SetParameter(pComponent, pair.Key, pair.Value);
-            }
+            LBIMKernel.Writer.SetExtrusion(pComponent, 0, 0, (dTop - dBottom) / FeetPerMM);
+            SetParameters(pComponent);
             return pComponent;
         }
 
@@ -298,10 +300,9 @@ namespace RVTMapping
             {
                 return false;
             }
-            const double dFeetPerMM = 0.0032808398950131;
             XYZ ptStart = pGrid.Curve.GetEndPoint(0), ptEnd = pGrid.Curve.GetEndPoint(1);
             LBIMKernel.Writer.AddGrid(CLBIMDataManager.GetInstancePtr().GetRENLEVOModelPtr(), pGrid.Name,
-                ptStart.X / dFeetPerMM, ptStart.Y / dFeetPerMM, ptEnd.X / dFeetPerMM, ptEnd.Y / dFeetPerMM);
+                ptStart.X / FeetPerMM, ptStart.Y / FeetPerMM, ptEnd.X / FeetPerMM, ptEnd.Y / FeetPerMM);
             return true;
         }
     }

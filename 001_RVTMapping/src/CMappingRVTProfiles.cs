@@ -45,16 +45,10 @@ namespace RVTMapping
             {
                 return false;
             }
-            const double dFeetPerMM = 0.0032808398950131;
             *pLBIMPolyLine = CDllImportClass.CreatePolyline(CDllImportClass.CreateCurveBuilder());
-            for (int i = 0; i < pCurves.Count; i++)
+            foreach (XYZ pt in GetPathPoints(pCurves))
             {
-                IList<XYZ> listPoints = pCurves[i].Tessellate();
-                // Each curve after the first starts where the one before ended.
-                for (int j = 0 == i ? 0 : 1; j < listPoints.Count; j++)
-                {
-                    CDllImportClass.AddPolylineVertex(*pLBIMPolyLine, listPoints[j].X / dFeetPerMM, listPoints[j].Y / dFeetPerMM, listPoints[j].Z / dFeetPerMM, 0);
-                }
+                CDllImportClass.AddPolylineVertex(*pLBIMPolyLine, pt.X / FeetPerMM, pt.Y / FeetPerMM, pt.Z / FeetPerMM, 0);
             }
             return true;
         }
