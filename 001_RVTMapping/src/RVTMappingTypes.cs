@@ -130,7 +130,7 @@ namespace RVTMapping
                     strValue = pParam.AsValueString();
                     break;
                 case StorageType.ElementId:
-                    strValue = pParam.AsElementId().IntegerValue.ToString();
+                    strValue = pParam.AsValueString();
                     break;
                 default:
                     return false;

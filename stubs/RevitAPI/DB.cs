@@ -151,7 +151,14 @@ namespace Autodesk.Revit.DB
         public int AsInteger() { return m_value is int ? (int)m_value : 0; }
         public string AsString() { return m_value as string; }
         public ElementId AsElementId() { return m_value as ElementId ?? ElementId.InvalidElementId; }
-        public string AsValueString() { return m_value == null ? null : m_value.ToString(); }
+        /// <summary>The value as shown: an element id as the name of that element of the owner's document.</summary>
+        public string AsValueString()
+        {
+            Element target = m_value is ElementId && Element != null ? Element.Document.GetElement((ElementId)m_value) : null;
+            return target != null ? target.Name : m_value == null ? null : m_value.ToString();
+        }
+
+        public Element Element { get; internal set; }
 
         public bool Set(double value) { return Store(StorageType.Double, value); }
         public bool Set(int value) { return Store(StorageType.Integer, value); }
@@ -250,7 +257,7 @@ namespace Autodesk.Revit.DB
         /// <summary>The host gives the element a named parameter.</summary>
         public Parameter AddParameter(string name, StorageType storageType)
         {
-            Parameter parameter = new Parameter(name, storageType);
+            Parameter parameter = new Parameter(name, storageType) { Element = this };
             m_parameters[name] = parameter;
             return parameter;
         }
@@ -258,7 +265,7 @@ namespace Autodesk.Revit.DB
         /// <summary>The host gives the element a built-in parameter.</summary>
         public Parameter AddParameter(BuiltInParameter parameterId, StorageType storageType)
         {
-            Parameter parameter = new Parameter(parameterId.ToString(), storageType);
+            Parameter parameter = new Parameter(parameterId.ToString(), storageType) { Element = this };
             parameter.Id = new ElementId(parameterId);
             m_builtInParameters[parameterId] = parameter;
             return parameter;

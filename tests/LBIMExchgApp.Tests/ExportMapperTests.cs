@@ -157,6 +157,7 @@ namespace LBIMExchgApp.Tests
             // Two pipes at 2000 mm joined by an elbow, a perpendicular tap on the second pipe's far end.
             Pipe pipe = s.Pipe(new XYZ(0, 10000, 2000), new XYZ(3900, 10000, 2000));
             Pipe pipe2 = s.Pipe(new XYZ(4000, 10100, 2000), new XYZ(4000, 13000, 2000));
+            pipe.AddParameter(BuiltInParameter.RBS_PIPING_SYSTEM_TYPE_PARAM, StorageType.ElementId).Set(new ElementType(s.Doc) { Name = "家用冷水" }.Id);
             FamilyInstance elbow = s.Fitting(PartType.Elbow, new XYZ(4000, 10000, 2000), End(pipe, 1), End(pipe2, 0));
             FamilyInstance tap = s.Fitting(PartType.TapPerpendicular, new XYZ(4000, 13000, 2000), End(pipe2, 1));
 
@@ -199,8 +200,9 @@ namespace LBIMExchgApp.Tests
             Assert.Equal(1601, rail.Code);
             Assert.Equal(new[] { P(0, 6000, 0), P(3000, 6000, 0), P(3000, 8000, 0) }, Points(rail.Polylines.Single()));
             Assert.Equal(1100, rail.Extrusion[2], 6);
-            // Pipes (2621) by their centrelines; the elbow (3100) as a node: its two legs; the tap, which the fitting check rejects, by its body.
-            Assert.Equal(new[] { 2621, 2621 }, new[] { of(pipe, "").Code, of(pipe2, "").Code });
+            // Pipes by their centrelines, typed by the name of their system type (家用冷水: 2617; none: 2621); the elbow (3100) as a
+            // node: its two legs; the tap, which the fitting check rejects, by its body.
+            Assert.Equal(new[] { 2617, 2621 }, new[] { of(pipe, "").Code, of(pipe2, "").Code });
             Assert.Equal(new[] { P(0, 10000, 2000), P(3900, 10000, 2000) }, Points(of(pipe, "").Polylines.Single()));
             LbimComponent elbowNode = of(elbow, "");
             Assert.Equal(Tuple.Create(3100, "Elbow"), Tuple.Create(elbowNode.Code, elbowNode.Params["管件类型"]));
