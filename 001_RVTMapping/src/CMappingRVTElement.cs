@@ -100,7 +100,7 @@ namespace RVTMapping
             }
         }
 
-        protected Element GetElementType(Element pElement)
+        protected internal static Element GetElementType(Element pElement)
         {
             ElementId typeId = pElement.GetTypeId();
             if (null == typeId || ElementId.InvalidElementId == typeId)
@@ -111,7 +111,7 @@ namespace RVTMapping
         }
 
         /// <summary>The name of the structural material of the element, else of its type; false when there is none.</summary>
-        protected bool GetStructuralMaterialName(Element pElement, ref string strName)
+        protected internal static bool GetStructuralMaterialName(Element pElement, ref string strName)
         {
             foreach (Element pOwner in new[] { pElement, GetElementType(pElement) })
             {

@@ -1004,7 +1004,9 @@ namespace WeltaDor
                         dicByType.Add(info.ElementTypeID, info);
                         listInfo.Add(info);
                     }
-                    string strMatName = GetStructuralMaterialName(element, elementType);
+                    // As the export looks the ticked rows up: by type id and this material name.
+                    string strMatName = "";
+                    RVTMapping.CMappingRVTElement.GetStructuralMaterialName(element, ref strMatName);
                     if (!info.listStructuralMatName.Contains(strMatName))
                     {
                         info.listStructuralMatName.Add(strMatName);
@@ -1012,21 +1014,6 @@ namespace WeltaDor
                 }
             }
             return listInfo;
-        }
-
-        /// <summary>The structural material of the element, else of its type, as 001's GetStructuralMaterialName; "" when none.</summary>
-        private string GetStructuralMaterialName(Element element, ElementType elementType)
-        {
-            foreach (Element owner in new Element[] { element, elementType })
-            {
-                Parameter param = owner.get_Parameter(BuiltInParameter.STRUCTURAL_MATERIAL_PARAM);
-                Element material = null == param ? null : m_ActRVTDoc.GetElement(param.AsElementId());
-                if (null != material)
-                {
-                    return material.Name;
-                }
-            }
-            return "";
         }
 
         /// <summary>
