@@ -183,8 +183,8 @@ namespace RVTMapping
 
         /// <summary>
         /// Writes m_pElement as a component of eType: the loops of its solid's lowest downward face (mm, heights
-        /// from the floor's bottom, arcs as bulges) swept up to the solid's top, on the floor its bottom stands
-        /// on, with its parameters. False when it has no such solid or no floor.
+        /// from the floor's bottom, arcs as bulges) swept up to the solid's top (a wall and a beam: AddRVTGeometry),
+        /// on the floor its bottom stands on, with its parameters. False when it has no such solid or no floor.
         /// </summary>
         protected unsafe bool MappingRVTGeometry(ELBIMComponentType eType, ELBIMDomainType eDomain)
         {
@@ -227,21 +227,30 @@ namespace RVTMapping
                 return null;
             }
             CLBIMComponentElement* pComponent = pDataMgr.CreateSComponent(eType, eDomain, pFloor.m_sID, m_pElement);
-            foreach (EdgeArray pLoop in pBottom.EdgeLoops)
+            AddRVTGeometry(pComponent, pSolid, pBottom, new XYZ(0, 0, dTop - dBottom), pFloor.m_dBot);
+            SetParameters(pComponent);
+            return pComponent;
+        }
+
+        /// <summary>
+        /// The component's body: each loop of pFace as a closed profile (mm, each vertex at its height from dFlrBot, arcs
+        /// as bulges) swept along vExtrusion (feet). The wall and beam mappers write their own forms.
+        /// </summary>
+        protected virtual unsafe void AddRVTGeometry(CLBIMComponentElement* pComponent, Solid pSolid, PlanarFace pFace, XYZ vExtrusion, double dFlrBot)
+        {
+            foreach (EdgeArray pLoop in pFace.EdgeLoops)
             {
                 CLBIMPolyline* pPolyline = CDllImportClass.CreatePolyline(CDllImportClass.CreateCurveBuilder());
                 foreach (Edge pEdge in pLoop)
                 {
                     Curve pCurve = pEdge.AsCurve();
                     XYZ ptStart = pCurve.GetEndPoint(0);
-                    CDllImportClass.AddPolylineVertex(pPolyline, ptStart.X / FeetPerMM, ptStart.Y / FeetPerMM, (ptStart.Z - pFloor.m_dBot) / FeetPerMM, GetBulge(pCurve));
+                    CDllImportClass.AddPolylineVertex(pPolyline, ptStart.X / FeetPerMM, ptStart.Y / FeetPerMM, (ptStart.Z - dFlrBot) / FeetPerMM, GetBulge(pCurve));
                 }
                 LBIMKernel.Writer.AddProfile(pComponent, pPolyline);
                 LBIMKernel.Writer.FreePolyline(pPolyline);
             }
-            LBIMKernel.Writer.SetExtrusion(pComponent, 0, 0, (dTop - dBottom) / FeetPerMM);
-            SetParameters(pComponent);
-            return pComponent;
+            LBIMKernel.Writer.SetExtrusion(pComponent, vExtrusion.X / FeetPerMM, vExtrusion.Y / FeetPerMM, vExtrusion.Z / FeetPerMM);
         }
 
         // The bulge of a segment seen from above: tan(θ/4), positive when the arc turns anticlockwise; 0 for a line.

@@ -1,6 +1,8 @@
 using System.Collections.Generic;
+using System.Globalization;
 using Autodesk.Revit.DB;
 using LBIM.DomainResource;
+using LBIM.GeometryPrimitiveResource;
 using LBIM.Product;
 
 namespace RVTMapping
@@ -37,6 +39,33 @@ namespace RVTMapping
                 m_cMappingWallDecoration.MappingRVTWallSurface(pTop.Origin.Z, dBot, pFloor, pLocation.Curve);
             }
             return true;
+        }
+
+        /// <summary>
+        /// A wall on a location curve: that curve as its path at the bottom of its body (mm, heights from dFlrBot, an arc
+        /// as a bulge) swept up by vExtrusion, and its type's width as its template's 厚度 (mm); any other by its body.
+        /// </summary>
+        protected override unsafe void AddRVTGeometry(CLBIMComponentElement* pComponent, Solid pSolid, PlanarFace pFace, XYZ vExtrusion, double dFlrBot)
+        {
+            Wall pWall = m_pElement as Wall;
+            LocationCurve pLocation = null == pWall ? null : pWall.Location as LocationCurve;
+            if (null == pLocation || null == pWall.WallType)
+            {
+                base.AddRVTGeometry(pComponent, pSolid, pFace, vExtrusion, dFlrBot);
+                return;
+            }
+            Curve pCurve = pLocation.Curve;
+            CLBIMPolyline* pPolyline = CDllImportClass.CreatePolyline(CDllImportClass.CreateCurveBuilder());
+            for (int i = 0; i < 2; i++)
+            {
+                XYZ pt = pCurve.GetEndPoint(i);
+                CDllImportClass.AddPolylineVertex(pPolyline, pt.X / FeetPerMM, pt.Y / FeetPerMM, (pFace.Origin.Z - dFlrBot) / FeetPerMM, 0 == i ? GetBulge(pCurve) : 0);
+            }
+            LBIMKernel.Writer.AddProfile(pComponent, pPolyline);
+            LBIMKernel.Writer.FreePolyline(pPolyline);
+            LBIMKernel.Writer.SetExtrusion(pComponent, 0, 0, vExtrusion.Z / FeetPerMM);
+            LBIMKernel.Writer.SetTemplateParameter(CLBIMDataManager.GetInstancePtr().GetRENLEVOModelPtr(), pComponent, "厚度",
+                (pWall.WallType.Width / FeetPerMM).ToString(CultureInfo.InvariantCulture));
         }
     }
 

@@ -538,6 +538,35 @@ namespace RVTMapping
             return num;
         }
 
+        /// <summary>
+        /// A beam on a location curve: the face of its body square to the axis nearest the axis start as its section (mm,
+        /// each vertex at its height from dFlrBot), swept along the axis from its start to its end; any other by its body.
+        /// </summary>
+        protected override unsafe void AddRVTGeometry(CLBIMComponentElement* pComponent, Solid pSolid, PlanarFace pFace, XYZ vExtrusion, double dFlrBot)
+        {
+            LocationCurve pLocation = m_pElement.Location as LocationCurve;
+            PlanarFace pSection = null;
+            if (null != pLocation && null != pLocation.Curve)
+            {
+                XYZ ptStart = pLocation.Curve.GetEndPoint(0);
+                XYZ vAlong = pLocation.Curve.ComputeDerivatives(0, true).BasisX.Normalize();
+                foreach (Face pSolidFace in pSolid.Faces)
+                {
+                    PlanarFace pPlanar = pSolidFace as PlanarFace;
+                    if (null != pPlanar && Math.Abs(pPlanar.FaceNormal.DotProduct(vAlong)) > 0.9999 && (null == pSection
+                        || Math.Abs((pPlanar.Origin - ptStart).DotProduct(vAlong)) < Math.Abs((pSection.Origin - ptStart).DotProduct(vAlong))))
+                    {
+                        pSection = pPlanar;
+                    }
+                }
+            }
+            if (null != pSection)
+            {
+                vExtrusion = pLocation.Curve.GetEndPoint(1) - pLocation.Curve.GetEndPoint(0);
+            }
+            base.AddRVTGeometry(pComponent, pSolid, pSection ?? pFace, vExtrusion, dFlrBot);
+        }
+
         protected bool IsRVTBeamValid()
         {
             // Steel beams are never valid here, whatever their geometry.

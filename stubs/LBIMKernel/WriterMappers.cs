@@ -1,5 +1,6 @@
 // Stand-in for the native LBIM kernel's writer side, the calls the export's category mappers (001) make beyond
-// Writer.cs: a component's host and GUID, finding a written component by GUID, and a rebar set in its host.
+// Writer.cs: a component's host and GUID, a template's parameter, finding a written component by GUID, and a
+// rebar set in its host.
 using LBIM.GeometryPrimitiveResource;
 using LBIM.Interface;
 using LBIM.Product;
@@ -12,6 +13,12 @@ namespace LBIMKernel
         public static void SetHost(CLBIMComponentElement* component, string hostGuid)
         {
             component->Data.Host = hostGuid ?? "";
+        }
+
+        /// <summary>Sets a parameter of the component's template (one per family and type).</summary>
+        public static void SetTemplateParameter(ILBIMProjectObject* project, CLBIMComponentElement* component, string name, string value)
+        {
+            project->Model.Templates.Find(t => t.Id == component->Data.Template).Params[name] = value ?? "";
         }
 
         public static string GetGuid(CLBIMComponentElement* component)

@@ -22,6 +22,9 @@ namespace Autodesk.Revit.DB
         public abstract IList<XYZ> Tessellate();
 
         public abstract Curve CreateTransformed(Transform transform);
+
+        /// <summary>The same curve run from its end to its start.</summary>
+        public abstract Curve CreateReversed();
     }
 
     public partial class Line : Curve
@@ -50,6 +53,8 @@ namespace Autodesk.Revit.DB
         {
             return new Line(transform.OfPoint(m_start), transform.OfPoint(m_end));
         }
+
+        public override Curve CreateReversed() { return new Line(m_end, m_start); }
     }
 
     /// <summary>A circular arc through three points.</summary>
@@ -127,6 +132,8 @@ namespace Autodesk.Revit.DB
         {
             return new Arc(transform.OfPoint(m_start), transform.OfPoint(m_end), transform.OfPoint(m_onArc));
         }
+
+        public override Curve CreateReversed() { return new Arc(m_end, m_start, m_onArc); }
     }
 
     public class CurveArray : APIObject, IEnumerable

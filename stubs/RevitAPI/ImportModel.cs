@@ -89,15 +89,22 @@ namespace Autodesk.Revit.DB
 
     public partial class Wall
     {
-        /// <summary>A wall from its elevation profile, on the level, with a base offset parameter.</summary>
+        /// <summary>
+        /// A wall from its elevation profile (one closed chain of curves, each starting where the one before ends), on
+        /// the level, with a base offset parameter; its location is the profile's lowest curve, run the other way.
+        /// </summary>
         public static Wall Create(Document document, IList<Curve> profile, ElementId wallTypeId, ElementId levelId, bool structural)
         {
             if (!(document.GetElement(wallTypeId) is WallType) || !(document.GetElement(levelId) is Level))
                 throw new ArgumentException("The wall type or the level is not valid.");
+            for (int i = 0; i < profile.Count; i++)
+                if (!profile[i].GetEndPoint(1).IsAlmostEqualTo(profile[(i + 1) % profile.Count].GetEndPoint(0), 0.0005233))
+                    throw new ArgumentException("The profile is not one closed loop.");
             Wall wall = new Wall(document);
             wall.TypeId = wallTypeId;
             wall.LevelId = levelId;
             wall.Profile = profile.ToList();
+            wall.Location = new LocationCurve(profile.OrderBy(c => c.GetEndPoint(0).Z + c.GetEndPoint(1).Z).First().CreateReversed());
             wall.Structural = structural;
             wall.Category = document.Settings.Categories.get_Item(BuiltInCategory.OST_Walls);
             wall.AddParameter(BuiltInParameter.WALL_BASE_OFFSET, StorageType.Double).Set(0.0);

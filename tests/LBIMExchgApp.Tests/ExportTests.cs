@@ -15,7 +15,7 @@ namespace LBIMExchgApp.Tests
     {
         private const double Ft = 0.0032808398950131;
 
-        /// <summary>Two levels (0 and 3000 mm); a 200 mm wall and a 400 mm column from 0 up to 3000, a 250×500 beam under level 2.</summary>
+        /// <summary>Two levels (0 and 3000 mm); a 200 mm wall on y = 100 and a 400 mm column from 0 up to 3000, a 250×500 beam along x under level 2.</summary>
         internal class Model
         {
             public readonly UIApplication App = ImportTests.NewHost();
@@ -28,15 +28,16 @@ namespace LBIMExchgApp.Tests
                 Level.Create(Doc, 0);
                 Level.Create(Doc, 3000 * Ft);
                 Material concrete = new Material(Doc) { Name = "混凝土C30" };
-                WallType wallType = new WallType(Doc) { Name = "墙200" };
-                Wall = new Wall(Doc) { Category = Cat(BuiltInCategory.OST_Walls), TypeId = wallType.Id };
+                WallType wallType = new WallType(Doc) { Name = "墙200", CompoundStructure = CompoundStructure.CreateSingleLayerCompoundStructure(MaterialFunctionAssignment.Structure, 200 * Ft, concrete.Id) };
+                Wall = new Wall(Doc) { Category = Cat(BuiltInCategory.OST_Walls), TypeId = wallType.Id, Location = new LocationCurve(Line.CreateBound(new XYZ(0, 100, 0) * Ft, new XYZ(5000, 100, 0) * Ft)) };
                 Wall.SetSolid(Box(0, 0, 0, 5000, 200, 3000));
                 Tick(wallType, "");
                 Column = Instance(BuiltInCategory.OST_StructuralColumns, "柱400", concrete, Box(0, 0, 0, 400, 400, 3000));
-                // The beam's section (in x = 0) swept along x: its downward face is a side face.
+                // The beam's section (in x = 0) swept along x, its axis along its top.
                 CurveLoop section = Loop(new XYZ(0, -125, 2500), new XYZ(0, 125, 2500), new XYZ(0, 125, 3000), new XYZ(0, -125, 3000));
                 Beam = Instance(BuiltInCategory.OST_StructuralFraming, "梁250x500", concrete,
                     GeometryCreationUtilities.CreateExtrusionGeometry(new List<CurveLoop> { section }, XYZ.BasisX, 5000 * Ft));
+                Beam.Location = new LocationCurve(Line.CreateBound(new XYZ(0, 0, 3000) * Ft, new XYZ(5000, 0, 3000) * Ft));
             }
 
             public Category Cat(BuiltInCategory bic) { return Doc.Settings.Categories.get_Item(bic); }
@@ -124,23 +125,24 @@ namespace LBIMExchgApp.Tests
             Assert.All(new[] { wall, column, beam }, c => Assert.Equal(floor.Id, c.Floor));
             Assert.Equal(new[] { Tuple.Create(0.0, 0.0), Tuple.Create(400.0, 0.0), Tuple.Create(400.0, 400.0), Tuple.Create(0.0, 400.0) }, Outline(column));
             Assert.Equal(3000, column.Extrusion[2], 6);
-            Assert.Equal(3000, wall.Extrusion[2], 6);
-            Assert.Equal(new[] { 0.0, 5000.0 }, Outline(beam).Select(p => p.Item1).Distinct().OrderBy(x => x));
-            Assert.Equal(new[] { -125.0, 125.0 }, Outline(beam).Select(p => p.Item2).Distinct().OrderBy(y => y));
-            Assert.All(beam.Polylines.Single(), v => Assert.Equal(2500, v[2], 6));
-            Assert.Equal(500, beam.Extrusion[2], 6);
             Assert.Equal("梁250x500", model.FindTemplate(beam.Template).Type);
 
-            // The import (003) opens the file and lists its floor and the three component types.
-            string path = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".lbim");
-            model.Save(path);
-            using (AppDataMapToRevit.MappedEntry.CAppDataMappingMgr import = new AppDataMapToRevit.MappedEntry.CAppDataMappingMgr())
-            {
-                Assert.True(import.InitData(ImportTests.NewHost(), path));
-                Assert.Equal(new[] { floor.Id }, import.GetFloor().Select(f => f.m_strFloorId));
-                Assert.Equal(new[] { 700, 800, 900 }, import.GetCompTypes().SelectMany(t => t.m_plistXiaoType).Select(t => t.m_nCompType).OrderBy(c => c));
-            }
-            File.Delete(path);
+            // The import (003) makes the wall again along its path, 3000 high and 200 thick, and the beam along its axis
+            // (through its section's centre) with its 250×500 section.
+            Document doc = ImportComponentTests.Import(model);
+            Wall wallBack = Assert.Single(doc.Elements.OfType<Wall>());
+            Curve path = ((LocationCurve)wallBack.Location).Curve;
+            ImportComponentTests.Near(new XYZ(0, 100, 0) * Ft, path.GetEndPoint(0));
+            ImportComponentTests.Near(new XYZ(5000, 100, 0) * Ft, path.GetEndPoint(1));
+            Assert.Equal(3000 * Ft, wallBack.Profile.Max(c => c.GetEndPoint(0).Z) - wallBack.Profile.Min(c => c.GetEndPoint(0).Z), 9);
+            Assert.Equal(200 * Ft, ((WallType)doc.GetElement(wallBack.GetTypeId())).Width, 9);
+            FamilyInstance beamBack = ImportComponentTests.Instance(doc, BuiltInCategory.OST_StructuralFraming);
+            Curve axis = ((LocationCurve)beamBack.Location).Curve;
+            ImportComponentTests.Near(new XYZ(0, 0, 2750) * Ft, axis.GetEndPoint(0));
+            ImportComponentTests.Near(new XYZ(5000, 0, 2750) * Ft, axis.GetEndPoint(1));
+            ImportComponentTests.Near(new XYZ(0, -125, 2500) * Ft, ImportComponentTests.Box(beamBack).Min);
+            Assert.Equal(125 * Ft, ImportComponentTests.Box(beamBack).Max.Y, 9);
+            Assert.Equal(3000 * Ft, ImportComponentTests.Box(beamBack).Max.Z, 9);
         }
 
         /// <summary>The selection keeps its elements only (none given: all); the settings keep ticked types only.</summary>

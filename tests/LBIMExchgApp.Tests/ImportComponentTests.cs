@@ -43,7 +43,7 @@ namespace LBIMExchgApp.Tests
         }
 
         /// <summary>Imports the model into a project whose template has a wall type and a floor type.</summary>
-        private static Document Import(LbimProjectModel model)
+        internal static Document Import(LbimProjectModel model)
         {
             UIApplication app = ImportTests.NewHost();
             Document doc = app.ActiveUIDocument.Document;
@@ -60,17 +60,17 @@ namespace LBIMExchgApp.Tests
             return doc;
         }
 
-        private static FamilyInstance Instance(Document doc, BuiltInCategory category)
+        internal static FamilyInstance Instance(Document doc, BuiltInCategory category)
         {
             return Assert.Single(doc.Elements.OfType<FamilyInstance>().Where(i => i.Category.Id.IntegerValue == (int)category));
         }
 
-        private static BoundingBoxXYZ Box(Element element)
+        internal static BoundingBoxXYZ Box(Element element)
         {
             return ((Solid)element.get_Geometry(new Options()).Single()).GetBoundingBox();
         }
 
-        private static void Near(XYZ expected, XYZ actual) { Assert.True(expected.IsAlmostEqualTo(actual, 1e-9), expected + " != " + actual); }
+        internal static void Near(XYZ expected, XYZ actual) { Assert.True(expected.IsAlmostEqualTo(actual, 1e-9), expected + " != " + actual); }
 
         [Fact]
         public void WallColumnBeamFoundationDoorSlabOpeningAndPitReachTheModel()

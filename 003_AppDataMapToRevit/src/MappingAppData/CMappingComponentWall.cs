@@ -276,8 +276,8 @@ namespace AppDataMapToRevit.MappingAppData
                 return false;
             }
             // The left edge runs from bottom to top, and the right edge below runs from top to
-            // bottom; both lists run from left to right, as their first start points and last end
-            // points make the edges.
+            // bottom. Together they close the loop in one direction, so the bottom curves must be
+            // ordered right to left.
             Curve leftCurve = Line.CreateBound(botleft, topleft);
 
             XYZ topright = curveTopList[iTopCount - 1].GetEndPoint(1);
@@ -296,9 +296,9 @@ namespace AppDataMapToRevit.MappingAppData
                 curveAll.Add(c);
             }
             curveAll.Add(rightCurve);
-            foreach (Curve c in curveBotList)
+            for (int i = iBotCount - 1; i >= 0; i--)
             {
-                curveAll.Add(c);
+                curveAll.Add(curveBotList[i].CreateReversed());
             }
 
             Wall pRet = null;
