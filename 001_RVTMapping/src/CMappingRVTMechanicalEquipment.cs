@@ -34,14 +34,14 @@ namespace RVTMapping
                     *eType = LBIM.Product.ELBIMComponentType.eELBIMBldMEPFM_HVAC_Air_Conditioning;
                 }
                 //风机盘管
-                else if (-1 != name.IndexOf("盘管") || -1 != name.IndexOf("风机盘管"))
+                else if ((-1 != name.IndexOf("盘管") || -1 != name.IndexOf("风机盘管")) && -1 == name.IndexOf("地暖盘管"))
                 {
                     *eType = LBIM.Product.ELBIMComponentType.eELBIMBldMEPFM_HVAC_Fan_Coil_Unit;
                 }
                 //其他风机
-                else if (-1 != name.IndexOf("风机") || -1 != name.IndexOf("鼓风") || -1 != name.IndexOf("吹风") || -1 != name.IndexOf("加热") || -1 != name.IndexOf("排风")
+                else if (-1 == name.IndexOf("暖风") && -1 == name.IndexOf("空气幕") && (-1 != name.IndexOf("风机") || -1 != name.IndexOf("鼓风") || -1 != name.IndexOf("吹风") || -1 != name.IndexOf("加热") || -1 != name.IndexOf("排风")
                     || -1 != name.IndexOf("加湿") || -1 != name.IndexOf("除湿") || -1 != name.IndexOf("空气") || -1 != name.IndexOf("空气干燥") || -1 != name.IndexOf("空气压缩")
-                    || -1 != name.IndexOf("风扇") || -1 != name.IndexOf("fan"))
+                    || -1 != name.IndexOf("风扇") || -1 != name.IndexOf("fan")))
                 {
                     *eType = LBIM.Product.ELBIMComponentType.eELBIMBldMEPFM_HVAC_Other_Fan;
                 }
