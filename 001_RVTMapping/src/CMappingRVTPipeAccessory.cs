@@ -60,7 +60,7 @@ namespace RVTMapping
                             }
                             //gpps-1
                             else if (-1 != name.IndexOf("地漏") || -1 != name.IndexOf("清扫口") || -1 != name.IndexOf("雨水斗") || -1 != name.IndexOf("通气帽")
-                                || -1 != name.IndexOf("检查口") || -1 != name.IndexOf("S弯") || -1 != name.IndexOf("P弯") || -1 != name.IndexOf("阻火圈") || -1 != name.IndexOf("伸缩节"))
+                                || -1 != name.IndexOf("检查口") || -1 != name.IndexOf("s弯") || -1 != name.IndexOf("p弯") || -1 != name.IndexOf("阻火圈") || -1 != name.IndexOf("伸缩节"))
                             {
                                 *eType = LBIM.Product.ELBIMComponentType.eELBIMBldMEPFM_DPTING_DA_AA_OtherGPPS;
                             }
