@@ -31,7 +31,7 @@ namespace RVTMapping
                     *eType = LBIM.Product.ELBIMComponentType.eELBIMBldMEPFM_DPEI_SG_Facewash;
                 }
                 //浴盆
-                else if (-1 != name.IndexOf("浴盆") || -1 != name.IndexOf("浴池") || -1 != name.IndexOf("tub"))
+                else if ((-1 != name.IndexOf("浴盆") || -1 != name.IndexOf("浴池") || -1 != name.IndexOf("tub")) && -1 == name.IndexOf("淋浴") && -1 == name.IndexOf("沐浴") && -1 == name.IndexOf("shower"))
                 {
                     *eType = LBIM.Product.ELBIMComponentType.eELBIMBldMEPFM_DPEI_SG_Bathtub;
                 }

@@ -18,7 +18,7 @@ namespace LBIMExchgApp.Tests
     {
         private const double Ft = 0.0032808398950131;
 
-        /// <summary>One floor 0–3000 mm; the elements each test adds; every type ticked, pipes ticked as MEP.</summary>
+        /// <summary>One floor 0–3000 mm; the elements each test adds; every type ticked, pipes and plumbing fixtures ticked as MEP.</summary>
         private class Scene
         {
             public readonly UIApplication App = ImportTests.NewHost();
@@ -68,7 +68,7 @@ namespace LBIMExchgApp.Tests
                 mgr.SetARCDetailLevel(0.5);
                 mgr.SetMEPDetailLevel(0);
                 mgr.SetARCElementTypeEx(m_ticked);
-                mgr.SetMEPElementType(new Dictionary<int, string> { { (int)EMEPType.MEP_TYPE_PIPE, "管道" } });
+                mgr.SetMEPElementType(new Dictionary<int, string> { { (int)EMEPType.MEP_TYPE_PIPE, "管道" }, { (int)EMEPType.MEP_TYPE_PLUMBING_FIXTURE, "卫生器具" } });
                 mgr.SetRVTFloorInfo(0.0, new Dictionary<int, KeyValuePair<double, double>> { { 1, new KeyValuePair<double, double>(0, 3000 * Ft) } });
                 mgr.SetARCMatchField("");
                 mgr.SetOptimizeState(true);
@@ -160,6 +160,9 @@ namespace LBIMExchgApp.Tests
             pipe.AddParameter(BuiltInParameter.RBS_PIPING_SYSTEM_TYPE_PARAM, StorageType.ElementId).Set(new ElementType(s.Doc) { Name = "家用冷水" }.Id);
             FamilyInstance elbow = s.Fitting(PartType.Elbow, new XYZ(4000, 10000, 2000), End(pipe, 1), End(pipe2, 0));
             FamilyInstance tap = s.Fitting(PartType.TapPerpendicular, new XYZ(4000, 13000, 2000), End(pipe2, 1));
+            // A shower tray (淋浴盆), whose family name holds the bathtub's 浴盆.
+            FamilySymbol trayType = new FamilySymbol(s.Doc, new Family(s.Doc) { Name = "淋浴盆" });
+            FamilyInstance tray = s.Add(new FamilyInstance(s.Doc, trayType), BuiltInCategory.OST_PlumbingFixtures, trayType, new[] { 0, 15000, 0, 900, 15900, 100.0 });
 
             LbimProjectModel model = s.Export();
             Func<Element, string, LbimComponent> of = (e, suffix) => model.Components.Single(c => c.Guid == e.UniqueId + suffix);
@@ -209,6 +212,8 @@ namespace LBIMExchgApp.Tests
             Assert.Equal(new[] { P(3900, 10000, 2000), P(4000, 10100, 2000) }, elbowNode.Polylines.Select(leg => Points(leg).Last()));
             Assert.Equal(3100, of(tap, "").Code);
             Assert.Equal(100, of(tap, "").Extrusion[2], 6);
+            // The shower tray is a shower (4009), not a bathtub (4006).
+            Assert.Equal(4009, of(tray, "").Code);
         }
 
         /// <summary>A pipe fitting is a node only when its part type has as many ends as it joins, and those are all runs.</summary>
