@@ -334,11 +334,11 @@ partial class CMappingExportContext : IExportContext, IDisposable
             if (points.Count > 2)
             {
                 XYZ middle = points[points.Count / 2];
-                // dbHeight is not added to the centre Z, unlike the end points.
+                // dbHeight is added to the centre Z, as for the end points.
                 XYZ center = Arc.Create(start, end, middle).Center;
                 strInfo += "," + string.Format("{0:F}", center.X / FeetPerMillimeter)
                     + "," + string.Format("{0:F}", center.Y / FeetPerMillimeter)
-                    + "," + string.Format("{0:F}", center.Z / FeetPerMillimeter);
+                    + "," + string.Format("{0:F}", (center.Z + dbHeight) / FeetPerMillimeter);
             }
         }
         return strInfo;
