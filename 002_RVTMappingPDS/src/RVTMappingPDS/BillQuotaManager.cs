@@ -436,11 +436,12 @@ namespace RVTMappingPDS
                 if (m_dicComponents.TryGetValue(pHost.UniqueId, out pHostBillQuota) && null != pHostBillQuota)
                 {
                     pSubComponentInfo = null;
-                    pHostBillQuota.m_dicSubComponents.TryGetValue(ele.UniqueId, out pSubComponentInfo);
-
-                    foreach (KeyValuePair<String, stBillQuota> kv in pSubComponentInfo.m_dicBillQuotas)
+                    if (null != pHostBillQuota.m_dicSubComponents && pHostBillQuota.m_dicSubComponents.TryGetValue(ele.UniqueId, out pSubComponentInfo) && null != pSubComponentInfo)
                     {
-                        dicBillQuotas.Add(kv.Key, kv.Value);
+                        foreach (KeyValuePair<String, stBillQuota> kv in pSubComponentInfo.m_dicBillQuotas)
+                        {
+                            dicBillQuotas.Add(kv.Key, kv.Value);
+                        }
                     }
                 }
             }
