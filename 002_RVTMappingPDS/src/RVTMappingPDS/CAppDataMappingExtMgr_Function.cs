@@ -182,13 +182,13 @@ namespace RVTMappingPDS
         {
             if (null != pCate && pCate.get_AllowsVisibilityControl(pView))
             {
-                // For model categories a hidden category is set hidden again, so only annotation
-                // and analytical categories are made visible here.
+                // Model categories and annotation or analytical categories are both made visible
+                // here when hidden.
                 if (CategoryType.Annotation != pCate.CategoryType && CategoryType.AnalyticalModel != pCate.CategoryType)
                 {
                     if (pView.GetCategoryHidden(pCate.Id))
                     {
-                        pView.SetCategoryHidden(pCate.Id, true);
+                        pView.SetCategoryHidden(pCate.Id, false);
                     }
                 }
                 else
