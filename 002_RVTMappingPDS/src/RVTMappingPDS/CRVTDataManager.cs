@@ -291,7 +291,9 @@ namespace RVTMappingPDS
             opt.DetailLevel =  ViewDetailLevel.Fine;          
 
             // 转换图元实体形状
-            foreach (GeometryObject pGeoObj in pElement.get_Geometry(opt))
+            GeometryElement pGeoElem = pElement.get_Geometry(opt);
+            if (null != pGeoElem)
+            foreach (GeometryObject pGeoObj in pGeoElem)
             {
                 // Every geometry object is appended to the same shell with the same offset.
                 CGeoSpaceTools.TransRVTGeoObject(pGeoObj, pTransf, pLbimShell);
