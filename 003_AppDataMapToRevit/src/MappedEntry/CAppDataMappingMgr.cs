@@ -141,8 +141,8 @@ namespace AppDataMapToRevit.MappedEntry
             // 开始事务----------------------------------------------------------
             StartTransaction();
             // All three modification steps share one transaction, so an exception in any step
-            // rolls back every change made by the earlier steps. The exception is swallowed here
-            // and the caller is not told that the changes were discarded.
+            // rolls back every change made by the earlier steps. The exception is logged after the
+            // rollback, as a failed component is, so the log tells that the changes were discarded.
             try
             {
                 // 建筑构件修改
@@ -156,9 +156,10 @@ namespace AppDataMapToRevit.MappedEntry
                 // 提交事务-----------------------------------------------------------
                 CommitTransaction();
             }
-            catch (Exception)
+            catch (Exception ex)
             {
                 RollBackTransaction();
+                DataMappedLog.GetInstance().LogMessage(ex.ToString());
             }
         }
 
