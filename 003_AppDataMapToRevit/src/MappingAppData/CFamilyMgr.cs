@@ -153,8 +153,8 @@ namespace AppDataMapToRevit.MappingAppData
 
             Transaction pTransaction = new Transaction(pFamilyDoc, "Create Family");
             pTransaction.Start();
-            // On any exception every change in this transaction is rolled back. The method still
-            // goes on to associate parameters, load the family and look up the symbol.
+            // On any exception every change in this transaction is rolled back, the family
+            // document is closed and no symbol is returned.
             try
             {
                 //去除族文档中的深度和宽度参数
@@ -200,7 +200,10 @@ namespace AppDataMapToRevit.MappingAppData
                 PlanarFace pTopFace = FindFace(pExtrusion, pTopFaceNormal);
 
                 // 族文档中管道与参照平面垂直，
-                pFamilyDoc.FamilyCreate.NewAlignment(pView, pTopFace.Reference, pSecondLevel.GetPlaneReference());
+                if (null != pSecondLevel)
+                {
+                    pFamilyDoc.FamilyCreate.NewAlignment(pView, pTopFace.Reference, pSecondLevel.GetPlaneReference());
+                }
                 pFamilyDoc.FamilyCreate.NewAlignment(pView, pDownFace.Reference, pFirstLevel.GetPlaneReference());
                     
                 // 完成创建族，开始行为。
@@ -210,6 +213,8 @@ namespace AppDataMapToRevit.MappingAppData
             catch (Exception e)
             {
                 pTransaction.RollBack();
+                pFamilyDoc.Close(false);
+                return null;
             }
 
 
@@ -342,6 +347,8 @@ namespace AppDataMapToRevit.MappingAppData
             catch (Exception e)
             {
                 pTransaction.RollBack();
+                pFamilyDoc.Close(false);
+                return null;
             }
             
             //添加族的关联族参数
@@ -534,6 +541,8 @@ namespace AppDataMapToRevit.MappingAppData
             catch (Exception e)
             {
                 pTransaction.RollBack();
+                pFamilyDoc.Close(false);
+                return null;
             }
 
             //添加族的关联族参数
@@ -737,7 +746,8 @@ namespace AppDataMapToRevit.MappingAppData
 
         /// <summary>
         /// Loads the family, then renames it to strFamilyName, then strFamilyName1, 2 and so on
-        /// until a rename commits. A clashing name makes the rename throw, and that attempt is
+        /// until a rename commits, or stops when a rename fails for a name no family holds. A
+        /// clashing name makes the rename throw, and that attempt is
         /// rolled back before the next try.
         /// </summary>
         unsafe private void LoadFamily(Document pFamilyDoc, string strFamilyName)
@@ -772,6 +782,11 @@ namespace AppDataMapToRevit.MappingAppData
                     catch (Exception e)
                     {
                         pTransaction.RollBack();
+                        string strTriedName = strFamilyName + strCount;
+                        if (!new FilteredElementCollector(pEditorDoc).OfClass(typeof(Family)).Any(f => string.Equals(f.Name, strTriedName, StringComparison.OrdinalIgnoreCase)))
+                        {
+                            break;
+                        }
                     }
 
                     count = count + 1;
