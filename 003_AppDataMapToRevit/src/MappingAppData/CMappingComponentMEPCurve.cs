@@ -143,9 +143,8 @@ namespace AppDataMapToRevit.MappingAppData
                         pRPM.AddRule(RoutingPreferenceRuleGroupType.Transitions, pRPRDuctTrans);
                         pRPM.AddRule(RoutingPreferenceRuleGroupType.Crosses, pRPRDuctUnion);
                         // The rules are added in this order: elbow, tee, transition, union, cross.
-                        // Within the Junctions group the tee rule goes first, and the later rule
-                        // lands after it.
-                        pRPM.AddRule(RoutingPreferenceRuleGroupType.Junctions, pRPRDuctCross);
+                        // The fifth rule goes into the Unions group, as in the pipe version.
+                        pRPM.AddRule(RoutingPreferenceRuleGroupType.Unions, pRPRDuctCross);
                     }
 
                     pSubTransaction.Commit();
@@ -243,8 +242,8 @@ namespace AppDataMapToRevit.MappingAppData
                         pRPM.AddRule(RoutingPreferenceRuleGroupType.Junctions, pRPRPipeTee);
                         pRPM.AddRule(RoutingPreferenceRuleGroupType.Transitions, pRPRPipeTrans);
                         pRPM.AddRule(RoutingPreferenceRuleGroupType.Crosses, pRPRPipeUnion);
-                        // For pipes the fifth rule goes into the Unions group, while the duct
-                        // version puts it into Junctions.
+                        // For pipes the fifth rule goes into the Unions group, as in the duct
+                        // version.
                         pRPM.AddRule(RoutingPreferenceRuleGroupType.Unions, pRPRPipeCross);
                     }
                     pSubTransaction.Commit();
