@@ -134,7 +134,8 @@ namespace AppDataMapToRevit.MappingAppData
 			// copied.
 			if (null != listFloor)
 			{
-				m_listFloorInfo.Clear();
+				if (!ReferenceEquals(m_listFloorInfo, listFloor))
+					m_listFloorInfo.Clear();
 				m_listFloorInfo = listFloor;
 			}
 		}
