@@ -161,7 +161,10 @@ namespace AppDataMapToRevit.UtilityTool
 			// reference.
 			if (null != dicFloor)
 			{
-				m_dicFloorImport.Clear();
+				if (!ReferenceEquals(m_dicFloorImport, dicFloor))
+				{
+					m_dicFloorImport.Clear();
+				}
 				m_dicFloorImport = dicFloor;
 			}
 		}
