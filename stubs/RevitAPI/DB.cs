@@ -225,6 +225,9 @@ namespace Autodesk.Revit.DB
         /// <summary>The element's type id; the host sets it.</summary>
         public ElementId TypeId { get; set; } = ElementId.InvalidElementId;
 
+        /// <summary>The level the element stands on; the host sets it.</summary>
+        public ElementId LevelId { get; internal set; } = ElementId.InvalidElementId;
+
         /// <summary>The element's extent; the host sets it.</summary>
         public BoundingBoxXYZ BoundingBox { get; set; }
 

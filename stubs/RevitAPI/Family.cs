@@ -69,7 +69,6 @@ namespace Autodesk.Revit.DB
     {
         private XYZ m_up = XYZ.BasisZ;
 
-        public ElementId LevelId { get; internal set; } = ElementId.InvalidElementId;
         public StructuralType StructuralType { get; internal set; }
 
         /// <summary>Origin the location point (or the location curve's start); basis hand, facing and up.</summary>
@@ -103,7 +102,6 @@ namespace Autodesk.Revit.DB
 
     public partial class Floor
     {
-        public ElementId LevelId { get; internal set; }
         public CurveArray Profile { get; internal set; }
     }
 

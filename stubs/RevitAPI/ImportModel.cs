@@ -111,7 +111,6 @@ namespace Autodesk.Revit.DB
             return wall;
         }
 
-        public ElementId LevelId { get; private set; }
         public IList<Curve> Profile { get; private set; }
         public bool Structural { get; private set; }
     }

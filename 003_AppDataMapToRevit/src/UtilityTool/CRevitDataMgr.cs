@@ -225,7 +225,21 @@ namespace AppDataMapToRevit.UtilityTool
                 pTransaction.Start();
                 try
                 {
-                    GetDBDocument().LoadFamily(m_strSystemPath + strFamilyPath, out pFamily);
+                    if (false == GetDBDocument().LoadFamily(m_strSystemPath + strFamilyPath, out pFamily))
+                    {
+                        string strFamilyName = Path.GetFileNameWithoutExtension(strFamilyPath);
+                        using (FilteredElementCollector pCollector = new FilteredElementCollector(GetDBDocument()))
+                        {
+                            foreach (Element e in pCollector.OfClass(typeof(Family)).ToElements())
+                            {
+                                if (e.Name == strFamilyName)
+                                {
+                                    pFamily = e as Family;
+                                    break;
+                                }
+                            }
+                        }
+                    }
                     pTransaction.Commit();
                 }
                 catch (Exception)
