@@ -264,6 +264,7 @@ namespace ImportHoles
             {
                 // Every type of the loaded family is activated. Activation changes the document,
                 // so it needs its own transaction.
+                m_dicFamilySymbol.Remove(rvtFamily.Name);
                 foreach (ElementId id in rvtFamily.GetFamilySymbolIds())
                 {
                     Autodesk.Revit.DB.FamilySymbol rvtSymbol = GetElement(id) as Autodesk.Revit.DB.FamilySymbol;
@@ -353,7 +354,8 @@ namespace ImportHoles
         }
 
         /// <summary>
-        /// Returns the first Level the collector yields, or null when the document has none.
+        /// Returns the element's own Level when it has one, else the first Level the collector
+        /// yields, or null when the document has none.
         /// </summary>
         public Level GetElementLevel(Element ele)
         {
@@ -361,6 +363,13 @@ namespace ImportHoles
             if (doc == null)
             {
                 return null;
+            }
+
+            if (ele != null && ele.LevelId != null && ele.LevelId != ElementId.InvalidElementId)
+            {
+                Level pLevel = doc.GetElement(ele.LevelId) as Level;
+                if (pLevel != null)
+                    return pLevel;
             }
 
             IList<Element> pEles = new FilteredElementCollector(doc).OfClass(typeof(Level)).ToElements();
@@ -395,7 +404,7 @@ namespace ImportHoles
                 if (null == pOpening)
                     continue;
 
-                if (pOpening.IsRectBoundary && pOpening.Host == wall)
+                if (pOpening.IsRectBoundary && pOpening.Host != null && wall != null && pOpening.Host.Id == wall.Id)
                 {
                     IList<XYZ> pBoundPts = pOpening.BoundaryRect;
 
