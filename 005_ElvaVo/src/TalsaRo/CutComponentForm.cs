@@ -60,7 +60,7 @@ namespace TalsaRo
 
                 if (this.checkBoxBeamSlab_BWall.Checked)
                 {
-                    cutDataList.Add(new sCutCategoryData(ECompType.T_StructuralFraming, ECompType.T_Walls, true));
+                    cutDataList.Add(new sCutCategoryData(ECompType.T_StructuralFraming, ECompType.T_Walls, false));
                     cutDataList.Add(new sCutCategoryData(ECompType.T_Floors, ECompType.T_Walls, false));
                 }
 
