@@ -249,6 +249,7 @@ namespace TalsaRo
             catch (System.Exception Ex)
             {
                 trans.RollBack();
+                TaskDialog.Show("构件剪切", "构件剪切失败：" + Ex.Message);
             }
 
             // This is reached after a commit or after a rollback caused by an exception, so the
@@ -556,9 +557,18 @@ namespace TalsaRo
             {
                 return;
             }
-            // The box is taken in the active view, and the filter tests box overlap only. Elements
+            // The box is taken in the active view, or in the model when the view has none, and the
+            // filter tests box overlap only. Elements
             // whose boxes overlap are returned even if their solids do not touch.
             BoundingBoxXYZ boundingRvt = JoinedElement.get_BoundingBox(m_pRVTActDoc.ActiveView);
+            if (null == boundingRvt)
+            {
+                boundingRvt = JoinedElement.get_BoundingBox(null);
+            }
+            if (null == boundingRvt)
+            {
+                return;
+            }
             BoundingBoxIntersectsFilter intersectFilter = new BoundingBoxIntersectsFilter(new Outline(boundingRvt.Min, boundingRvt.Max));
             FilteredElementCollector collector = null;
             if (bContainAll)
