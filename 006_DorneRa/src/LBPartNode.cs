@@ -265,7 +265,7 @@ namespace DorneRa
             // MemberwiseClone shares NodeID and the child list; the child list is replaced below
             // so the copy does not share children with the original.
             LBPartNode other = (LBPartNode)MemberwiseClone();
-            other.Name = string.Copy(Name);
+            other.Name = null == Name ? null : string.Copy(Name);
             // Reading KeyWord turns null into "", so the copy never holds a null keyword.
             other.m_KeyWord = string.Copy(KeyWord);
 
