@@ -156,8 +156,8 @@ namespace DorneRa
                 if (data.SparePartNodes.Count > 0)
                 {
                     string curPartName = (m_curItem as ListViewItem).SubItems[1].Text;
-                    int index = data.SparePartNodes.FindIndex(s => s.Key.Equals(curPartName));
-                    // FindIndex gives -1 when the shown name is not a spare node, which leaves the
+                    int index = comboBoxSelectedSparePart.Items.IndexOf(curPartName);
+                    // IndexOf gives -1 when the shown name is not a listed item, which leaves the
                     // combo box unselected. Setting the index raises SelectedIndexChanged, and
                     // that handler writes the name back into the data.
                     comboBoxSelectedSparePart.SelectedIndex = index;
