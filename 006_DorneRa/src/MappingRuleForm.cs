@@ -280,7 +280,7 @@ namespace DorneRa
         {
             String KeyAttrCname = this.textBoxRearch.Text;
             // The grey placeholder text counts as no search.
-            if (string.IsNullOrEmpty(KeyAttrCname) || KeyAttrCname.Equals("输入关键字搜索"))
+            if (string.IsNullOrEmpty(KeyAttrCname) || KeyAttrCname.Equals("输入关键字搜索") || null == m_CurSelectedRuleLib)
                 return;
 
             List<KeyValuePair<String, String>> searchResult = new List<KeyValuePair<string, string>>();
@@ -435,6 +435,8 @@ namespace DorneRa
                     if (0 == parnetNode.SubPartNodes.Count)
                     {
                         parentItem.BackColor = Color.FromArgb(255, 255, 255);
+                        if (parentItem.SubItems.Count < 2)
+                            parentItem.SubItems.Add("");
                     }
                 }
             }
