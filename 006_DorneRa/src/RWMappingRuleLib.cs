@@ -20,33 +20,32 @@ namespace DorneRa
         /// </summary>
         public void SaveCustomPartRule(List<LBPartNode> customRuleLib)
         {
-            // Any failure while building or writing the file is swallowed, so the caller gets no
-            // signal that the save did not happen.
-            try
+            // Any failure while building or writing the file is passed on to the caller.
+            //建立WBS要求的DATA型態
+            XmlDocument xmlPartRuleDoc = new XmlDocument();
+            XmlElement partRulelib = xmlPartRuleDoc.CreateElement("RuleLibraries");
+            xmlPartRuleDoc.AppendChild(partRulelib);
+            foreach (LBPartNode curCustomRule in customRuleLib)
             {
-                //建立WBS要求的DATA型態
-                XmlDocument xmlPartRuleDoc = new XmlDocument();
-                XmlElement partRulelib = xmlPartRuleDoc.CreateElement("RuleLibraries");
-                xmlPartRuleDoc.AppendChild(partRulelib);
-                foreach (LBPartNode curCustomRule in customRuleLib)
-                {
-                    XmlElement xmlElement = xmlPartRuleDoc.CreateElement("RuleLibrary");
-                    xmlElement.SetAttribute("name", curCustomRule.Name);
-                    partRulelib.AppendChild(xmlElement);
-                    //加入蓋台類型子項
-                    foreach (LBPartNode subPartNode in curCustomRule.SubPartNodes)
-                        AddPartRuleNode(subPartNode, xmlElement, xmlPartRuleDoc);
-                }
-
-                // The existing custom file is deleted before saving. A failure during Save can
-                // therefore leave no custom file, and loading then falls back to the template.
-                if (IsCustomLibExisted())
-                    File.Delete(m_strCustomPartRuleLib);
-
-                //然後保存XML檔
-                xmlPartRuleDoc.Save(m_strCustomPartRuleLib);
+                XmlElement xmlElement = xmlPartRuleDoc.CreateElement("RuleLibrary");
+                xmlElement.SetAttribute("name", curCustomRule.Name);
+                partRulelib.AppendChild(xmlElement);
+                //加入蓋台類型子項
+                foreach (LBPartNode subPartNode in curCustomRule.SubPartNodes)
+                    AddPartRuleNode(subPartNode, xmlElement, xmlPartRuleDoc);
             }
-            catch (Exception) { }
+
+            // The file is written to a temporary path first and then moved over the existing
+            // custom file, so a failure during Save leaves the previous custom file in place.
+            bool bCustomExisted = IsCustomLibExisted();
+            string strTempPath = m_strCustomPartRuleLib + ".tmp";
+
+            //然後保存XML檔
+            xmlPartRuleDoc.Save(strTempPath);
+            if (bCustomExisted)
+                File.Replace(strTempPath, m_strCustomPartRuleLib, null);
+            else
+                File.Move(strTempPath, m_strCustomPartRuleLib);
         }
 
         /// <summary>
