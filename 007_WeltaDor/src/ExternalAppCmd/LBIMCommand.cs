@@ -98,15 +98,23 @@ namespace ExternalAppCmd
             }
 
             // The handler is attached here, before the mapping run that writes to the model, so
-            // failures raised by that run's transactions are routed through it; it is never
-            // detached in this method.
+            // failures raised by that run's transactions are routed through it; it is detached
+            // once the run ends.
             cmdData.Application.Application.FailuresProcessing +=
                 new System.EventHandler<FailuresProcessingEventArgs>(Application_FailuresProcessing);
 
-            // 映射模型的标准构件
-            if (!appDataMappingMgr.RunAppDataMapping(false))
+            try
             {
-                return Result.Failed;
+                // 映射模型的标准构件
+                if (!appDataMappingMgr.RunAppDataMapping(false))
+                {
+                    return Result.Failed;
+                }
+            }
+            finally
+            {
+                cmdData.Application.Application.FailuresProcessing -=
+                    new System.EventHandler<FailuresProcessingEventArgs>(Application_FailuresProcessing);
             }
 
             return Result.Succeeded;
@@ -157,7 +165,10 @@ namespace ExternalAppCmd
                 if (FailureSeverity.Error == severity)
                 {
                     //直接解决重复构件删除的错误错误
-                    fa.ResolveFailure(failure);
+                    if (failure.HasResolutions())
+                    {
+                        fa.ResolveFailure(failure);
+                    }
                 }
                 else if (FailureSeverity.Warning == severity)
                 {
