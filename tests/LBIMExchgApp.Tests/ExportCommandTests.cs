@@ -121,7 +121,12 @@ namespace LBIMExchgApp.Tests
             string path = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".lbim");
             SaveAs(path);
             int pages = 0;
-            Export("墙200", f => pages = ((TabControl)ImportFormTests.Field(f, "TabControl")).TabPages.Count);
+            // The wall thickness box cleared: the export takes its initial value.
+            Export("墙200", f =>
+            {
+                pages = ((TabControl)ImportFormTests.Field(f, "TabControl")).TabPages.Count;
+                ((TextBox)ImportFormTests.Field(f, "textBoxQH")).Text = "";
+            });
 
             Assert.Equal(Result.Succeeded, LBIMExportLbimCmd.ExportLbim(m.App));
             Assert.Equal(2, pages);

@@ -24,12 +24,16 @@ namespace WeltaDor
         private bool m_bBackStep;//是否从土建导出界面返回到模式选择界面
         private TreeListViewItem m_curItem;
         private eTreeListColType m_SelTreeType;
+        private string m_strDefaultQH;//墙厚初始值
+        private string m_strDefaultBH;//板厚初始值
 
         //构造函数
         public ExportUI(Autodesk.Revit.DB.Document doc, bool bLBNode)
         {
             m_bBackStep = false;
             InitializeComponent();
+            m_strDefaultQH = textBoxQH.Text;
+            m_strDefaultBH = textBoxBH.Text;
             //如果是安装模式的话就移除土建构件
             if (bLBNode)
             {
@@ -116,14 +120,24 @@ namespace WeltaDor
         //获取墙转化厚度
         public double GetWallCriticalThick()
         {
-            return Convert.ToDouble(this.textBoxQH.Text);
+            double dThick;
+            if (!double.TryParse(this.textBoxQH.Text, out dThick))
+            {
+                dThick = Convert.ToDouble(m_strDefaultQH);
+            }
+            return dThick;
         }
         //获取板转化厚度
         public double GetSlabCriticalThick()
         {
             // Millimetres, default 50. Slabs thinner than this convert to floor or ceiling
-            // finishes. An empty box throws as in GetWallCriticalThick.
-            return Convert.ToDouble(this.textBoxBH.Text);
+            // finishes. An empty box gives the initial value, as in GetWallCriticalThick.
+            double dThick;
+            if (!double.TryParse(this.textBoxBH.Text, out dThick))
+            {
+                dThick = Convert.ToDouble(m_strDefaultBH);
+            }
+            return dThick;
         }
         //添加并显示树形列表内容
         private void AddTreeListViewItems(Autodesk.Revit.DB.Document doc)
