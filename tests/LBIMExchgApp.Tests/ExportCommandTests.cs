@@ -95,6 +95,8 @@ namespace LBIMExchgApp.Tests
             Assert.Equal(Result.Succeeded, new RVTRebarExportNdg().ExecuteLBIMExport(new ExternalCommandData(m.App), ELBIMExportStyle.Enum_ExportRNDG));
             Assert.Equal(new[] { "wall", "column" }, Written(LbimProjectModel.Load(path), m));
             Assert.EndsWith("Project1+LBTrans_Revit.rvt", m.Doc.PathName);
+            // The failure handler the export set is gone with it.
+            Assert.False(m.App.Application.HasFailuresProcessingHandlers);
             File.Delete(path);
         }
 

@@ -117,6 +117,7 @@ namespace WeltaDor
             ExportUI _ExportSettingDlg = new ExportUI(m_rvtDoc,true);
             if (DialogResult.OK != _ExportSettingDlg.ShowDialog())
             {
+                cmdData.Application.Application.FailuresProcessing -= new EventHandler<Autodesk.Revit.DB.Events.FailuresProcessingEventArgs>(Application_FailuresProcessing);
                 return Autodesk.Revit.UI.Result.Cancelled;
             }
 
@@ -165,6 +166,7 @@ namespace WeltaDor
             if (dicFlr.Count == 0)
             {
                 _ExportSettingDlg.Close();
+                cmdData.Application.Application.FailuresProcessing -= new EventHandler<Autodesk.Revit.DB.Events.FailuresProcessingEventArgs>(Application_FailuresProcessing);
                 return Autodesk.Revit.UI.Result.Failed;
             }
 
@@ -184,6 +186,7 @@ namespace WeltaDor
             pMapMgr.SetARCMatchField(_ExportSettingDlg.GetCompTypeArc());
             pMapMgr.SetOptimizeState(_ExportSettingDlg.GetGraphOptimizeState());
             bRefinged = pMapMgr.RunAppDataMapping(cmdData.Application, m_strLBIMDBFileName);
+            cmdData.Application.Application.FailuresProcessing -= new EventHandler<Autodesk.Revit.DB.Events.FailuresProcessingEventArgs>(Application_FailuresProcessing);
 
             // FreeMyself is called only on this path. The early Cancelled and Failed returns after
             // the manager is created skip it.
@@ -323,7 +326,10 @@ namespace WeltaDor
                 // continue without dialogs.
                 if (FailureSeverity.Error == eSeverity)
                 {
-                    failuresAccessor.ResolveFailure(failureMessageAccessor);
+                    if (failureMessageAccessor.HasResolutions())
+                    {
+                        failuresAccessor.ResolveFailure(failureMessageAccessor);
+                    }
                 }
                 else if (FailureSeverity.Warning == eSeverity)
                 {
@@ -409,11 +415,12 @@ namespace WeltaDor
             {
                 colSelElementId.Add(eleId);
             }
+            referencesCountAndId = colSelElementId.Count;
 
             //获取钢筋类别的构件数量
             ElementCategoryFilter categoryFilter = new ElementCategoryFilter(BuiltInCategory.OST_Rebar);
-            // The count comes from the expanded list, but referencesCountAndId still holds the
-            // count before expansion, so a selected group compares unequal to the rebar count.
+            // The count comes from the expanded list, as does referencesCountAndId, so both
+            // counts describe the same elements.
             int referencesCountAndType = new FilteredElementCollector(m_rvtDoc, colSelElementId)
                                         .WherePasses(categoryFilter)
                                         .WhereElementIsNotElementType()
@@ -509,6 +516,8 @@ namespace WeltaDor
         {
             string[] strVersion = strNodeVersion.Split(new char[] { '.' });
             
+            if (strVerRange == null)
+                return false;
             string[] strRanges = strVerRange.Split(new char[] { '~' });
             int nRangeSize = strRanges.Length;
             // The range is "min" or "min~max", and any other number of '~'-separated pieces is
@@ -527,6 +536,8 @@ namespace WeltaDor
                     {
                         return false;
                     }
+                    if (Convert.ToInt32(strVersion[i]) > Convert.ToInt32(strVersionMin[i]))
+                        break;
                 }
             }
             
@@ -541,6 +552,8 @@ namespace WeltaDor
                         {
                             return false;
                         }
+                        if (Convert.ToInt32(strVersion[i]) < Convert.ToInt32(strVersionMax[i]))
+                            break;
                     }
                 }
             }
