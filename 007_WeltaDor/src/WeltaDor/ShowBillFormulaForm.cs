@@ -49,6 +49,7 @@ namespace WeltaDor
             if (this.richTextBoxShowFaomula.SelectionLength > 0)
             {
                 this.richTextBoxShowFaomula.SelectionStart = this.richTextBoxShowFaomula.SelectionStart + this.richTextBoxShowFaomula.SelectionLength;
+                this.richTextBoxShowFaomula.SelectionLength = 0;
             }
             this.richTextBoxShowFaomula.SelectedText = inserted;
         }
