@@ -20,6 +20,7 @@ namespace WeltaDor.ShowDialog.Bill
     {
         private string m_strExcelFilePath;
         private Application _Excel;
+        private bool m_bExportAborted = false;
 
         /// <summary>
         /// Read in Load and in the export click. Set it before showing the form so the quantity
@@ -129,6 +130,7 @@ namespace WeltaDor.ShowDialog.Bill
         private void InsertBillData(Worksheet sheet)
         {
             ElvaVo.CScrollBarMgr.GetInstance().StartScrollBar("正在进行清单导出......", "是否终止清单导出？");
+            m_bExportAborted = false;
 
             // Row 1 holds the headers from AddColumns, so data starts at row 2 and the index
             // column shows nIndex - 1. This matches the grid numbering, which starts at 1.
@@ -146,6 +148,7 @@ namespace WeltaDor.ShowDialog.Bill
                     if (!ElvaVo.CScrollBarMgr.GetInstance().SetProcessValue(((double)(nIndex - 1)) / ((double)nTotalCountMegBill)))
                     {
                         ElvaVo.CScrollBarMgr.GetInstance().CloseScrollBar();
+                        m_bExportAborted = true;
                         return;
                     }
 
@@ -263,6 +266,10 @@ namespace WeltaDor.ShowDialog.Bill
                 AddColumns(wSheet);
 
                 InsertBillData(wSheet);
+                if (m_bExportAborted)
+                {
+                    return;
+                }
 
                 wBook.SaveAs(m_strExcelFilePath, Missing.Value, Missing.Value, Missing.Value, Missing.Value, Missing.Value, XlSaveAsAccessMode.xlNoChange, Missing.Value, Missing.Value, Missing.Value, Missing.Value, Missing.Value);
 
