@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.Diagnostics;
 using System.IO;
 using System.IO.Pipes;
@@ -180,6 +181,10 @@ namespace LBNetProxyServer
             strRes = ExecutePileInServer(szSend);
             // An empty or "null" reply gives a null object; other text that is not JSON throws,
             // because this call is outside the try block.
+            if (strRes == null)
+            {
+                return null;
+            }
             return JsonConvert.DeserializeObject<Lb_UserInfo>(strRes);
         }
 
@@ -287,6 +292,10 @@ namespace LBNetProxyServer
             szSend += sPath;
             strRes = ExecutePileInServer(szSend);
 
+            if (strRes == null)
+            {
+                return false;
+            }
             string[] szArrList = strRes.Split('*');
             // A reply path containing '*' gives more than two parts and is treated as failure.
             if (2 == szArrList.Length && "1" == szArrList[0])
@@ -407,12 +416,13 @@ namespace LBNetProxyServer
         {
             // Sixty seconds is how long the real client has to connect.
             Thread.Sleep(60000);
-            if (!m_PipeServer.IsConnected)
+            NamedPipeServerStream pipeServer = m_PipeServer;
+            if (pipeServer != null && !pipeServer.IsConnected)
             {
                 NamedPipeClientStream NewClient = new NamedPipeClientStream(m_strPileName);
+                m_bSelfConnected = true;
                 // Connecting releases the blocked WaitForConnection in CreateNamedPipeInServer.
                 NewClient.Connect();
-                m_bSelfConnected = true;
             }
         }
 
@@ -421,7 +431,17 @@ namespace LBNetProxyServer
             if (m_ClientProcess != null)
             {
                 // Kill throws if the process has already exited.
-                m_ClientProcess.Kill();
+                try
+                {
+                    m_ClientProcess.Kill();
+                }
+                catch (InvalidOperationException)
+                {
+                }
+                catch (Win32Exception)
+                {
+                }
+                m_ClientProcess.Dispose();
                 m_ClientProcess = null;
             }
         }
