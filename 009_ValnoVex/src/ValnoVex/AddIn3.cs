@@ -28,11 +28,11 @@ namespace ValnoVex
 				// Passing -1 as the length counts the terminating null, and a null buffer with
 				// size 0 asks only for the size. For example, "ab" in a single-byte code page
 				// needs 3 bytes.
-				uint uIntLength = (uint)NativeModule.WideCharToMultiByte(1u, 0u, NativeModule.WideStringCStr(argStrWideChar), -1, null, 0, null, null);
+				uint uIntLength = (uint)NativeModule.WideCharToMultiByte(0u, 0u, NativeModule.WideStringCStr(argStrWideChar), -1, null, 0, null, null);
 				sbyte* strMultiBytes = (sbyte*)NativeModule.AllocateBytes(uIntLength);
 				// The second pass writes into a buffer of exactly the size measured above, so the
 				// result always ends in a null.
-				NativeModule.WideCharToMultiByte(1u, 0u, NativeModule.WideStringCStr(argStrWideChar), -1, strMultiBytes, (int)uIntLength, null, null);
+				NativeModule.WideCharToMultiByte(0u, 0u, NativeModule.WideStringCStr(argStrWideChar), -1, strMultiBytes, (int)uIntLength, null, null);
 				NativeModule.AssignString(argStrMultiByte, strMultiBytes);
 				// The buffer is released straight after the assignment, so the target must not
 				// keep this pointer.
