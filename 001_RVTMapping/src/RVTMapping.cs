@@ -887,7 +887,7 @@ namespace RVTMapping
             sWallInsulationInfo.m_strFloorId = pFloorInfo.m_sID;
 
             // 核心层厚度（毫米换算为英尺）
-            double dCoreWidth = m_sRvtWallLayerInfo.m_dCoreLayerTH * 0.0032808398950131;
+            double dCoreWidth = m_sRvtWallLayerInfo.m_dCoreLayerTH * FeetPerMM;
 
             // Thicknesses at or below 0.0001 count as no layer, so nothing is emitted for that
             // side.
@@ -935,7 +935,7 @@ namespace RVTMapping
                 }
                 // The upper finish is pushed past the insulation. With a 200 mm core and 50 mm
                 // insulation the offset is -0.328 - 0.164 = -0.492 ft.
-                MappingRVTWallFinishByBase(dCoreWidth * -0.5 - dUpperBWCTH * 0.0032808398950131, strName, sWallFinishInfo, pWallCurve);
+                MappingRVTWallFinishByBase(dCoreWidth * -0.5 - dUpperBWCTH * FeetPerMM, strName, sWallFinishInfo, pWallCurve);
             }
 
             dLowerBWCTH = m_sRvtWallLayerInfo.m_dLowerEnvelopeBWCTH;
@@ -949,7 +949,7 @@ namespace RVTMapping
                 }
                 // The lower finish mirrors the upper one on the positive side: half the core plus
                 // the converted lower insulation thickness.
-                MappingRVTWallFinishByBase(dLowerBWCTH * 0.0032808398950131 + dCoreWidth * 0.5, strName, sWallFinishInfo, pWallCurve);
+                MappingRVTWallFinishByBase(dLowerBWCTH * FeetPerMM + dCoreWidth * 0.5, strName, sWallFinishInfo, pWallCurve);
             }
         }
 
