@@ -98,7 +98,7 @@ namespace RVTMapping
             }
             pMappingRVTSteel.EndMappingRVTElement();
             pMappingRVTSteel.FreeMappingRVTElement();
-            ((System.IDisposable)pMappingRVTSteel).Dispose();
+            pMappingRVTSteel.Dispose();
         }
 
         /// <summary>Frees both data managers (the project is released unsaved if still open) and the progress bar.</summary>

@@ -280,7 +280,7 @@ namespace RVTMapping
             pMappingRVTGrid.FreeMappingRVTElement();
             if (pMappingRVTGrid != null)
             {
-                ((System.IDisposable)pMappingRVTGrid).Dispose();
+                pMappingRVTGrid.Dispose();
             }
             return;
         }
@@ -304,7 +304,7 @@ namespace RVTMapping
             pMappingRVTElement_MC.FreeMappingRVTElement();
             if (pMappingRVTElement_MC != null)
             {
-                ((System.IDisposable)pMappingRVTElement_MC).Dispose();
+                pMappingRVTElement_MC.Dispose();
             }
             return;
         }
@@ -323,7 +323,7 @@ namespace RVTMapping
             pMappingRVTElement_MC.FreeMappingRVTElement();
             if (pMappingRVTElement_MC != null)
             {
-                ((System.IDisposable)pMappingRVTElement_MC).Dispose();
+                pMappingRVTElement_MC.Dispose();
             }
             return;
         }
@@ -342,7 +342,7 @@ namespace RVTMapping
             pMappingRVTElement_MC.FreeMappingRVTElement();
             if (pMappingRVTElement_MC != null)
             {
-                ((System.IDisposable)pMappingRVTElement_MC).Dispose();
+                pMappingRVTElement_MC.Dispose();
             }
             return;
         }
@@ -365,7 +365,7 @@ namespace RVTMapping
             pMappingRVTElement_MC.FreeMappingRVTElement();
             if (pMappingRVTElement_MC != null)
             {
-                ((System.IDisposable)pMappingRVTElement_MC).Dispose();
+                pMappingRVTElement_MC.Dispose();
             }
             return;
         }
@@ -384,7 +384,7 @@ namespace RVTMapping
             pMappingRVTElement_MC.FreeMappingRVTElement();
             if (pMappingRVTElement_MC != null)
             {
-                ((System.IDisposable)pMappingRVTElement_MC).Dispose();
+                pMappingRVTElement_MC.Dispose();
             }
             return;
         }
@@ -404,7 +404,7 @@ namespace RVTMapping
             pMappingRVTElement_MC.FreeMappingRVTElement();
             if (pMappingRVTElement_MC != null)
             {
-                ((System.IDisposable)pMappingRVTElement_MC).Dispose();
+                pMappingRVTElement_MC.Dispose();
             }
             return;
         }
@@ -423,7 +423,7 @@ namespace RVTMapping
             pMappingRVTElement_MC.FreeMappingRVTElement();
             if (pMappingRVTElement_MC != null)
             {
-                ((System.IDisposable)pMappingRVTElement_MC).Dispose();
+                pMappingRVTElement_MC.Dispose();
             }
             return;
         }
@@ -468,7 +468,7 @@ namespace RVTMapping
             pMappingRVTElement_MC.FreeMappingRVTElement();
             if (pMappingRVTElement_MC != null)
             {
-                ((System.IDisposable)pMappingRVTElement_MC).Dispose();
+                pMappingRVTElement_MC.Dispose();
             }
             return;
         }
@@ -497,7 +497,7 @@ namespace RVTMapping
             pMappingRVTElement_MC.FreeMappingRVTElement();
             if (pMappingRVTElement_MC != null)
             {
-                ((System.IDisposable)pMappingRVTElement_MC).Dispose();
+                pMappingRVTElement_MC.Dispose();
             }
             return;
         }
@@ -526,7 +526,7 @@ namespace RVTMapping
             pMappingRVTElement_MC.FreeMappingRVTElement();
             if (pMappingRVTElement_MC != null)
             {
-                ((System.IDisposable)pMappingRVTElement_MC).Dispose();
+                pMappingRVTElement_MC.Dispose();
             }
             return;
         }
@@ -550,7 +550,7 @@ namespace RVTMapping
                 pMappingRVTElement_MC.FreeMappingRVTElement();
                 if (pMappingRVTElement_MC != null)
                 {
-                    ((System.IDisposable)pMappingRVTElement_MC).Dispose();
+                    pMappingRVTElement_MC.Dispose();
                 }
             }
             return;
@@ -574,7 +574,7 @@ namespace RVTMapping
                 pMappingRVTElement_MC.FreeMappingRVTElement();
                 if (pMappingRVTElement_MC != null)
                 {
-                    ((System.IDisposable)pMappingRVTElement_MC).Dispose();
+                    pMappingRVTElement_MC.Dispose();
                 }
             }
             return;
@@ -597,7 +597,7 @@ namespace RVTMapping
                 pMappingRVTWire_MC.FreeMappingRVTElement();
                 if (pMappingRVTWire_MC != null)
                 {
-                    ((System.IDisposable)pMappingRVTWire_MC).Dispose();
+                    pMappingRVTWire_MC.Dispose();
                 }
             }
             return;
@@ -629,7 +629,7 @@ namespace RVTMapping
                 pMappingRVTElement.FreeMappingRVTElement();
                 if (pMappingRVTElement != null)
                 {
-                    ((System.IDisposable)pMappingRVTElement).Dispose();
+                    pMappingRVTElement.Dispose();
                 }
             }
 
@@ -641,7 +641,7 @@ namespace RVTMapping
                 pMappingRVTElement_MC.FreeMappingRVTElement();
                 if (pMappingRVTElement_MC != null)
                 {
-                    ((System.IDisposable)pMappingRVTElement_MC).Dispose();
+                    pMappingRVTElement_MC.Dispose();
                 }
             }
 
@@ -653,7 +653,7 @@ namespace RVTMapping
                 pMappingRVTElement_MC.FreeMappingRVTElement();
                 if (pMappingRVTElement_MC != null)
                 {
-                    ((System.IDisposable)pMappingRVTElement_MC).Dispose();
+                    pMappingRVTElement_MC.Dispose();
                 }
             }
 
@@ -665,7 +665,7 @@ namespace RVTMapping
                 pMappingRVTElement_MC.FreeMappingRVTElement();
                 if (pMappingRVTElement_MC != null)
                 {
-                    ((System.IDisposable)pMappingRVTElement_MC).Dispose();
+                    pMappingRVTElement_MC.Dispose();
                 }
             }
 
@@ -677,7 +677,7 @@ namespace RVTMapping
                 pMappingRVTElement_MC.FreeMappingRVTElement();
                 if (pMappingRVTElement_MC != null)
                 {
-                    ((System.IDisposable)pMappingRVTElement_MC).Dispose();
+                    pMappingRVTElement_MC.Dispose();
                 }
             }
 
@@ -689,7 +689,7 @@ namespace RVTMapping
                 pMappingRVTElement_MC.FreeMappingRVTElement();
                 if (pMappingRVTElement_MC != null)
                 {
-                    ((System.IDisposable)pMappingRVTElement_MC).Dispose();
+                    pMappingRVTElement_MC.Dispose();
                 }
             }
 
@@ -700,7 +700,7 @@ namespace RVTMapping
                 pMappingRVTElement.FreeMappingRVTElement();
                 if (pMappingRVTElement != null)
                 {
-                    ((System.IDisposable)pMappingRVTElement).Dispose();
+                    pMappingRVTElement.Dispose();
                 }
             }
 
@@ -762,7 +762,7 @@ namespace RVTMapping
             pMappingRVTElement_MC1.FreeMappingRVTElement();
             if (pMappingRVTElement_MC1 != null)
             {
-                ((System.IDisposable)pMappingRVTElement_MC1).Dispose();
+                pMappingRVTElement_MC1.Dispose();
             }
             return;
         }

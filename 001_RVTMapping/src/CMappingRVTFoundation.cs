@@ -129,7 +129,7 @@ namespace RVTMapping
                     }
                     finally
                     {
-                        ((IDisposable)(m_pFoundationSlab)).Dispose();
+                        m_pFoundationSlab.Dispose();
                     }
                 }
             }

@@ -93,17 +93,17 @@ namespace RVTMapping
                 {
                     try
                     {
-                        ((IDisposable)(m_cMappingWallDecoration)).Dispose();
+                        m_cMappingWallDecoration.Dispose();
                     }
                     finally
                     {
                         try
                         {
-                            ((IDisposable)(m_cMappingWallHole)).Dispose();
+                            m_cMappingWallHole.Dispose();
                         }
                         finally
                         {
-                            ((IDisposable)(m_cMappingDoorWindow)).Dispose();
+                            m_cMappingDoorWindow.Dispose();
                         }
                     }
                 }

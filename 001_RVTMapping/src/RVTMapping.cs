@@ -1248,7 +1248,7 @@ namespace RVTMapping
                     }
                     finally
                     {
-                        ((IDisposable)m_pMappingSlabDecoration).Dispose();
+                        m_pMappingSlabDecoration.Dispose();
                     }
                 }
             }

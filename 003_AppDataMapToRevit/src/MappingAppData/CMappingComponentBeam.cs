@@ -47,7 +47,7 @@ namespace AppDataMapToRevit.MappingAppData
         {
             if (null != m_pMappingComponentBeam)
             {
-                ((IDisposable)m_pMappingComponentBeam).Dispose();
+                m_pMappingComponentBeam.Dispose();
                 // Clearing the static field after disposal lets the next GetInstance build a fresh
                 // instance instead of returning a disposed one.
                 m_pMappingComponentBeam = null;

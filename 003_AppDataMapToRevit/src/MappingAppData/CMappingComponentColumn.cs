@@ -44,7 +44,7 @@ namespace AppDataMapToRevit.MappingAppData
         {
             if (null != m_pMappingComponentColumn)
             {
-                ((IDisposable)m_pMappingComponentColumn).Dispose();
+                m_pMappingComponentColumn.Dispose();
                 m_pMappingComponentColumn = null;
             }
         }

@@ -46,7 +46,7 @@ namespace AppDataMapToRevit.MappingAppData
         {
             if (null != m_pMappingComponentFitting)
             {
-                ((IDisposable)m_pMappingComponentFitting).Dispose();
+                m_pMappingComponentFitting.Dispose();
                 // Clearing the static field after disposal lets the next GetInstance build a fresh
                 // instance instead of returning a disposed one.
                 m_pMappingComponentFitting = null;

@@ -95,7 +95,7 @@ namespace AppDataMapToRevit.MappingAppData
         {
             if (null != m_pMappingComponentHole)
             {
-                ((IDisposable)m_pMappingComponentHole).Dispose();
+                m_pMappingComponentHole.Dispose();
                 m_pMappingComponentHole = null;
             }
         }

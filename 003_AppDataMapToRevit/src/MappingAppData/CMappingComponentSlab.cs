@@ -91,7 +91,7 @@ namespace AppDataMapToRevit.MappingAppData
         {
             if (null != m_pMappingComponentSlab)
             {
-                ((IDisposable)m_pMappingComponentSlab).Dispose();
+                m_pMappingComponentSlab.Dispose();
                 // Clearing the static field after disposal lets the next GetInstance build a fresh
                 // instance instead of returning a disposed one.
                 m_pMappingComponentSlab = null;

@@ -60,7 +60,7 @@ namespace AppDataMapToRevit.MappingAppData
         {
             if (null != m_pMappingComponentWall)
             {
-                ((IDisposable)m_pMappingComponentWall).Dispose();
+                m_pMappingComponentWall.Dispose();
                 // Clearing the static field after disposal lets the next GetInstance build a fresh
                 // instance.
                 m_pMappingComponentWall = null;
