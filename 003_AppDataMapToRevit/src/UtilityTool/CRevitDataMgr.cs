@@ -214,7 +214,8 @@ namespace AppDataMapToRevit.UtilityTool
 
         /// <summary>
         /// The path is relative to the add-in folder. Loading changes the document, so it runs
-        /// inside a transaction. On an exception the load is rolled back and null is returned.
+        /// inside a transaction. A family already loaded under the file's name is returned as it
+        /// is. On an exception the load is rolled back and null is returned.
         /// </summary>
         public Family LoadFamily(string strFamilyPath)
         {
@@ -227,18 +228,7 @@ namespace AppDataMapToRevit.UtilityTool
                 {
                     if (false == GetDBDocument().LoadFamily(m_strSystemPath + strFamilyPath, out pFamily))
                     {
-                        string strFamilyName = Path.GetFileNameWithoutExtension(strFamilyPath);
-                        using (FilteredElementCollector pCollector = new FilteredElementCollector(GetDBDocument()))
-                        {
-                            foreach (Element e in pCollector.OfClass(typeof(Family)).ToElements())
-                            {
-                                if (e.Name == strFamilyName)
-                                {
-                                    pFamily = e as Family;
-                                    break;
-                                }
-                            }
-                        }
+                        pFamily = FindElement(GetDBDocument(), typeof(Family), Path.GetFileNameWithoutExtension(strFamilyPath)) as Family;
                     }
                     pTransaction.Commit();
                 }
