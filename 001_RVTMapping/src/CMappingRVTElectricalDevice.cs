@@ -41,7 +41,7 @@ namespace RVTMapping
                 else if(-1 != strFamilyName.IndexOf("电动机"))
                 {
                     *eDomain = ELBIMDomainType.ELDT_MechanicalElectricalPlumbing;
-                    *eType = ELBIMComponentType.ECT_ElectricalEquipmentTransformEquipment;
+                    *eType = ELBIMComponentType.ECT_MEPTypeMotor;
                 }
                 else if(-1 != strFamilyName.IndexOf("接线盒"))
                 {

@@ -48,8 +48,8 @@ namespace RVTMapping
 				return 0;
 			}
 			// Only a missing level-offset parameter together with a missing reference offset
-			// returns early; if just the level offset is missing, this call runs on null.
-			var dbLvlOrg = lvlOrgParam.AsDouble();
+			// returns early; if just the level offset is missing, the reference offset is read.
+			var dbLvlOrg = (lvlOrgParam ?? seeTransOption).AsDouble();
 			var opt = new Options
 			{
 				DetailLevel = ViewDetailLevel.Coarse

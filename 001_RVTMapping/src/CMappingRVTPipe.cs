@@ -163,8 +163,8 @@ namespace RVTMapping
                     strPipeSystemType = strPipeSystemType.ToLower();
                     // Branches are tested in order and the first substring hit wins. Order
                     // matters: a name containing both "hot" and "return" counts as hot water. The
-                    // "other" branch comes before the fire protection branches, so "fire
-                    // protection other" is caught by "other" and stays a plumbing "other" pipe.
+                    // "other" branch comes before the fire protection branches and leaves fire
+                    // protection names to them, so "fire protection other" is a fire protection pipe.
                     if (-1 != strPipeSystemType.IndexOf("家用冷水") || -1 != strPipeSystemType.IndexOf("cold"))
                     {
                         *eType = ELBIMComponentType.CT_PLUMBING_CW_Pipe;
@@ -185,7 +185,8 @@ namespace RVTMapping
                         *eType = ELBIMComponentType.CT_PLUMBING_DoDrPipe;
                         *eDomain = ELBIMDomainType.BDT_MEP_PLUMBING;
                     }
-                    else if (-1 != strPipeSystemType.IndexOf("其他") || -1 != strPipeSystemType.IndexOf("other"))
+                    else if ((-1 != strPipeSystemType.IndexOf("其他") || -1 != strPipeSystemType.IndexOf("other"))
+                        && -1 == strPipeSystemType.IndexOf("消防") && -1 == strPipeSystemType.IndexOf("fire protection"))
                     {
                         *eType = ELBIMComponentType.CT_PLUMBING_Other_Pipe;
                         *eDomain = ELBIMDomainType.BDT_MEP_PLUMBING;

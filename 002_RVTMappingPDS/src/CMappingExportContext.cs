@@ -345,8 +345,8 @@ partial class CMappingExportContext : IExportContext, IDisposable
     }
 
     /// <summary>
-    /// Appends the system name of every connector that has one to m_strMEPSystemName, with no
-    /// separator; nothing here resets it, so the caller must clear it between elements.
+    /// Appends the system name of every connector that has one to m_strMEPSystemName, each name
+    /// once, separated by ","; nothing here resets it, so the caller must clear it between elements.
     /// </summary>
     protected void SetMEPSystemName(FamilyInstance familyIns)
     {
@@ -363,9 +363,10 @@ partial class CMappingExportContext : IExportContext, IDisposable
         while (iterator.MoveNext())
         {
             Connector connector = iterator.Current as Connector;
-            if (null != connector && null != connector.MEPSystem)
+            if (null != connector && null != connector.MEPSystem
+                && Array.IndexOf((m_strMEPSystemName ?? "").Split(','), connector.MEPSystem.Name) < 0)
             {
-                m_strMEPSystemName += connector.MEPSystem.Name;
+                m_strMEPSystemName += (string.IsNullOrEmpty(m_strMEPSystemName) ? "" : ",") + connector.MEPSystem.Name;
             }
         }
     }

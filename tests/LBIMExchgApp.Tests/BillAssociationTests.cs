@@ -203,6 +203,7 @@ namespace LBIMExchgApp.Tests
         [InlineData("体积*2", true)]
         [InlineData("sqrt(面积)+长度^2", true)]
         [InlineData("墙体计算长度*墙体计算长度", true)]   // a name longer than the sample value, twice
+        [InlineData("tan(45)*a", true)]                   // a name that also stands inside a function's name
         [InlineData("2体积", false)]
         [InlineData("长度备注", false)]
         [InlineData("长度*(", false)]
@@ -213,13 +214,17 @@ namespace LBIMExchgApp.Tests
             CRevitSetBillMgr mgr = CRevitSetBillMgr.GetInstancePtr();
             Assert.True(mgr.Initialize(app, false));
             Element wall = Instance(app, "外墙-200");
+            Geometry(wall, "a", 2);
             CheckBillFormula check = new CheckBillFormula();
             check.InitializeDimension(mgr.GetGeometryParams(wall), mgr.GetGeometryParams(mgr.GetElement(wall.GetTypeId())));
 
             Assert.Equal(valid, check.CheckData(formula));
         }
 
-        /// <summary>The quantity of a formula on 外墙-200 (长度 10, 面积 30, 体积 6, 墙体计算长度 4): "0" when it cannot be evaluated.</summary>
+        /// <summary>
+        /// The quantity of a formula on 外墙-200 (长度 10, 面积 30, 体积 6, 墙体计算长度 4, a 2): "0" when it cannot be evaluated.
+        /// Worked out under a culture whose decimal separator is a comma.
+        /// </summary>
         [Theory]
         [InlineData("体积^2+长度^2", 136)]
         [InlineData("(长度-4)^2*2", 72)]
@@ -228,6 +233,7 @@ namespace LBIMExchgApp.Tests
         [InlineData("cos(60)*长度+tan(45)", 6)]
         [InlineData("sqrt(面积-5)*PI", 15.707963267948966)]
         [InlineData("墙体计算长度+墙体计算长度", 8)]
+        [InlineData("tan(45)*a", 2)]
         [InlineData("2体积", 0)]
         public void FormulasFollowTheirRules(string formula, double quantity)
         {
@@ -236,8 +242,13 @@ namespace LBIMExchgApp.Tests
             Assert.True(mgr.Initialize(app, false));
             mgr.GetElementTypeBillData()[TypeGuid(app, "外墙-200")].mapElementTypeGuidToBillData["GS-1"] =
                 new List<SCustomBillData> { new SCustomBillData { nIndex = 1, strFormula = formula } };
+            Geometry(Instance(app, "外墙-200"), "a", 2);
 
-            string value = mgr.GetElementBillQuantities(Instance(app, "外墙-200")).Single(p => p.Key == "数量1").Value;
+            System.Globalization.CultureInfo culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+            System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+            string value;
+            try { value = mgr.GetElementBillQuantities(Instance(app, "外墙-200")).Single(p => p.Key == "数量1").Value; }
+            finally { System.Threading.Thread.CurrentThread.CurrentCulture = culture; }
 
             Assert.Equal(quantity, double.Parse(value, System.Globalization.CultureInfo.InvariantCulture), 9);
         }

@@ -87,6 +87,44 @@ namespace LBIMExchgApp.Tests
             Assert.Equal(EBillType.PDSBILL_EXTERNAL, mgr.GetBillTypeByIndex("WB-002"));
         }
 
+        /// <summary>A code already listed is refused when typed into another row; covering with a sheet of no bills empties the list.</summary>
+        [Fact]
+        public void TheListAndItsBillsStayInStep()
+        {
+            UIApplication app = Model(Dir);
+            string path = Workbook("外部清单", "序号|项目编码|项目名称|项目特征|计量单位", "1|WB-001|外部清单示例|说明|m2", "2|WB-002|外部清单二||m3");
+            Action<string, bool> import = (sheet, cover) =>
+            {
+                AnswerFileDialog(path);
+                WhenShown<ShowSheetSelectForm>(sheets =>
+                {
+                    ((ComboBox)Field(sheets, "comboBoxSheet")).SelectedItem = sheet;
+                    ((CheckBox)Field(sheets, "checkBoxCover")).Checked = cover;
+                    Call(sheets, "buttonOK_Click", EventArgs.Empty);
+                });
+            };
+
+            RunWithForm<ShowExternalBillForm>(new LBIMExternalQinDanCmd(), app, form =>
+            {
+                DataGridView grid = Grid(form, "dataGridViewExtenalBill");
+                import("清单", false);
+                Call(form, "buttonImportExecl_Click", EventArgs.Empty);
+                WaitForBar();
+
+                WhenShown(f => f.Text == "万通-提示", f => f.Close());
+                Call(form, "dataGridViewExtenalBill_CellBeginEdit", new DataGridViewCellCancelEventArgs(1, 1));
+                grid.Rows[1].Cells[1].Value = "WB-001";
+                Assert.Equal("WB-002", grid.Rows[1].Cells[1].Value);
+                Assert.Equal("WB-002", CRevitSetBillMgr.GetInstancePtr().GetExternalBillData()["WB-002"].m_strIndex);
+
+                import("封面", true);
+                Call(form, "buttonImportExecl_Click", EventArgs.Empty);
+                WaitForBar();
+                Assert.Equal(0, grid.RowCount);
+                Assert.Empty(CRevitSetBillMgr.GetInstancePtr().GetExternalBillData());
+            });
+        }
+
         [Fact]
         public void QuantitiesAreSummedPerMergedBillShownInTheReportAndExportedToAWorkbook()
         {

@@ -88,13 +88,16 @@ namespace LBIMExchgApp.Tests
         {
             ExportTests.Model m = NewModel();
             m.App.ActiveUIDocument.Selection.SetElementIds(new List<ElementId> { m.Wall.Id, m.Column.Id, m.Beam.Id });
+            string own = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".rvt");
+            m.Doc.SaveAs(own, new SaveAsOptions());
             string path = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".rndg");
             SaveAs(path);
             Export("梁250x500");
 
             Assert.Equal(Result.Succeeded, new RVTRebarExportNdg().ExecuteLBIMExport(new ExternalCommandData(m.App), ELBIMExportStyle.Enum_ExportRNDG));
             Assert.Equal(new[] { "wall", "column" }, Written(LbimProjectModel.Load(path), m));
-            Assert.EndsWith("Project1+LBTrans_Revit.rvt", m.Doc.PathName);
+            // After the copy, the document is back on its own file.
+            Assert.Equal(own, m.Doc.PathName);
             // The failure handler the export set is gone with it.
             Assert.False(m.App.Application.HasFailuresProcessingHandlers);
             File.Delete(path);

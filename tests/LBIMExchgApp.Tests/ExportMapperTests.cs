@@ -18,7 +18,7 @@ namespace LBIMExchgApp.Tests
     {
         private const double Ft = 0.0032808398950131;
 
-        /// <summary>One floor 0–3000 mm; the elements each test adds; every type ticked, pipes and plumbing fixtures ticked as MEP.</summary>
+        /// <summary>One floor 0–3000 mm; the elements each test adds; every type ticked, pipes, plumbing fixtures and electrical fixtures ticked as MEP.</summary>
         private class Scene
         {
             public readonly UIApplication App = ImportTests.NewHost();
@@ -68,7 +68,7 @@ namespace LBIMExchgApp.Tests
                 mgr.SetARCDetailLevel(0.5);
                 mgr.SetMEPDetailLevel(0);
                 mgr.SetARCElementTypeEx(m_ticked);
-                mgr.SetMEPElementType(new Dictionary<int, string> { { (int)EMEPType.MEP_TYPE_PIPE, "管道" }, { (int)EMEPType.MEP_TYPE_PLUMBING_FIXTURE, "卫生器具" } });
+                mgr.SetMEPElementType(new Dictionary<int, string> { { (int)EMEPType.MEP_TYPE_PIPE, "管道" }, { (int)EMEPType.MEP_TYPE_PLUMBING_FIXTURE, "卫生器具" }, { (int)EMEPType.MEP_TYPE_ELETRICAL_DEVICE, "电气装置" } });
                 mgr.SetRVTFloorInfo(0.0, new Dictionary<int, KeyValuePair<double, double>> { { 1, new KeyValuePair<double, double>(0, 3000 * Ft) } });
                 mgr.SetARCMatchField("");
                 mgr.SetOptimizeState(true);
@@ -163,6 +163,11 @@ namespace LBIMExchgApp.Tests
             // A shower tray (淋浴盆), whose family name holds the bathtub's 浴盆.
             FamilySymbol trayType = new FamilySymbol(s.Doc, new Family(s.Doc) { Name = "淋浴盆" });
             FamilyInstance tray = s.Add(new FamilyInstance(s.Doc, trayType), BuiltInCategory.OST_PlumbingFixtures, trayType, new[] { 0, 15000, 0, 900, 15900, 100.0 });
+            // A motor (电动机) among the electrical fixtures; a pipe of the other fire protection system (其他消防系统).
+            FamilySymbol motorType = new FamilySymbol(s.Doc, new Family(s.Doc) { Name = "电动机" });
+            FamilyInstance motor = s.Add(new FamilyInstance(s.Doc, motorType), BuiltInCategory.OST_ElectricalFixtures, motorType, new[] { 0, 17000, 0, 500, 17500, 500.0 });
+            Pipe firePipe = s.Pipe(new XYZ(0, 19000, 2000), new XYZ(3000, 19000, 2000));
+            firePipe.AddParameter(BuiltInParameter.RBS_PIPING_SYSTEM_TYPE_PARAM, StorageType.ElementId).Set(new ElementType(s.Doc) { Name = "其他消防系统" }.Id);
 
             LbimProjectModel model = s.Export();
             Func<Element, string, LbimComponent> of = (e, suffix) => model.Components.Single(c => c.Guid == e.UniqueId + suffix);
@@ -214,6 +219,8 @@ namespace LBIMExchgApp.Tests
             Assert.Equal(100, of(tap, "").Extrusion[2], 6);
             // The shower tray is a shower (4009), not a bathtub (4006).
             Assert.Equal(4009, of(tray, "").Code);
+            // The motor is a motor (3017), not transformer equipment (3006); the fire pipe a fire protection pipe (2619), not another pipe (2621).
+            Assert.Equal(new[] { 3017, 2619 }, new[] { of(motor, "").Code, of(firePipe, "").Code });
         }
 
         /// <summary>A pipe fitting is a node only when its part type has as many ends as it joins, and those are all runs.</summary>

@@ -82,6 +82,13 @@ namespace LBIMExchgApp.Tests
             Element wall = Box(doc, BuiltInCategory.OST_Walls, "墙/基本墙/外墙-200mm", 11, "F1");  // its level, not its height
             Element desk = Box(doc, BuiltInCategory.OST_Furniture, "家具/桌/1200x600", 1, "F1");
             Element column = Box(doc, BuiltInCategory.OST_StructuralColumns, "结构柱/Concrete-Rectangular-Column/450 x 600mm", 11);
+            // A pipe fitting whose two ends are in one system.
+            Family fittings = new Family(doc) { Name = "弯头", FamilyCategory = new Category(BuiltInCategory.OST_PipeFitting, "管件") };
+            FamilyInstance elbow = new FamilyInstance(doc, new FamilySymbol(doc, fittings) { Name = "标准" }) { Category = fittings.FamilyCategory, MEPModel = new MechanicalFitting() };
+            elbow.SetSolid(ExportTests.Box(0, 0, 0, 100, 100, 100));
+            MEPSystem system = new MEPSystem(doc) { Name = "HW-1" };
+            foreach (XYZ end in new[] { XYZ.Zero, XYZ.BasisX })
+                elbow.MEPModel.ConnectorManager.Connectors.Insert(new Connector(elbow, end) { MEPSystem = system });
 
             string package = Path.Combine(m_dir, "all.pds");
             Assert.Equal(Result.Succeeded, LBIMExportPDSCmd.ExportPDS(app, d => package));
@@ -93,6 +100,7 @@ namespace LBIMExchgApp.Tests
             Assert.Equal(all.comps.Keys.OrderBy(g => g), all.lbg.Select(c => c.Guid).OrderBy(g => g));
             Assert.Equal(12, all.lbg.Single(c => c.Guid == wall.UniqueId).Meshes.Sum(m => m.Triangles.Count));
             Assert.Equal("墙/外墙", all.lbg.Single(c => c.Guid == wall.UniqueId).Params["部品"]);
+            Assert.Equal("HW-1", all.lbg.Single(c => c.Guid == elbow.UniqueId).Params["系统"]);
 
             WeltaDor.CommonTools.SetElementBoolEntity(doc.ProjectInformation, "PDSCIVIL", "CIVIL", true);
             WeltaDor.CommonTools.SetElementBoolEntity(doc.ProjectInformation, "PDSLEVEL", "LEVEL", false);

@@ -64,7 +64,7 @@ namespace RVTMappingPDS
 
                     m_mapJSMathName.Add("sqrt", "Math.sqrt");
                     // PI is inserted as the literal text of Math.PI, not as a function call.
-                    m_mapJSMathName.Add("PI", Math.PI.ToString()); 
+                    m_mapJSMathName.Add("PI", Math.PI.ToString(System.Globalization.CultureInfo.InvariantCulture));
                     m_mapJSMathName.Add("sin", "Math.sin"); 
                     m_mapJSMathName.Add("cos", "Math.cos"); 
                     m_mapJSMathName.Add("tan", "Math.tan");
@@ -258,7 +258,7 @@ namespace RVTMappingPDS
                             // degrees into radians.
                             if (0 == nLeft)
                             {
-                                strTemp1 = strFormula.Insert(nLoop, ")/180*" + Math.PI.ToString());
+                                strTemp1 = strFormula.Insert(nLoop, ")/180*" + Math.PI.ToString(System.Globalization.CultureInfo.InvariantCulture));
                                 strFormula = strTemp1;
                                 strFormula = strTemp1.Insert(nPosi, "(");
                                 // One argument per call: the scan ends at its bracket, and the next
@@ -492,9 +492,10 @@ namespace RVTMappingPDS
                         string strTemp1 = strDim.Substring(nPreIndex, 1);
                         if (!m_listOperator.Contains(strTemp1))//strDim[nIndex-1]
                         {
-                            // A match inside a longer name, such as "L" inside "LW", fails the
-                            // whole formula instead of being skipped.
-                            return false;
+                            // A match inside a longer name, such as "a" inside "tan", is skipped;
+                            // a name that stays in the formula then fails its evaluation.
+                            nIndex = strDim.IndexOf(entry.Key, nIndex + 1);
+                            continue;
                         }
                     }
 
@@ -503,7 +504,8 @@ namespace RVTMappingPDS
                         string strTemp1 = strDim.Substring(nIndex + nSizeKey, 1);
                         if (!m_listOperator.Contains(strTemp1))//strDim[nIndex+nSizeKey]
                         {
-                            return false;
+                            nIndex = strDim.IndexOf(entry.Key, nIndex + 1);
+                            continue;
                         }
                     }
                     strDim = strDim.Remove(nIndex, nSizeKey);
@@ -523,8 +525,8 @@ namespace RVTMappingPDS
                 }
             }
 
-            // True means every occurrence of every key sat between operators or at the ends of the
-            // formula.
+            // Every occurrence of every key that sat between operators or at the ends of the formula
+            // has been replaced.
             return true;
         }
     }

@@ -122,13 +122,13 @@ namespace RVTMappingPDS
         }
 
         /// <summary>
-        /// The result only reports whether strIndex is a key in m_mapBill.
+        /// The result reports whether strIndex is a key in m_mapBill; the record found is returned in sBillData.
         /// </summary>
-        public bool GetBillByIndex(string strIndex, SRvtBillData sBillData)
+        public bool GetBillByIndex(string strIndex, ref SRvtBillData sBillData)
         {
             if (m_mapBill.ContainsKey(strIndex))
             {
-                SRvtBillData sTmpBillData = m_mapBill[strIndex];
+                sBillData = m_mapBill[strIndex];
                 return true;
             }
             return false;

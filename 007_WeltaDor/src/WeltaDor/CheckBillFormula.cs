@@ -201,18 +201,26 @@ namespace WeltaDor
                     if (-1 == nFindIndex)
                         break;
 
-                    if (nFindIndex - 1 > 0)
+                    // A hit that is not bordered by operators, such as "a" inside "tan", is
+                    // skipped and the search goes on after it.
+                    if (nFindIndex - 1 >= 0)
                     {
                         string str = strFormula.Substring(nFindIndex - 1, 1);
                         if (!m_listOperator.Contains(str))
-                            break;
+                        {
+                            nIndex = nFindIndex + 1;
+                            continue;
+                        }
                     }
 
                     if (nFindIndex + nDimLength < nFormulaLength)
                     {
                         string str = strFormula.Substring(nFindIndex + nDimLength, 1);
                         if (!m_listOperator.Contains(str))
-                            break;
+                        {
+                            nIndex = nFindIndex + 1;
+                            continue;
+                        }
                     }
                     strFormula = strFormula.Remove(nFindIndex, nDimLength);
                     strFormula = strFormula.Insert(nFindIndex, "0.1");

@@ -136,11 +136,17 @@ namespace WeltaDor
 
             Autodesk.Revit.DB.SaveAsOptions option = new Autodesk.Revit.DB.SaveAsOptions();
             option.OverwriteExistingFile = true;
+            string strOwnPath = cmdData.Application.ActiveUIDocument.Document.PathName;
             // SaveAs writes the model to a separate GUID folder under %TEMP% before the mapping
             // runs. The file name gets a "+LBTrans_Revit" suffix, for example
             // "Tower+LBTrans_Revit.rvt", and OverwriteExistingFile replaces any file with that
-            // name.
+            // name. A document that has its own file is then saved back to it, so the user's
+            // later saves go there and not to the copy.
             cmdData.Application.ActiveUIDocument.Document.SaveAs(strSavePath, option);
+            if (!string.IsNullOrEmpty(strOwnPath))
+            {
+                cmdData.Application.ActiveUIDocument.Document.SaveAs(strOwnPath, option);
+            }
 
             #region Revit信息准备
             //图元详细度

@@ -365,9 +365,10 @@ namespace WeltaDor
 
                 if (oShowSheetSelectForm.IsCoverExistingData())
                 {
-                    // Cleared before parsing, so AddExternalBillDataToListView sees an empty map
-                    // and also clears the grid.
+                    // Map and grid are cleared together before parsing, so they stay in step even
+                    // when the sheet gives no bills and the caller adds nothing.
                     m_mapBillIndexToBillData.Clear();
+                    dataGridViewExtenalBill.Rows.Clear();
                 }
 
                 string strSheet = oShowSheetSelectForm.GetSelectedSheetName();
@@ -774,13 +775,23 @@ namespace WeltaDor
             // 调整编码
             if (1 == e.ColumnIndex)
             {
+                // A code already in the list is refused: the cell gets its code back, which
+                // raises this handler again with the row's own code, and nothing is moved.
+                if (m_mapBillIndexToBillData.ContainsKey(strCurKey))
+                {
+                    if (strCurKey != m_strCurModCode)
+                    {
+                        MessageBox.Show("当前编码已存在！", "万通-提示");
+                        dataGridViewExtenalBill.Rows[e.RowIndex].Cells[1].Value = m_strCurModCode;
+                    }
+                    return;
+                }
                 if (m_mapBillIndexToBillData.ContainsKey(m_strCurModCode))
                 {
                     oRvtBillData = m_mapBillIndexToBillData[m_strCurModCode];
                     oRvtBillData.m_strIndex = strModValue;
                     // The entry moves from the code captured at edit start to the code now in the
-                    // cell. The new key is added before the old one is removed. Dictionary.Add
-                    // throws if the new code is already a key.
+                    // cell. The new key is added before the old one is removed.
                     m_mapBillIndexToBillData.Add(strCurKey, oRvtBillData);
                     m_mapBillIndexToBillData.Remove(m_strCurModCode);
                 }

@@ -602,14 +602,16 @@ namespace WeltaDor
             // The buffer covers just this cell, so drawing that spills outside the cell is not
             // rendered. A category box straddling several rows is therefore drawn piecewise by
             // each cell it intersects.
-            BufferedGraphics mBufferedGraphics = ctx.Allocate(g, rt);
+            // The buffer, brushes and pens are released when the handler leaves, early returns
+            // included.
+            using BufferedGraphics mBufferedGraphics = ctx.Allocate(g, rt);
             Graphics mGraphics = mBufferedGraphics.Graphics;
 
-            SolidBrush solidBrushBk = new SolidBrush(this.dGVSelComps.GridColor);
-            SolidBrush solidBrush = new SolidBrush(e.CellStyle.BackColor);
-            SolidBrush solidBrushTxt = new SolidBrush(e.CellStyle.ForeColor);
-            Pen mBorderPen = new Pen(solidBrushBk);
-            Pen checkPen = new Pen(solidBrushTxt);
+            using SolidBrush solidBrushBk = new SolidBrush(this.dGVSelComps.GridColor);
+            using SolidBrush solidBrush = new SolidBrush(e.CellStyle.BackColor);
+            using SolidBrush solidBrushTxt = new SolidBrush(e.CellStyle.ForeColor);
+            using Pen mBorderPen = new Pen(solidBrushBk);
+            using Pen checkPen = new Pen(solidBrushTxt);
 
             // Header cells return before e.Handled is set, so they keep default painting.
             if (e.RowIndex < 0 || e.RowIndex > this.dGVSelComps.Rows.Count - 1)
